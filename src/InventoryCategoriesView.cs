@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class InventoryCategoriesView : InventoryView<ItemCategoryBadge> {
+    public InventoryCategoriesView() { }
+
+    /// <summary>
+    /// Handles the selectedpage change
+    /// Override if you need to update the grid differently as default
+    /// </summary>
+    /// <param name="selectedPage">Selected page</param>
+    public override void HandleSelectedPage(int selectedPage) {
+        List<int> sortedUnseenCategories = new List<int>(RENVEVIAManagerInstance<ItemManager>.Instance.ItemObjectsByCategory.Keys);
+        sortedUnseenCategories.Sort(RENVEVIAManagerInstance<ItemManager>.Instance.SortCategories);
+
+        for(int i = 0; i < badges.Count; i++) {
+            if(i < sortedUnseenCategories.Count) {
+                badges[i].UpdateAppearance((ItemCategorySettings.ObjectCategories)sortedUnseenCategories[i]);
+                if(!badges[i].gameObject.activeSelf) {
+                    badges[i].Enable();
+                }
+            } else {
+                if(badges[i].gameObject.activeSelf) {
+                    badges[i].Disable();
+                }
+            }
+        }
+
+        // Add the theme badge
+        badges[sortedUnseenCategories.Count].UpdateAppearanceToTheme();
+        if(!badges[sortedUnseenCategories.Count].gameObject.activeSelf) {
+            badges[sortedUnseenCategories.Count].Enable();
+        }
+
+        grid.repositionNow = true;
+    }
+} // InventoryCategoriesView

@@ -1,0 +1,8 @@
+[System.Serializable]
+public class ItemCategorySettingsDropDownList : RENVEVIASelectionDropDownList<ItemCategorySettings>
+{
+    public ItemCategorySettingsDropDownList() : base(false)
+    {
+
+    }
+}

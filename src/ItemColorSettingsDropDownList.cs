@@ -1,0 +1,8 @@
+[System.Serializable]
+public class ItemColorSettingsDropDownList : RENVEVIASelectionDropDownList<ItemColorSettings>
+{
+    public ItemColorSettingsDropDownList() : base(false)
+    {
+
+    }
+}

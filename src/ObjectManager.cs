@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ObjectManager<T> : RENVEVIAManagerInstance<T> where T : ObjectManager<T>
+{
+}

@@ -1,0 +1,8 @@
+[System.Serializable]
+public class ResourceCollectionDataDropDownList : RENVEVIASelectionDropDownList<ResourceCollectionData>
+{
+    public ResourceCollectionDataDropDownList() : base(true)
+    {
+
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using GameAnalyticsSDK;
+
+public class StaticQuest : Quest {
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class StoreTabContent : UIObject
+{
+	#region Public Methods
+
+	public virtual void UpdateContent()
+	{
+	}
+
+	#endregion
+}

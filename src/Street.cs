@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using RENVEVIA;
+
+/// <summary>
+/// The street MonoBehaviour class.
+/// </summary>
+public class Street : MonoBehaviour
+{
+	void Start ()
+    {
+	
+	}
+
+	void Update ()
+    {
+	}
+}

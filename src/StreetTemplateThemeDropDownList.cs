@@ -1,0 +1,5 @@
+[System.Serializable]
+public class StreetTemplateThemeDropDownList : RENVEVIASelectionDropDownList<StreetTemplateTheme>
+{
+	public StreetTemplateThemeDropDownList () : base(false) {}
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class StructurePlotTemplateDropDownList : RENVEVIASelectionDropDownList<StructurePlotTemplate>
+{
+	public StructurePlotTemplateDropDownList () : base(false) {}
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class StructurePresetObjectDropDownList : RENVEVIASelectionDropDownList<StructurePresetObject>
+{
+	public StructurePresetObjectDropDownList () : base(false) {}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WorldMap : MonoBehaviour {
+	private void Start () {
+	}
+	
+	private void Update () {
+	}
+}
