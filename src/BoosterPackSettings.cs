@@ -180,6 +180,18 @@ public class BoosterPackSettings : RENVEVIAClass
 	#endregion
 
 	#region Methods
+	public static void HandleGameData(Hashtable boosterPacks)
+	{
+		if(boosterPacks.IsNullOrEmpty()) return;
+		foreach(DictionaryEntry entry in boosterPacks)
+		{
+			BoosterPackSettings boosterPack = BoosterPackManager.Instance.GetBoosterPack(entry.Key.ToString());
+			if(boosterPack.IsNullOrEmpty()) continue;
+			unopenedBoosterPacks.Set(boosterPack.id, boosterPack.Data);
+			boosterPack.CurrentAmount = entry.Value.ToHashtable().Get("current_amount").ToInt();
+		}
+	}
+
 	public void AddObject(int addedAmount = 1)
 	{
 		unopenedBoosterPacks.Set(id, Data);

@@ -77,7 +77,7 @@ public class CollectRatingCurrencyPopup : Popup
 	{
 		bool available = forceAvailable ? true : RENVEVIAManagerInstance<AdPurchaseManager>.Instance.AdAvailable(AdProvider.AdTypes.IncentivizedAd);
 
-		adsButton.UpdateState(available ? Button.States.Normal : Button.States.Disabled);
+		adsButton.UpdateState(available ? Button.States.Active : Button.States.Inactive);
 
 		if(!available)
 		{

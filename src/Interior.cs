@@ -688,7 +688,7 @@ using Object = UnityEngine.Object;
             {
 				EntityObject.States objectStates = (EntityObject.States)itemData.Get("object_states").ToInt();
 				
-				objectStates &= ~EntityObject.States.CanMove;
+				objectStates &= ~EntityObject.States.IsStorable;
 				
 				itemData.Set("object_states", (int)objectStates);
 			}

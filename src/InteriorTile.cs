@@ -245,16 +245,16 @@ public class InteriorTile : RENVEVIAClass {
 	}
 	public void ResetPosition(ItemObject activeInteriorTileObject) {
 		if (groundObject.Exists()) {
-			groundObject.UpdatePosition(updateMaterial:true, activeInteriorTileObject:activeInteriorTileObject);
+			groundObject.UpdatePosition(activeInteriorTileObject:activeInteriorTileObject);
 		}
 		if (tileObject.Exists()) {
-			tileObject.UpdatePosition(updateMaterial:true, activeInteriorTileObject:activeInteriorTileObject);
+			tileObject.UpdatePosition(activeInteriorTileObject:activeInteriorTileObject);
 		}
 		if (wallObject.Exists()) {
-			wallObject.UpdatePosition(updateMaterial:true, activeInteriorTileObject:activeInteriorTileObject);
+			wallObject.UpdatePosition(activeInteriorTileObject:activeInteriorTileObject);
 		}
 		if (ceilingObject.Exists()) {
-			ceilingObject.UpdatePosition(updateMaterial:true, activeInteriorTileObject:activeInteriorTileObject);
+			ceilingObject.UpdatePosition(activeInteriorTileObject:activeInteriorTileObject);
 		}
 	}
 

@@ -135,7 +135,7 @@ public class ItemObjectBadge : ItemBadge
         }
     }
 
-    public void UpdateAppearance(ItemObjectSettings itemObjectSettings, List<ItemObjectSettings> categoryObjectsReference = null, ItemCategorySettings.ObjectCategories objectCategory = ItemCategorySettings.ObjectCategories.New)
+    public void UpdateAppearance(ItemObjectSettings itemObjectSettings, List<ItemObjectSettings> categoryObjectsReference = null, ItemCategorySettings.ObjectCategories objectCategory = ItemCategorySettings.ObjectCategories.Unsorted)
     {
         if (isLoading.Exists())
         {
@@ -389,7 +389,7 @@ public class ItemObjectBadge : ItemBadge
         }
     }
 
-    public void Select(ItemPopupMessage.ButtonTypes buttonTypes = ItemPopupMessage.ButtonTypes.None, bool forcedInactive = false)
+    public void Select(ItemPopupMessage.ButtonTypes buttonTypes = 0, bool forcedInactive = false)
     {
         List<ItemObjectSettings> categoryObjectsReferenceDefined = categoryObjectsReference.IsFilled() ? categoryObjectsReference.FindAll(o => !o.CurrentState.Equals(ItemObjectSettings.States.IsLocked)) : new List<ItemObjectSettings>();
         RENVEVIAManagerInstance<UIManager>.Instance.HandleAction<ItemPopupMessage>(p => p.UpdateAppearance(resourceData.GetObject<ItemObject, ItemObjectSettings>(itemObjectSettings), buttonTypes, forcedInactive, categoryObjectsReferenceDefined, false, inventoryObjectsView));

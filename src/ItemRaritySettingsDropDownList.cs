@@ -25,4 +25,10 @@ public class ItemRaritySettingsDropDownList : RENVEVIASelectionDropDownList<Item
             return rarityData;
         }
     }
+
+    public void HandleGameData(Hashtable rarityData)
+    {
+        if (rarityData.IsNullOrEmpty()) return;
+        foreach (DictionaryEntry entry in rarityData) list.Find(s => ((int)s.RaritySetting).ToString().Equals(entry.Key.ToString()))?.HandleGameData(entry.Value.ToHashtable());
+    }
 }

@@ -181,7 +181,7 @@ public class MoveToolObject : UIObject {
       Vector3 localPosition = localPositionOffset;
       UpdateAppearance(button.transform, worldPosition, true, true, localPosition);
 
-      button.UpdateState(isActive ? Button.States.Normal : Button.States.Inactive);
+      button.UpdateState(isActive ? Button.States.Active : Button.States.Inactive);
     }
   }
 

@@ -147,7 +147,7 @@ public class Objective : RENVEVIAClass
     [SerializeField]
     [HideInInspector]
     [Tooltip("The target theme requirement for the objective")]
-    private ThemeEvent.Themes objectTheme = ThemeEvent.Themes.None;
+    private ThemeEvent.Themes objectTheme = ThemeEvent.Themes.Default;
     
     [NonSerialized]
     private int targetAmount = 0;

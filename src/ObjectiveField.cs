@@ -41,7 +41,7 @@ public class ObjectiveField : UIObject
 
         objective.UpdateObjectiveIcon(objectPreview, iconSprite);
 
-        completedObject.SetActive(objective.ObjectiveState >= ObjectiveState.ObjectiveCompleted);
+        completedObject.SetActive(objective.ObjectiveState >= Objective.ObjectiveStates.Completed);
         objective.NewlyCompleted = false;
     }
 }

@@ -11,7 +11,7 @@ public class PlotTemplate : RENVEVIAClass
 
 	public void Build(List<PlotObject> plotObjects, SceneObjects<string> sceneObjects, UnityEngine.Transform objectHolder)
 	{
-		plotObjects = plotObjects.FindAll(o => o.ObjectSettings.IsMatch(size, type));
+		plotObjects = plotObjects.FindAll(o => ((PlotObjectSettings)o.ObjectSettings).IsMatch(size, type));
 		if(plotObjects.IsFilled())
 		{
 			PlotObject originalObject = plotObjects.RandomEntry();

@@ -23,4 +23,10 @@ public class PowerUpDropDownList : RENVEVIASelectionDropDownList<PowerUp>
             return powerUpData;
         }
     }
+
+    public void HandleGameData(Hashtable powerUpData)
+    {
+        if (powerUpData.IsNullOrEmpty()) return;
+        foreach (DictionaryEntry entry in powerUpData) list.Find(p => p.Id.Equals(entry.Key.ToString()))?.HandleGameData(entry.Value.ToHashtable());
+    }
 }

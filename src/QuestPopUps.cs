@@ -39,6 +39,10 @@ public class ObjectiveDropDownList : RENVEVIASelectionDropDownList<Objective> {
 
 	#region Methods
 	public ObjectiveDropDownList() : base(false) { }
+	public void HandleGameData(Hashtable objectivesData) {
+		if(objectivesData.IsNullOrEmpty()) return;
+		foreach(DictionaryEntry entry in objectivesData) list.Find(o => o.Id.Equals(entry.Key.ToString()))?.HandleGameData(entry.Value.ToHashtable());
+	}
 	#endregion
 }
 
@@ -63,6 +67,10 @@ public class RatingObjectiveDropDownList : RENVEVIASelectionDropDownList<RatingO
 
 	#region Methods
 	public RatingObjectiveDropDownList() : base(false) { }
+	public void HandleGameData(Hashtable ratingData) {
+		if(ratingData.IsNullOrEmpty()) return;
+		foreach(DictionaryEntry entry in ratingData) list.Find(r => r.FormattedObjectiveId.Equals(entry.Key.ToString()))?.HandleGameData(entry.Value.ToHashtable());
+	}
 	#endregion
 }
 #endregion

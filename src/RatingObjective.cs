@@ -234,7 +234,7 @@ public class RatingObjective : RENVEVIAClass
                         if (RENVEVIAManagerInstance<GameManager>.Instance.Exists())
                             RENVEVIAManagerInstance<GameManager>.Instance.HandleManagerMethod<ItemManager>(delegate (ItemManager i)
                             {
-                                categoryName = i.GetCategorySettings(itemCategory).GetDisplayName();
+                                categoryName = i.GetCategorySettings(itemCategory).GetDisplayName(false);
                             });
                         formattedObjectiveString = categoryName.Capitalize();
                         break;

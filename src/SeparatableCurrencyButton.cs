@@ -126,7 +126,7 @@ public abstract class SeparatableCurrencyButton : CurrencyButton
                 if (currentAd > i)
                     adObjectState = AdObject.AdObjectStates.IsWatched;
                 else if (currentAd.Equals(i))
-                    adObjectState = adAvailable ? AdObject.AdObjectStates.IsActive : AdObject.AdObjectStates.IsUnavailable;
+                    adObjectState = adAvailable ? AdObject.AdObjectStates.IsActive : AdObject.AdObjectStates.IsInactive;
 
                 if (i < totalAds)
                 {
@@ -140,7 +140,7 @@ public abstract class SeparatableCurrencyButton : CurrencyButton
         }
 
         //Update button state
-        UpdateState(allAdsWatched || adAvailable ? Button.States.Button : Button.States.Disabled);
+        UpdateState(allAdsWatched || adAvailable ? Button.States.Active : Button.States.Inactive);
 
         //Await ad available
         if (!allAdsWatched && !adAvailable)

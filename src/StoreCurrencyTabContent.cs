@@ -107,7 +107,7 @@ public class StoreCurrencyTabContent : StoreTabContent
         {
             if (currencyInAppPurchase.PurchaseType.Equals(pair.Key))
             {
-                pair.Value.UpdateButton(currencyInAppPurchase);
+                pair.Value.UpdateButton(currencyInAppPurchase, true, true);
             }
             else
             {

@@ -16,6 +16,6 @@ public class TutorialArrowFloater : FloaterObject {
 			contentObject.gameObject.SetActive(targetDirection.Equals(tempDirection));
 			contentObject.localScale = Vector3.one * scaleFactor;
 		}
-		base.Initialize(targetWorldPosition, cameraHandler, uiCamera, positionOffset: positionOffset);
+		base.Initialize(targetWorldPosition, cameraHandler, uiCamera, null, positionOffset: positionOffset);
 	}
 }

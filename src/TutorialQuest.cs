@@ -4,12 +4,14 @@ public class TutorialQuest : Quest {
 
 	#region Fields
 	[SerializeField] private Settings tutorialSettings = Settings.ToolModeAllowed;
+	[SerializeField] private System.Collections.Generic.List<TutorialObjective> tutorialObjectives = new System.Collections.Generic.List<TutorialObjective>();
 	private bool started;
 	#endregion
 
 	#region Properties
 	public Settings TutorialSettings { get { return tutorialSettings; } }
 	public bool Started { get { return started; } }
+	public TutorialObjective CurrentObjective { get { return tutorialObjectives.Find(o => !o.Completed); } }
 	#endregion
 
 	#region Methods

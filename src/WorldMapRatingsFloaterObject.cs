@@ -52,7 +52,7 @@ public class WorldMapRatingsFloaterObject : FloaterObject {
 				rewardObject.gameObject.SetActive(false);
 			}
 		}
-		base.Initialize(targetWorldPosition, cameraHandler, uiCamera, positionOffset: positionOffset);
+		base.Initialize(targetWorldPosition, cameraHandler, uiCamera, null, positionOffset: positionOffset);
 	}
 	
 	public override void Enable(){

@@ -715,7 +715,7 @@ public class WorldMapStructurePlot : RENVEVIAClass
 				break;
 			case PlotStates.IsUnlocked:
 				UIManager.Instance.Set<InteriorLevelPopup>(UIManager.DisableTypes.Disable, UIManager.EnableTypes.Enable, UIManager.TransitionTypes.None);
-				UIManager.Instance.HandleAction<InteriorLevelPopup>(p => p.UpdateInterior(interior, interior.CurrentQuest.ObjectiveRewardsClaimed ? InteriorLevelPopup.InteriorLevelPopupTypes.SpecialQuest : InteriorLevelPopup.InteriorLevelPopupTypes.Quest));
+				UIManager.Instance.HandleAction<InteriorLevelPopup>(p => p.UpdateInterior(interior, interior.CurrentQuest.ObjectiveRewardsClaimed ? InteriorLevelPopup.InteriorLevelPopupTypes.RatingsTab : InteriorLevelPopup.InteriorLevelPopupTypes.ObjectivesTab));
 				break;
 		}
 	}

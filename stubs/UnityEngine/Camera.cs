@@ -4,8 +4,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
+	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+
 	public class Camera : Behaviour
 	{
+		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public float fieldOfView = 60f;
 		public bool orthographic;
 		public float orthographicSize = 5f;

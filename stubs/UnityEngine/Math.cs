@@ -232,6 +232,12 @@ namespace UnityEngine
 
 		public Vector3 ClosestPoint(Vector3 point) { return Vector3.Max(min, Vector3.Min(max, point)); }
 
+		public void Encapsulate(Bounds bounds)
+		{
+			Encapsulate(bounds.min);
+			Encapsulate(bounds.max);
+		}
+
 		public void Encapsulate(Vector3 point)
 		{
 			Vector3 lo = Vector3.Min(min, point), hi = Vector3.Max(max, point);

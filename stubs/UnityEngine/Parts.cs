@@ -34,6 +34,14 @@ namespace UnityEngine
 		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; mainTextureScale = source.mainTextureScale; shader = source.shader; }
 		public Material(Shader shader) { this.shader = shader; }
 
+		public void CopyPropertiesFromMaterial(Material source)
+		{
+			color = source.color;
+			mainTexture = source.mainTexture;
+			mainTextureScale = source.mainTextureScale;
+			mainTextureOffset = source.mainTextureOffset;
+		}
+
 		public void SetColor(string propertyName, Color value)
 		{
 			if (propertyName == "_Color") color = value;

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the template levels: a level laid out on a template.
+/// </summary>
+public class TemplateLevel : RENVEVIAScriptableObject
+{
+}
