@@ -1,15 +1,139 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Globalization;
+using HedgehogTeam.EasyTouch;
 using UnityEngine;
 
 /// <summary>
-/// Does Unity's part: runs the frames of the game.
+/// Does Unity's part: chooses the save folder, creates the start object, runs the frames and reads the player's commands.
 /// </summary>
 public static class Program
 {
-	public static void Main(string[] args)
+	#region Methods
+	/// <summary>
+	/// Starts the game: <c>host [--save folder] [commands file]</c>; without a file the commands come from standard input.
+	/// </summary>
+	public static int Main(string[] args)
 	{
-		for (int i = 0; i < 30; i++)
-			EngineLoop.Step();
-		Console.WriteLine("Ran {0} frames.", Time.frameCount);
+		int index = Array.IndexOf(args, "--save");
+		if (index >= 0)
+		{
+			Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.GetFullPath(args[index + 1]));
+			args = args.Where((a, i) => i != index && i != index + 1).ToArray();
+		}
+		Console.WriteLine("Save folder: {0}", Application.persistentDataPath);
+		Start();
+		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		string line;
+		while ((line = input.ReadLine()) != null)
+		{
+			string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#")) continue;
+			Console.WriteLine("> {0}", line.Trim());
+			if (words[0] == "quit") break;
+			try
+			{
+				Run(words);
+			}
+			catch (Exception exception)
+			{
+				Console.WriteLine("Error: {0}", exception.Message);
+			}
+		}
+		EngineLoop.Broadcast("OnApplicationQuit");
+		return 0;
 	}
+
+	/// <summary>
+	/// Creates the start object, as Unity loads the first scene, and runs the frames of the start.
+	/// </summary>
+	public static void Start()
+	{
+		new GameObject("RENVEVIAScene").AddComponent<RENVEVIAScene>();
+		EngineLoop.Run(2f);
+	}
+
+	/// <summary>
+	/// Runs one command.
+	/// </summary>
+	public static void Run(string[] words)
+	{
+		switch (words[0])
+		{
+		case "click": UICamera.Click(words[1]); EngineLoop.Step(); break;
+		case "press": UICamera.Press(words[1]); EngineLoop.Step(); break;
+		case "release": UICamera.Release(words[1]); EngineLoop.Step(); break;
+		case "tap": Tap(new Vector2(Number(words[1]), Number(words[2]))); break;
+		case "tapobject": Tap(ScreenPoint(words[1])); break;
+		case "drag": Drag(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4]))); break;
+		case "pinch": EasyTouch.Pinch(Number(words[1])); EngineLoop.Step(); break;
+		case "scroll": Input.PostScroll(Number(words[1])); EngineLoop.Step(); break;
+		case "wait": EngineLoop.Run(Number(words[1])); break;
+		case "show": Console.Write(Show()); break;
+		default: throw new ArgumentException("unknown command " + words[0]);
+		}
+	}
+
+	private static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
+
+	private static void Tap(Vector2 position)
+	{
+		Input.PostPointer(position, true);
+		EngineLoop.Step();
+		Input.PostPointer(position, false);
+		EngineLoop.Step();
+	}
+
+	private static void Drag(Vector2 from, Vector2 to)
+	{
+		const int steps = 10;
+		for (int i = 0; i <= steps; i++)
+		{
+			Input.PostPointer(from + (to - from) * ((float)i / steps), true);
+			EngineLoop.Step();
+		}
+		Input.PostPointer(to, false);
+		EngineLoop.Step();
+	}
+
+	/// <summary>
+	/// Where a world object is on the screen of the active camera.
+	/// </summary>
+	private static Vector2 ScreenPoint(string path)
+	{
+		GameObject target = EngineLoop.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && (PathOf(g) == path || PathOf(g).EndsWith("/" + path)));
+		if (target == null) throw new ArgumentException("no object at " + path);
+		return Camera.main.WorldToScreenPoint(target.transform.position);
+	}
+
+	private static string PathOf(GameObject gameObject)
+	{
+		Transform parent = gameObject.transform.parent;
+		return parent == null ? gameObject.name : PathOf(parent.gameObject) + "/" + gameObject.name;
+	}
+
+	/// <summary>
+	/// What is on screen: the game state, the active UI objects with their active labels and buttons, the sounds playing.
+	/// </summary>
+	public static string Show()
+	{
+		System.Text.StringBuilder text = new System.Text.StringBuilder();
+		if (GameManager.HasInstance) text.AppendFormat("Game state: {0}\n", GameManager.Instance.CurrentGameState);
+		foreach (UIObject uiObject in EngineLoop.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<UIObject>()).Where(u => u != null && u.GetType() != typeof(UIObject)))
+		{
+			text.AppendFormat("{0} ({1})\n", uiObject.name, uiObject.ObjectType);
+			foreach (GameObject child in EngineLoop.SceneObjects().Where(g => g.activeInHierarchy && g.transform.IsChildOf(uiObject.transform) && g != uiObject.gameObject))
+			{
+				string relative = PathOf(child).Substring(PathOf(uiObject.gameObject).Length + 1);
+				UILabel label = child.GetComponent<UILabel>();
+				if (label != null && label.enabled) text.AppendFormat("  {0}: \"{1}\"\n", relative, label.text.Replace("\n", "\\n"));
+				else if (child.GetComponent<UIEventTrigger>() != null || child.GetComponent<UIToggle>() != null) text.AppendFormat("  [{0}]\n", relative);
+			}
+		}
+		string[] sounds = EngineLoop.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying && !a.mute && a.volume > 0f).Select(a => a.clip.name).ToArray();
+		text.AppendFormat("Sounds playing: {0}\n", sounds.Length > 0 ? string.Join(", ", sounds) : "none");
+		return text.ToString();
+	}
+	#endregion
 }

@@ -245,9 +245,10 @@ namespace UnityEngine
 			return value;
 		}
 
-		/// {"$asset": path}, {"$ref": child path in the same prefab} or {"$blank": name}.
+		/// {"$asset": path}, {"$ref": child path in the same prefab} or {"$blank": name}; "$type" names the component wanted when the field's type is a base of it.
 		private static Object Reference(JObject token, Type type, GameObject root, string path)
 		{
+			if (token["$type"] != null) type = FindType((string)token["$type"]);
 			if (token["$asset"] != null)
 			{
 				string assetPath = (string)token["$asset"];
