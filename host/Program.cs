@@ -120,7 +120,7 @@ public static class Program
 	{
 		System.Text.StringBuilder text = new System.Text.StringBuilder();
 		if (GameManager.HasInstance) text.AppendFormat("Game state: {0}\n", GameManager.Instance.CurrentGameState);
-		foreach (UIObject uiObject in EngineLoop.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<UIObject>()).Where(u => u != null && u.GetType() != typeof(UIObject)))
+		foreach (UIObject uiObject in EngineLoop.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<UIObject>()).Where(u => u != null && u.ObjectType != UIObject.ObjectTypes.UIObject))
 		{
 			text.AppendFormat("{0} ({1})\n", uiObject.name, uiObject.ObjectType);
 			foreach (GameObject child in EngineLoop.SceneObjects().Where(g => g.activeInHierarchy && g.transform.IsChildOf(uiObject.transform) && g != uiObject.gameObject))

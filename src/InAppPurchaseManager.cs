@@ -22,6 +22,7 @@ public class InAppPurchaseManager : RENVEVIAManagerInstance<InAppPurchaseManager
 		foreach (CurrencyInAppPurchase c in currencyInAppPurchases.List) {
 			c.AddProduct(configurationBuilder, inAppPurchases);
 		}
+		tierInAppPurchases.List.HandleAction(t => t.AddProduct(configurationBuilder, inAppPurchases));
 		UnityPurchasing.Initialize(this, configurationBuilder);
 	}
 

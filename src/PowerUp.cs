@@ -160,7 +160,7 @@ public class PowerUp : RENVEVIAClass
         }
 
         string cooldownTime = powerUpData.Get("cooldown_time");
-        if (cooldownTime.Exists() && RENVEVIATimeData.GetSecondsElapsed(cooldownTime, RENVEVIATimeData.DateAndTime) < powerUpCooldownTime)
+        if (cooldownTime.IsFilled() && RENVEVIATimeData.GetSecondsElapsed(cooldownTime, RENVEVIATimeData.DateAndTime) < powerUpCooldownTime)
         {
             powerUpStatus = PowerUpStatuses.OnCooldown;
             CooldownTime = cooldownTime;

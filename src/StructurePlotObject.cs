@@ -79,7 +79,8 @@ public class StructurePlotObject : RENVEVIAMonoBehaviour
 		if(availablePlotObject.Exists())
 			this.availablePlotObject = availablePlotObject.InstantiateGameObject(objectHolder, name: "PlotConstructionObject");
 		
-		updateHandler = RENVEVIAManagerInstance<WorldMapManager>.Instance.StartCoroutine(UpdateHandler());
+		if(unavailablePlotObject.Exists() && availablePlotObject.Exists())
+			updateHandler = RENVEVIAManagerInstance<WorldMapManager>.Instance.StartCoroutine(UpdateHandler());
 	}
 
 	public void Build(GameObject topObject, GameObject bottomObject, bool animateObject = false)

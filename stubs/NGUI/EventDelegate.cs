@@ -2,6 +2,7 @@
 // behaviour, that is called (public or not, without arguments) when the delegate runs.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using UnityEngine;
@@ -60,7 +61,7 @@ public class EventDelegate
 	}
 
 	/// <summary>
-	/// Calls the method on the target; false if the target is gone or has no such method.
+	/// Calls the method on the target, with the defaults of its optional parameters; false if the target is gone or has no such method.
 	/// </summary>
 	public bool Execute()
 	{
@@ -71,7 +72,8 @@ public class EventDelegate
 		MethodInfo method = null;
 		for (Type type = this.target.GetType(); type != null && method == null; type = type.BaseType)
 		{
-			method = type.GetMethod(this.methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+			method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+				.FirstOrDefault(m => m.Name == this.methodName && m.GetParameters().All(p => p.IsOptional));
 		}
 		if (method == null)
 		{
@@ -80,7 +82,7 @@ public class EventDelegate
 		}
 		try
 		{
-			method.Invoke(this.target, null);
+			method.Invoke(this.target, method.GetParameters().Select(p => p.DefaultValue).ToArray());
 		}
 		catch (TargetInvocationException exception)
 		{

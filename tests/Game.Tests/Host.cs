@@ -1,0 +1,37 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+/// <summary>
+/// Runs the game as a player does: the host program in its own process, on typed commands, from a save folder.
+/// </summary>
+public static class Host {
+
+	#region Methods
+	/// <summary>
+	/// A new, empty save folder.
+	/// </summary>
+	public static string NewSaveFolder() {
+		return Path.Combine(Path.GetTempPath(), "GameTests", Guid.NewGuid().ToString());
+	}
+
+	/// <summary>
+	/// Starts the host with the commands on its standard input and returns what it printed.
+	/// </summary>
+	public static string Run(string saveFolder, params string[] commands) {
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", string.Format("Host.dll --save \"{0}\"", saveFolder)) {
+			WorkingDirectory = AppContext.BaseDirectory,
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			UseShellExecute = false
+		};
+		using (Process process = Process.Start(start)) {
+			process.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
+			process.StandardInput.Close();
+			string output = process.StandardOutput.ReadToEnd();
+			process.WaitForExit();
+			return output;
+		}
+	}
+	#endregion
+}
