@@ -871,6 +871,7 @@ using Object = UnityEngine.Object;
 	/// <param name="itemObjects">Item objects.</param>
 	public void FillGameDataObject(Hashtable itemData, List<ItemObjectSettings> itemObjects)
 	{
+		if (itemData.IsNullOrEmpty()) return;
 		ItemObjectSettings itemObjectSettings = ResourceManager.Instance.GetObject<ItemObjectSettings>(EntityObject.ObjectTypes.Item,
 																							 			itemData.Get("id"));
 
