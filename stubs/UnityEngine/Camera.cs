@@ -29,8 +29,6 @@ namespace UnityEngine
 		}
 
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 
 		/// Viewport (0..1) and depth of a world point.
 		public Vector3 WorldToViewportPoint(Vector3 position)
@@ -65,9 +63,7 @@ namespace UnityEngine
 			return transform.position + transform.rotation * local;
 		}
 
-		public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
 		public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 position) { return new Vector3(position.x * Screen.width, position.y * Screen.height, position.z); }
 
 		public Ray ViewportPointToRay(Vector3 position)
 		{
@@ -131,35 +127,20 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;
-		public bool convex;
 	}
 
-	public class Rigidbody : Component
-	{
-		public bool isKinematic;
-		public bool useGravity = true;
-	}
+	public class Rigidbody : Component { }
 
 	public struct RaycastHit
 	{
 		public Vector3 point { get; internal set; }
 		public float distance { get; internal set; }
 		public Collider collider { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.GetComponent<Rigidbody>() : null; } }
-	}
-
-	public struct LayerMask
-	{
-		public int value;
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
 	}
 
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 
 		/// The nearest hit of the enabled colliders of active objects on the mask's layers.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -167,11 +148,6 @@ namespace UnityEngine
 			RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
 			hitInfo = hits.FirstOrDefault();
 			return hits.Length > 0;
-		}
-
-		public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(ray, out RaycastHit hit, maxDistance, layerMask);
 		}
 
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)

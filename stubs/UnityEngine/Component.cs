@@ -16,14 +16,9 @@ namespace UnityEngine
 		public override string name { get { return owner != null ? owner.name : base.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
-		public bool CompareTag(string value) { return owner.tag == value; }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessage(methodName, value, options); }
 
 		internal override void DestroyNow()
 		{
@@ -92,8 +87,6 @@ namespace UnityEngine
 		internal override void OnDisabled() { Messages.Send(this, "OnDisable", null); }
 		internal override void OnDeactivated() { EngineLoop.StopCoroutines(this, null); }
 
-		public bool useGUILayout { get; set; }
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
@@ -121,18 +114,11 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, c => c.routine == routine); }
 		public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, null); }
 
 		public void Invoke(string methodName, float time)
 		{
-			EngineLoop.Schedule(time, () => { if (!destroyed) Messages.Send(this, methodName, null); }, this, methodName);
+			EngineLoop.Schedule(time, () => { if (!destroyed) Messages.Send(this, methodName, null); });
 		}
-
-		public void CancelInvoke() { EngineLoop.CancelScheduled(this, null); }
-		public void CancelInvoke(string methodName) { EngineLoop.CancelScheduled(this, methodName); }
-		public bool IsInvoking(string methodName) { return EngineLoop.IsScheduled(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	/// Finds Unity's messages by name, as the engine does, and calls them.

@@ -21,12 +21,7 @@ namespace UnityEngine
 		{
 			public float time;
 			public Action action;
-			public MonoBehaviour owner;
-			public string methodName;
 		}
-
-		/// Errors and exceptions logged since the last Reset, for the host and the tests to check.
-		public static readonly List<string> Errors = new List<string>();
 
 		internal static void AddRoot(GameObject gameObject) { if (!roots.Contains(gameObject)) roots.Add(gameObject); }
 		internal static void RemoveRoot(GameObject gameObject) { roots.Remove(gameObject); }
@@ -42,7 +37,7 @@ namespace UnityEngine
 		public static void Step(float deltaTime = FrameTime)
 		{
 			frame++;
-			Time.Advance(deltaTime, frame);
+			Time.Advance(deltaTime);
 			Input.BeginFrame();
 
 			foreach (Scheduled entry in scheduled.Where(s => s.time <= Time.time).ToList())
@@ -88,7 +83,6 @@ namespace UnityEngine
 			scheduled.Clear();
 			pendingDestroy.Clear();
 			Resources.ClearCache();
-			Errors.Clear();
 			frame = 0;
 			Time.Reset();
 			Input.Reset();
@@ -107,19 +101,9 @@ namespace UnityEngine
 
 		internal static void DestroyAtEndOfFrame(Object obj) { if (!pendingDestroy.Contains(obj)) pendingDestroy.Add(obj); }
 
-		internal static void Schedule(float delay, Action action, MonoBehaviour owner = null, string methodName = null)
+		internal static void Schedule(float delay, Action action)
 		{
-			scheduled.Add(new Scheduled { time = Time.time + delay, action = action, owner = owner, methodName = methodName });
-		}
-
-		internal static void CancelScheduled(MonoBehaviour owner, string methodName)
-		{
-			scheduled.RemoveAll(s => s.owner == owner && (methodName == null || s.methodName == methodName));
-		}
-
-		internal static bool IsScheduled(MonoBehaviour owner, string methodName)
-		{
-			return scheduled.Any(s => s.owner == owner && s.methodName == methodName);
+			scheduled.Add(new Scheduled { time = Time.time + delay, action = action });
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
@@ -166,9 +150,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
@@ -179,17 +161,14 @@ namespace UnityEngine
 		internal bool done;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 }

@@ -17,8 +17,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, false) { }
 
 		internal GameObject(string name, bool asset)
@@ -45,8 +43,6 @@ namespace UnityEngine
 		}
 		/// Active in the scene: what receives messages.
 		internal bool Live { get { return activeInHierarchy && !transform.root.gameObject.isAsset; } }
-
-		public bool CompareTag(string value) { return tag == value; }
 
 		public void SetActive(bool value)
 		{
@@ -103,16 +99,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			return transform.Descendants(true).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null && t.gameObject.activeInHierarchy) return c;
-			}
-			return default(T);
 		}
 
 		/// Calls the named method on every MonoBehaviour of this object.

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: its value types and maths (Vector2/3/4, Quaternion, Color, Bounds, Rect, Mathf, Random, Matrix4x4).
+// Stands in for the Unity engine: its value types and maths (Vector2/3, Quaternion, Color, Bounds, Ray, Mathf, Random, Matrix4x4).
 using System;
 
 namespace UnityEngine
@@ -13,19 +13,10 @@ namespace UnityEngine
 
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 		public static Vector2 one { get { return new Vector2(1f, 1f); } }
-		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-		public float sqrMagnitude { get { return x * x + y * y; } }
-
-		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1E-10f; }
-		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
@@ -47,35 +38,22 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
-		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1E-05f ? this / m : zero; } }
 
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
 		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 delta = target - current;
-			float distance = delta.magnitude;
-			return distance <= maxDistanceDelta || distance < 1E-06f ? target : current + delta / distance * maxDistanceDelta;
-		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1E-10f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
@@ -83,17 +61,6 @@ namespace UnityEngine
 		public override bool Equals(object other) { return other is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z); }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
 		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
-	}
-
-	[Serializable]
-	public struct Vector4
-	{
-		public float x;
-		public float y;
-		public float z;
-		public float w;
-
-		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 	}
 
 	[Serializable]
@@ -188,22 +155,6 @@ namespace UnityEngine
 
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
-		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-
-		public static Color Lerp(Color a, Color b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
-
-		public static Color operator *(Color a, float d) { return new Color(a.r * d, a.g * d, a.b * d, a.a * d); }
-		public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
-		public static bool operator ==(Color a, Color b) { return a.Equals(b); }
-		public static bool operator !=(Color a, Color b) { return !a.Equals(b); }
 
 		public override bool Equals(object other) { return other is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a); }
 		public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
@@ -220,23 +171,10 @@ namespace UnityEngine
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
 		public Vector3 min { get { return m_Center - m_Extents; } }
 		public Vector3 max { get { return m_Center + m_Extents; } }
 
-		public bool Contains(Vector3 point)
-		{
-			Vector3 lo = min, hi = max;
-			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
-
 		public Vector3 ClosestPoint(Vector3 point) { return Vector3.Max(min, Vector3.Min(max, point)); }
-
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.min);
-			Encapsulate(bounds.max);
-		}
 
 		public void Encapsulate(Vector3 point)
 		{
@@ -246,27 +184,12 @@ namespace UnityEngine
 		}
 	}
 
-	[Serializable]
-	public struct Rect
-	{
-		public float x;
-		public float y;
-		public float width;
-		public float height;
-
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-
-		public bool Contains(Vector2 point) { return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height; }
-	}
-
 	public struct Ray
 	{
 		public Vector3 origin;
 		public Vector3 direction;
 
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-
-		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
 	}
 
 	public static class Mathf
@@ -274,45 +197,31 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
-		public const float Epsilon = float.Epsilon;
 
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
-		public static float Atan(float f) { return (float)Math.Atan(f); }
-		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
-		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float InverseLerp(float a, float b, float value) { return a != b ? Clamp01((value - a) / (b - a)) : 0f; }
 		public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
 		public static float DeltaAngle(float current, float target)
 		{
 			float delta = Repeat(target - current, 360f);
 			if (delta > 180f) delta -= 360f;
 			return delta;
-		}
-		public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.1E-44f); }
-		public static float MoveTowards(float current, float target, float maxDelta)
-		{
-			return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
 		}
 	}
 
@@ -322,10 +231,6 @@ namespace UnityEngine
 
 		/// A whole number from min (inclusive) to max (exclusive), as Unity's int overload.
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
-		/// A number from min to max, both inclusive.
-		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
-		public static float value { get { return (float)random.NextDouble(); } }
-		public static void InitState(int seed) { random = new System.Random(seed); }
 	}
 
 	/// A 4x4 matrix for the transform hierarchy (row-major, column vectors, as Unity's).
@@ -345,8 +250,6 @@ namespace UnityEngine
 			r.m[0] = r.m[5] = r.m[10] = r.m[15] = 1f;
 			return r;
 		}
-
-		public static Matrix4x4 identity { get { return Identity(); } }
 
 		public static Matrix4x4 TRS(Vector3 position, Quaternion rotation, Vector3 scale)
 		{

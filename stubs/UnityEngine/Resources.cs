@@ -52,11 +52,7 @@ namespace UnityEngine
 			return new ResourceRequest { asset = Load<T>(path), isDone = true };
 		}
 
-		public static ResourceRequest LoadAsync(string path) { return LoadAsync<Object>(path); }
-
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
-
-		public static void UnloadAsset(Object asset) { }
 
 		private static Object LoadAsset(string path)
 		{

@@ -14,7 +14,7 @@ namespace UnityEngine
 		private const int MaxDepth = 7;
 		private static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 		private static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
-		private static readonly HashSet<Type> engineValues = new HashSet<Type> { typeof(Vector2), typeof(Vector3), typeof(Vector4), typeof(Quaternion), typeof(Color), typeof(Rect), typeof(Bounds), typeof(LayerMask) };
+		private static readonly HashSet<Type> engineValues = new HashSet<Type> { typeof(Vector2), typeof(Vector3), typeof(Quaternion), typeof(Color), typeof(Bounds) };
 		private static readonly HashSet<Type> engineBases = new HashSet<Type> { typeof(object), typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(ScriptableObject) };
 
 		#region Rules
@@ -266,7 +266,7 @@ namespace UnityEngine
 			}
 			if (token["$blank"] != null)
 			{
-				Type blankType = type.IsAbstract || type == typeof(Object) ? typeof(Texture2D) : type;
+				Type blankType = type.IsAbstract || type == typeof(Object) ? typeof(Texture) : type;
 				Object blank = (Object)Create(blankType);
 				blank.name = (string)token["$blank"];
 				return blank;

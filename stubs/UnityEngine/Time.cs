@@ -8,33 +8,21 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get { return deltaTime; } }
-		public static float unscaledTime { get { return time; } }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time; } }
-		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get; private set; }
 
-		internal static void Advance(float delta, int frame)
+		internal static void Advance(float delta)
 		{
 			deltaTime = delta;
 			time += delta;
 			realtimeSinceStartup += delta;
-			frameCount = frame;
 		}
 
-		internal static void Reset() { time = 0f; deltaTime = 0f; realtimeSinceStartup = 0f; frameCount = 0; }
+		internal static void Reset() { time = 0f; deltaTime = 0f; realtimeSinceStartup = 0f; }
 	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
 		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	/// The pointer as a phone gives it: one finger (fingerId 0) that is also mouse button 0.
@@ -43,7 +31,6 @@ namespace UnityEngine
 		private static Vector2 postedPosition;
 		private static bool postedPressed;
 		private static float postedScroll;
-		private static Vector2 lastPosition;
 		private static bool pressed;
 		private static bool down;
 		private static bool up;
@@ -61,7 +48,6 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
-			lastPosition = mousePosition;
 			down = postedPressed && !pressed;
 			up = !postedPressed && pressed;
 			pressed = postedPressed;
@@ -74,7 +60,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			postedPosition = lastPosition = Vector2.zero;
+			postedPosition = Vector2.zero;
 			mousePosition = Vector3.zero;
 			postedPressed = pressed = down = up = false;
 			postedScroll = scroll = 0f;
@@ -84,8 +70,6 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button == 0 && pressed; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static bool touchSupported { get { return true; } }
-		public static bool anyKey { get { return pressed; } }
 
 		public static float GetAxis(string axisName) { return axisName == "Mouse ScrollWheel" ? scroll : 0f; }
 
@@ -94,14 +78,9 @@ namespace UnityEngine
 		public static Touch GetTouch(int index)
 		{
 			if (index >= touchCount) throw new ArgumentException("Index out of bounds.");
-			Vector2 position = mousePosition;
 			return new Touch
 			{
-				fingerId = 0,
-				position = position,
-				deltaPosition = position - lastPosition,
-				phase = down ? TouchPhase.Began : up ? TouchPhase.Ended : position == lastPosition ? TouchPhase.Stationary : TouchPhase.Moved,
-				tapCount = 1
+				fingerId = 0
 			};
 		}
 
@@ -112,17 +91,11 @@ namespace UnityEngine
 	{
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
-		public static float dpi { get { return 160f; } }
 	}
-
-	public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, IPhonePlayer, Android, WindowsEditor, OSXEditor, LinuxEditor }
 
 	public static class Application
 	{
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static string version { get { return "1.0"; } }
 
 		/// The save folder: the setting PERSISTENT_DATA_PATH (an environment variable), made if missing.
 		public static string persistentDataPath
@@ -138,25 +111,16 @@ namespace UnityEngine
 
 		/// Prints the address: the stand-in has no browser.
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
-
-		public static void Quit() { }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
-		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
-		public static void LogError(object message) { Console.WriteLine("Error: " + message); EngineLoop.Errors.Add(message == null ? "null" : message.ToString()); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
+		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogException(Exception exception)
 		{
 			Console.WriteLine("Exception: " + exception);
-			EngineLoop.Errors.Add(exception.ToString());
 		}
 	}
 }

@@ -62,32 +62,13 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		private static Vector3 Wrap(Vector3 v)
 		{
 			return new Vector3(Mathf.Repeat(v.x, 360f), Mathf.Repeat(v.y, 360f), Mathf.Repeat(v.z, 360f));
 		}
 
-		public Vector3 TransformPoint(Vector3 point) { return localToWorldMatrix.MultiplyPoint(point); }
 		public Vector3 InverseTransformPoint(Vector3 point) { return worldToLocalMatrix.MultiplyPoint(point); }
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
-
-		public void Translate(Vector3 translation) { localPositionValue += translation; }
-		public void Rotate(Vector3 eulers) { localRotation = localRotationValue * Quaternion.Euler(eulers); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void LookAt(Vector3 worldPosition)
-		{
-			Vector3 direction = (worldPosition - position).normalized;
-			float yaw = Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg;
-			float pitch = -Mathf.Atan2(direction.y, Mathf.Sqrt(direction.x * direction.x + direction.z * direction.z)) * Mathf.Rad2Deg;
-			rotation = Quaternion.Euler(pitch, yaw, 0f);
-		}
-		public void LookAt(Transform target) { LookAt(target.position); }
-
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
@@ -113,15 +94,6 @@ namespace UnityEngine
 		private static float Divide(float a, float b) { return Mathf.Abs(b) < 1E-06f ? a : a / b; }
 
 		public Transform GetChild(int index) { return children[index]; }
-		public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
-		public void SetSiblingIndex(int index)
-		{
-			if (parentTransform == null) return;
-			parentTransform.children.Remove(this);
-			parentTransform.children.Insert(Mathf.Clamp(index, 0, parentTransform.children.Count), this);
-		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 		public bool IsChildOf(Transform other) { for (Transform t = this; t != null; t = t.parentTransform) if (t == other) return true; return false; }
 
 		/// Finds a child by name or by a slash path of names, inactive children included.
