@@ -114,6 +114,19 @@ public static class Program
 	}
 
 	/// <summary>
+	/// Where a tap reaches a UI object with a collider, as " at x y" on the screen of its UI camera.
+	/// </summary>
+	private static string TapPoint(GameObject uiObject)
+	{
+		Transform holder = uiObject.transform;
+		while (holder != null && holder.GetComponent<Camera>() == null) holder = holder.parent;
+		if (uiObject.GetComponent<Collider>() == null || holder == null) return "";
+		Camera camera = holder.GetComponent<Camera>();
+		Vector3 point = camera.WorldToScreenPoint(uiObject.transform.position);
+		return string.Format(CultureInfo.InvariantCulture, " at {0:0} {1:0}", point.x, point.y);
+	}
+
+	/// <summary>
 	/// What is on screen: the game state, the active UI objects with their active labels and buttons, the sounds playing.
 	/// </summary>
 	public static string Show()
@@ -128,7 +141,7 @@ public static class Program
 				string relative = PathOf(child).Substring(PathOf(uiObject.gameObject).Length + 1);
 				UILabel label = child.GetComponent<UILabel>();
 				if (label != null && label.enabled) text.AppendFormat("  {0}: \"{1}\"\n", relative, label.text.Replace("\n", "\\n"));
-				else if (child.GetComponent<UIEventTrigger>() != null || child.GetComponent<UIToggle>() != null) text.AppendFormat("  [{0}]\n", relative);
+				else if (child.GetComponent<UIEventTrigger>() != null || child.GetComponent<UIToggle>() != null) text.AppendFormat("  [{0}]{1}\n", relative, TapPoint(child));
 			}
 		}
 		string[] sounds = EngineLoop.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying && !a.mute && a.volume > 0f).Select(a => a.clip.name).ToArray();

@@ -126,7 +126,7 @@ public class WorldMapRegion : RENVEVIAClass
 	/// Returns true if region is at unlock state and has required currency balance.
 	/// </summary>
 	/// <value>True if purchasable.</value>
-	public bool IsPurchasable { get { return IsUnlockable && PlayerManager.Instance.Currencies.IsTransactionHandlable(PlayerCurrency.CurrencyTypes.Gems, purchasePrice); } }
+	public bool IsPurchasable { get { return IsUnlockable && PlayerManager.Instance.Currencies.IsTransactionHandlable(PlayerCurrency.CurrencyTypes.Gems, purchasePrice, false); } }
 	
 	public double PurchasePrice { get { return purchasePrice; } }
 	

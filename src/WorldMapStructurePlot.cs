@@ -260,7 +260,7 @@ public class WorldMapStructurePlot : RENVEVIAClass
 	/// <value><c>true</c> if is purchasable; otherwise, <c>false</c>.</value>
 	public bool IsPurchasable
 	{
-		get { return PlayerManager.Instance.Currencies.IsTransactionHandlable(PlayerCurrency.CurrencyTypes.Gems, purchasePrice); }
+		get { return PlayerManager.Instance.Currencies.IsTransactionHandlable(PlayerCurrency.CurrencyTypes.Gems, purchasePrice, false); }
 	}
 
 	/// <summary>

@@ -1,8 +1,9 @@
 // Stand-in for NGUI's UICamera, written from the game's callers: tells whether the pointer is over the UI,
-// and delivers NGUI's press, release and click to a UI object given by its hierarchy path (the host's
-// click/press/release commands and the tests use this dispatch).
+// sends a tap on the screen to the UI collider under it, and delivers NGUI's press, release and click to a
+// UI object given by its hierarchy path (the host's click/press/release commands and the tests use this dispatch).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -15,9 +16,57 @@ public class UICamera : MonoBehaviour
 	/// Gets whether the pointer is on a UI object: true from a dispatched press until its release.
 	/// </summary>
 	public static bool isOverUI { get; private set; }
+
+	private static GameObject pressedObject;
+
+	private static float handledTime = -1f;
 	#endregion
 
 	#region Methods
+	/// <summary>
+	/// NGUI's touch: once a frame, a press of the pointer goes to the nearest UI collider under it on the layers
+	/// of the UI cameras (the highest depth first); its release follows, and the click when it ends on the same object.
+	/// </summary>
+	private void Update()
+	{
+		if (UICamera.handledTime == Time.time)
+		{
+			return;
+		}
+		UICamera.handledTime = Time.time;
+		if (Input.GetMouseButtonDown(0))
+		{
+			UICamera.pressedObject = UICamera.Raycast(Input.mousePosition);
+			if (UICamera.pressedObject != null)
+			{
+				UICamera.Press(UICamera.pressedObject);
+			}
+		}
+		else if (Input.GetMouseButtonUp(0) && UICamera.pressedObject != null)
+		{
+			GameObject target = UICamera.pressedObject;
+			UICamera.pressedObject = null;
+			UICamera.Release(target);
+			if (UICamera.Raycast(Input.mousePosition) == target)
+			{
+				target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
+
+	private static GameObject Raycast(Vector3 screenPosition)
+	{
+		foreach (Camera camera in UnityEngine.Object.FindObjectsOfType<UICamera>().Where(c => c.isActiveAndEnabled).Select(c => c.GetComponent<Camera>()).OrderByDescending(c => c.depth))
+		{
+			RaycastHit hit;
+			if (Physics.Raycast(camera.ScreenPointToRay(screenPosition), out hit, float.PositiveInfinity, camera.cullingMask))
+			{
+				return hit.collider.gameObject;
+			}
+		}
+		return null;
+	}
+
 	/// <summary>
 	/// Clicks the UI object at the path: press, release, then NGUI's OnClick (its UIEventTrigger's onClick
 	/// and tutorial action, a UIToggle on it flips, every OnClick method on it runs).
