@@ -153,9 +153,9 @@ namespace UnityEngine
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
-			foreach (GameObject gameObject in EngineLoop.SceneObjects())
+			foreach (GameObject gameObject in EngineLoop.ActiveObjects())
 			{
-				if (!gameObject.activeInHierarchy || (layerMask & (1 << gameObject.layer)) == 0) continue;
+				if ((layerMask & (1 << gameObject.layer)) == 0) continue;
 				foreach (Collider collider in gameObject.components.OfType<Collider>())
 				{
 					if (!collider.enabled) continue;

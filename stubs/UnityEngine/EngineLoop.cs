@@ -96,7 +96,23 @@ namespace UnityEngine
 
 		private static List<MonoBehaviour> LiveBehaviours()
 		{
-			return SceneObjects().Where(g => g.Live).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+			return ActiveObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+		}
+
+		/// Every active object of the scene, depth first.
+		internal static List<GameObject> ActiveObjects()
+		{
+			List<GameObject> active = new List<GameObject>();
+			foreach (GameObject root in roots.ToArray())
+				if (!root.destroyed && !root.isAsset) AddActive(root, active);
+			return active;
+		}
+
+		private static void AddActive(GameObject gameObject, List<GameObject> active)
+		{
+			if (!gameObject.activeSelf) return;
+			active.Add(gameObject);
+			foreach (Transform child in gameObject.transform.children) AddActive(child.gameObject, active);
 		}
 
 		internal static void DestroyAtEndOfFrame(Object obj) { if (!pendingDestroy.Contains(obj)) pendingDestroy.Add(obj); }
