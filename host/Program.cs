@@ -67,7 +67,7 @@ public static class Program
 		case "tap": Tap(new Vector2(Number(words[1]), Number(words[2]))); break;
 		case "tapobject": Tap(ScreenPoint(words[1])); break;
 		case "drag": Drag(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4]))); break;
-		case "pinch": EasyTouch.Pinch(Number(words[1])); EngineLoop.Step(); break;
+		case "pinch": Pinch(Number(words[1])); break;
 		case "scroll": Input.PostScroll(Number(words[1])); EngineLoop.Step(); break;
 		case "wait": EngineLoop.Run(Number(words[1])); break;
 		case "show": Console.Write(Show()); break;
@@ -82,6 +82,20 @@ public static class Program
 		Input.PostPointer(position, true);
 		EngineLoop.Step();
 		Input.PostPointer(position, false);
+		EngineLoop.Step();
+	}
+
+	/// <summary>
+	/// Two fingers on the centre of the screen: the first presses, both pinch by the amount, then they leave.
+	/// </summary>
+	private static void Pinch(float amount)
+	{
+		Vector2 centre = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+		Input.PostPointer(centre, true);
+		EngineLoop.Step();
+		EasyTouch.Pinch(amount);
+		EngineLoop.Step();
+		Input.PostPointer(centre, false);
 		EngineLoop.Step();
 	}
 
@@ -127,12 +141,14 @@ public static class Program
 	}
 
 	/// <summary>
-	/// What is on screen: the game state, the active UI objects with their active labels and buttons, the sounds playing.
+	/// What is on screen: the game state, the main camera, the active UI objects with their active labels and buttons, the sounds playing.
 	/// </summary>
 	public static string Show()
 	{
 		System.Text.StringBuilder text = new System.Text.StringBuilder();
 		if (GameManager.HasInstance) text.AppendFormat("Game state: {0}\n", GameManager.Instance.CurrentGameState);
+		Camera main = Camera.main;
+		if (main != null) text.AppendFormat(CultureInfo.InvariantCulture, "Camera {0} at {1:0.##} {2:0.##} {3:0.##}, pitch {4:0.#}, field of view {5:0.#}\n", main.name, main.transform.position.x, main.transform.position.y, main.transform.position.z, main.transform.eulerAngles.x, main.fieldOfView);
 		foreach (UIObject uiObject in EngineLoop.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<UIObject>()).Where(u => u != null && u.ObjectType != UIObject.ObjectTypes.UIObject))
 		{
 			text.AppendFormat("{0} ({1})\n", uiObject.name, uiObject.ObjectType);
