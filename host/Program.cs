@@ -141,7 +141,7 @@ public static class Program
 	}
 
 	/// <summary>
-	/// What is on screen: the game state, the main camera, the active UI objects with their active labels and buttons, the sounds playing.
+	/// What is on screen: the game state, the main camera, the items of the interior, the active UI objects with their active labels and buttons, the sounds playing.
 	/// </summary>
 	public static string Show()
 	{
@@ -160,6 +160,14 @@ public static class Program
 				else if (child.GetComponent<UIEventTrigger>() != null || child.GetComponent<UIToggle>() != null) text.AppendFormat("  [{0}]{1}\n", relative, TapPoint(child));
 			}
 		}
+		if (GameManager.HasInstance && GameManager.Instance.CurrentGameState == GameManager.GameStates.InteriorView && WorldMapManager.Instance.ActiveInterior != null)
+			foreach (InteriorTile tile in WorldMapManager.Instance.ActiveInterior.Tiles)
+				foreach (InteriorTile.Layers layer in Enum.GetValues(typeof(InteriorTile.Layers)))
+				{
+					ItemObject item = tile.GetItemObject(layer);
+					Vector3 point = item == null ? Vector3.zero : Camera.main.WorldToScreenPoint(item.transform.position);
+					if (item != null) text.AppendFormat(CultureInfo.InvariantCulture, "Item {0} on tile {1} {2}, {3}, facing {4} at {5:0} {6:0}\n", item.ItemObjectSettings.Id, tile.Row, tile.Column, layer, item.Direction, point.x, point.y);
+				}
 		string[] sounds = EngineLoop.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying && !a.mute && a.volume > 0f).Select(a => a.clip.name).ToArray();
 		text.AppendFormat("Sounds playing: {0}\n", sounds.Length > 0 ? string.Join(", ", sounds) : "none");
 		return text.ToString();

@@ -24,8 +24,8 @@ public class UICamera : MonoBehaviour
 
 	#region Methods
 	/// <summary>
-	/// NGUI's touch: once a frame, a press of the pointer goes to the nearest UI collider under it on the layers
-	/// of the UI cameras (the highest depth first); its release follows, and the click when it ends on the same object.
+	/// NGUI's touch: once a frame, a press of the pointer goes to the UI collider under it on the layers of the
+	/// UI cameras (the highest camera depth first, then the highest widget depth, then the nearest); its release follows, and the click when it ends on the same object.
 	/// </summary>
 	private void Update()
 	{
@@ -58,13 +58,23 @@ public class UICamera : MonoBehaviour
 	{
 		foreach (Camera camera in UnityEngine.Object.FindObjectsOfType<UICamera>().Where(c => c.isActiveAndEnabled).Select(c => c.GetComponent<Camera>()).OrderByDescending(c => c.depth))
 		{
-			RaycastHit hit;
-			if (Physics.Raycast(camera.ScreenPointToRay(screenPosition), out hit, float.PositiveInfinity, camera.cullingMask))
+			RaycastHit[] hits = Physics.RaycastAll(camera.ScreenPointToRay(screenPosition), float.PositiveInfinity, camera.cullingMask);
+			if (hits.Length > 0)
 			{
-				return hit.collider.gameObject;
+				return hits.OrderByDescending(h => UICamera.RaycastDepth(h.collider.gameObject)).First().collider.gameObject;
 			}
 		}
 		return null;
+	}
+
+	/// <summary>
+	/// NGUI's order of overlapping colliders: the depth of the widget on the object, else the lowest depth of the widgets in it.
+	/// </summary>
+	private static int RaycastDepth(GameObject gameObject)
+	{
+		UIWidget widget = gameObject.GetComponent<UIWidget>();
+		UIWidget[] widgets = gameObject.GetComponentsInChildren<UIWidget>();
+		return widget != null ? widget.depth : widgets.Length > 0 ? widgets.Min(w => w.depth) : 0;
 	}
 
 	/// <summary>
