@@ -1,0 +1,38 @@
+using Xunit;
+
+/// <summary>
+/// J11-J14: a bought house's interior and the items in it, as a player reaches them from the start.
+/// </summary>
+public class InteriorTests {
+
+	#region Fields
+	private const string VisitBeachHouse = "click ConfirmButton\nwait 0.5\ntap 320 336\nwait 0.5\ntap 640 160\nwait 1\ntapobject START/PLOT_1\nwait 1\ntap 860 190\nwait 3\ntap 770 230\nwait 0.5";
+	#endregion
+
+	#region Methods
+	[Fact]
+	public void J11VisitBuildsTheInteriorAndTheWorldMapTabLeavesIt() {
+		string shown = Host.Run(Host.NewSaveFolder(), VisitBeachHouse, "show", "tap 85 253", "wait 2", "show");
+		string[] views = shown.Split("> show");
+		Assert.Contains("Game state: InteriorView\nCamera InteriorCamera", views[1]);
+		Assert.Contains("Item CHAIR_WOODEN on tile 3 0, TileObject, facing Down", views[1]);
+		Assert.Contains("Item PLANT_FERN on tile 0 3, TileObject, facing Down", views[1]);
+		Assert.Contains("Game state: WorldMapView\nCamera WorldMapCamera", views[2]);
+		Assert.DoesNotContain("Item CHAIR_WOODEN", views[2]);
+	}
+
+	[Fact]
+	public void J12InventoryShowsCategoriesThemesPagesAndFiltersByColour() {
+		string shown = Host.Run(Host.NewSaveFolder(), VisitBeachHouse, "tap 85 551", "wait 1", "show", "tap 1056 336", "wait 1", "tap 384 560", "wait 1", "show", "tap 1150 140", "wait 1", "show",
+			"tap 340 680", "wait 1", "tap 1056 560", "wait 1", "tap 1100 680", "wait 1", "tap 740 570", "wait 1", "show");
+		string[] views = shown.Split("> show");
+		Assert.Contains("CategoriesView/Grid/ItemCategoryBadge_03/TitleLabel: \"Chairs\"", views[1]);
+		Assert.Contains("ThemeObjectsView/Grid/ItemObjectBadge_00/TitleBar/TitleLabel: \"Wooden Chair\"", views[2]);
+		Assert.Contains("ThemeObjectsView/Grid/ItemObjectBadge_03/TitleBar/TitleLabel: \"Fern\"", views[2]);
+		Assert.Contains("ThemeObjectsView/Grid/ItemObjectBadge_00/TitleBar/TitleLabel: \"Plank Floor\"", views[3]);
+		Assert.Contains("[Sidebar/SidebarTabs/002_InventoryTab/InventoryContent/PreviousPageButton]", views[3]);
+		Assert.Contains("CategoryObjectsView/Grid/ItemObjectBadge_00/TitleBar/TitleLabel: \"Deck Chair\"", views[4]);
+		Assert.DoesNotContain("Wooden Chair", views[4]);
+	}
+	#endregion
+}
