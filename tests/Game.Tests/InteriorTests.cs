@@ -34,5 +34,22 @@ public class InteriorTests {
 		Assert.Contains("CategoryObjectsView/Grid/ItemObjectBadge_00/TitleBar/TitleLabel: \"Deck Chair\"", views[4]);
 		Assert.DoesNotContain("Wooden Chair", views[4]);
 	}
+
+	[Fact]
+	public void J13ItemPopupBuysSellsStepsAndPlaces() {
+		string shown = Host.Run(Host.NewSaveFolder(), VisitBeachHouse, "tap 466 449", "wait 1", "tap 341 449", "wait 1", "tap 582 449", "wait 1", "tap 463 449", "wait 1",
+			"tap 85 551", "wait 1", "tap 1056 336", "wait 1", "tap 384 560", "wait 1", "tap 384 560", "wait 1", "show", "tap 600 40", "wait 1", "show", "tap 920 40", "wait 1", "show",
+			"tap 630 460", "wait 1", "show", "tap 280 40", "wait 1", "show");
+		string[] views = shown.Split("> show");
+		Assert.Contains("ItemPopup/TitleBar/TitleLabel: \"Wooden Chair\"", views[1]);
+		Assert.Contains("ItemPopup/InformationArea/Content/CategoryLabel: \"Chairs\"", views[1]);
+		Assert.Contains("GemsLabel: \"190\"", views[2]);
+		Assert.Contains("ItemPopup/PreviewArea/AmountLabel: \"2\"", views[2]);
+		Assert.Contains("GemsLabel: \"195\"", views[3]);
+		Assert.Contains("ItemPopup/PreviewArea/AmountLabel: \"\"", views[3]);
+		Assert.Contains("ItemPopup/TitleBar/TitleLabel: \"Wooden Table\"", views[4]);
+		Assert.DoesNotContain("ItemPopupMessage", views[5]);
+		Assert.Contains("Item TABLE_WOODEN on tile 2 1, TileObject, facing Up", views[5]);
+	}
 	#endregion
 }
