@@ -101,7 +101,7 @@ public static class Program
 
 	private static void Drag(Vector2 from, Vector2 to)
 	{
-		const int steps = 10;
+		const int steps = 20;
 		for (int i = 0; i <= steps; i++)
 		{
 			Input.PostPointer(from + (to - from) * ((float)i / steps), true);

@@ -46,5 +46,7 @@ public class InteriorTileLayerSelectObject : UIObject
 
 	public void ViewObject()
 	{
+		ItemObject itemObject = this.interiorView.ActiveInteriorTile.GetItemObject(this.interiorView.ActiveInteriorTileLayer);
+		RENVEVIAManagerInstance<UIManager>.Instance.HandleAction<ItemPopupMessage>(p => p.UpdateAppearance(itemObject, ItemPopupMessage.ButtonTypes.RemoveButton | ItemPopupMessage.ButtonTypes.StoreButton));
 	}
 }

@@ -51,5 +51,25 @@ public class InteriorTests {
 		Assert.DoesNotContain("ItemPopupMessage", views[5]);
 		Assert.Contains("Item TABLE_WOODEN on tile 2 1, TileObject, facing Up", views[5]);
 	}
+
+	[Fact]
+	public void J14ItemsAreMovedRotatedLayeredStoredDraggedInRemovedAndTheLayoutKept() {
+		string save = Host.NewSaveFolder();
+		string shown = Host.Run(save, VisitBeachHouse, "tap 466 449", "wait 1", "tap 573 449", "wait 1", "tap 700 215", "wait 1", "tap 582 449", "wait 1", "tap 1060 320", "wait 1", "show",
+			"tap 1060 200", "wait 1", "tap 760 40", "wait 1", "show", "tap 85 551", "wait 1", "tap 608 560", "wait 1", "drag 832 560 582 449", "wait 1", "show",
+			"tap 700 215", "wait 1", "tap 582 449", "wait 1", "drag 579 339 720 250", "wait 1", "tap 700 215", "wait 1", "tap 845 79", "wait 1", "tap 722 79", "wait 1", "show");
+		string[] views = shown.Split("> show");
+		Assert.Contains("Item CHAIR_WOODEN on tile 3 0, TileObject, facing Left", views[1]);
+		Assert.Contains("LayerSelect/ItemObject/ItemObjectBadge/Title/TitleLabel: \"Christmas Candle\"", views[1]);
+		Assert.DoesNotContain("Item LAMP_CANDLE", views[2]);
+		Assert.Contains("Item LAMP_CANDLE on tile 3 1, PlacableTileObject", views[3]);
+		Assert.Contains("Item TABLE_WOODEN on tile 2 2, TileObject", views[4]);
+		Assert.Contains("Item LAMP_CANDLE on tile 3 1, TileObject", views[4]);
+		Assert.DoesNotContain("Item PLANT_FERN", views[4]);
+		string restarted = Host.Run(save, "tapobject START/PLOT_1", "wait 1", "tap 860 190", "wait 3", "show");
+		Assert.Contains("Item CHAIR_WOODEN on tile 3 0, TileObject, facing Left", restarted);
+		Assert.Contains("Item TABLE_WOODEN on tile 2 2, TileObject", restarted);
+		Assert.DoesNotContain("Item PLANT_FERN", restarted);
+	}
 	#endregion
 }

@@ -63,10 +63,11 @@ public class WorldMapTests {
 		string shown = Host.Run(save, "wait 1", "show", "tap 490 190", "wait 1", "show");
 		string[] views = shown.Split("> show");
 		Assert.Contains("TitleLabel: \"Welcome back!\"", views[1]);
-		Assert.Contains("GemsAmount/AmountLabel: \"900\"", views[1]);
-		Assert.Contains("GemsLabel: \"1.1K\"", views[1]);
-		Assert.Contains("GemsLabel: \"2K\"", views[2]);
-		Assert.Contains("Doubled: 900 extra gems!", views[2]);
+		Assert.Contains("GemsAmount/AmountLabel: \"1.7K\"", views[1]);
+		Assert.Contains("GemsLabel: \"1.9K\"", views[1]);
+		Assert.Contains("GameAnalytics: resource Source:Gems:1764:earnedGemsFromRating:BEACH_HOUSE", shown);
+		Assert.Contains("GameAnalytics: resource Source:Gems:1764:earnedGemsFromRating:startOfGame", shown);
+		Assert.Contains("GemsLabel: \"3.7K\"", views[2]);
 	}
 
 	[Fact]
@@ -74,7 +75,7 @@ public class WorldMapTests {
 		string shown = Host.Run(Host.NewSaveFolder(), Start, BuyBeachHouse, "tap 80 80", "wait 0.5", "show", "tap 80 80", "wait 0.5", "show");
 		string[] views = shown.Split("> show");
 		Assert.Contains("RatingsView/RatingsViewLabel: \"Ratings\"", views[1]);
-		Assert.Equal(2, Regex.Matches(views[1], "RatingStatistics/AmountLabel: \"300\"").Count);
+		Assert.Equal(2, Regex.Matches(views[1], "RatingStatistics/AmountLabel: \"588\"").Count);
 		Assert.DoesNotContain("CollectCurrencyFloaterObject", views[1]);
 		Assert.DoesNotContain("RatingsFloaterObject", views[2]);
 		Assert.Contains("CollectCurrencyFloaterObject", views[2]);
