@@ -141,7 +141,7 @@ public static class Program
 	}
 
 	/// <summary>
-	/// What is on screen: the game state, the main camera, the items of the interior, the active UI objects with their active labels and buttons, the sounds playing.
+	/// What is on screen: the game state, the main camera, the room's floor and walls and the items of the interior, the active UI objects with their active labels and buttons, the sounds playing.
 	/// </summary>
 	public static string Show()
 	{
@@ -159,6 +159,11 @@ public static class Program
 				if (label != null && label.enabled) text.AppendFormat("  {0}: \"{1}\"\n", relative, label.text.Replace("\n", "\\n"));
 				else if (child.GetComponent<UIEventTrigger>() != null || child.GetComponent<UIToggle>() != null) text.AppendFormat("  [{0}]{1}\n", relative, TapPoint(child));
 			}
+		}
+		if (GameManager.HasInstance && GameManager.Instance.CurrentGameState == GameManager.GameStates.InteriorView && WorldMapManager.Instance.ActiveInterior != null)
+		{
+			InteriorTemplateLevel level = WorldMapManager.Instance.ActiveInterior.LevelTemplate;
+			text.AppendFormat("Room floor {0}, walls {1}\n", string.Join(" ", level.TerrainMaterialObjects.Select(m => m.CurrentMaterial.name)), string.Join(" ", level.WallMaterialObjects.Select(m => m.CurrentMaterial.name)));
 		}
 		if (GameManager.HasInstance && GameManager.Instance.CurrentGameState == GameManager.GameStates.InteriorView && WorldMapManager.Instance.ActiveInterior != null)
 			foreach (InteriorTile tile in WorldMapManager.Instance.ActiveInterior.Tiles)
