@@ -7,6 +7,8 @@ using Xunit;
 public class InteriorTests {
 
 	#region Fields
+	private const string CloseEarningsPopup = "click CollectRatingCurrencyPopup/PopupContent/CollectButton";
+
 	private const string VisitBeachHouse = "click ConfirmButton\nwait 0.5\ntap 320 336\nwait 0.5\ntap 640 160\nwait 1\ntapobject START/PLOT_1\nwait 1\ntap 860 190\nwait 3\ntap 770 230\nwait 0.5";
 	#endregion
 
@@ -67,7 +69,7 @@ public class InteriorTests {
 		Assert.Contains("Item TABLE_WOODEN on tile 2 2, TileObject", views[4]);
 		Assert.Contains("Item LAMP_CANDLE on tile 3 1, TileObject", views[4]);
 		Assert.DoesNotContain("Item PLANT_FERN", views[4]);
-		string restarted = Host.Run(save, "tapobject START/PLOT_1", "wait 1", "tap 860 190", "wait 3", "show");
+		string restarted = Host.Run(save, CloseEarningsPopup, "tapobject START/PLOT_1", "wait 1", "tap 860 190", "wait 3", "show");
 		Assert.Contains("Item CHAIR_WOODEN on tile 3 0, TileObject, facing Left", restarted);
 		Assert.Contains("Item TABLE_WOODEN on tile 2 2, TileObject", restarted);
 		Assert.DoesNotContain("Item PLANT_FERN", restarted);
@@ -79,7 +81,7 @@ public class InteriorTests {
 		Host.Run(save, "click ConfirmButton", "wait 0.5", "tap 320 336", "wait 0.5", "tap 640 160", "wait 1");
 		string playerData = Path.Combine(save, "PlayerData.json");
 		File.WriteAllText(playerData, File.ReadAllText(playerData).Replace("\"current_options\"", "\"ItemObjects\": {\"FLOOR_PLANKS\": {\"current_amount\": 1}, \"WALLPAPER_STRIPES\": {\"current_amount\": 1}}, \"current_options\""));
-		string shown = Host.Run(save, "tapobject START/PLOT_1", "wait 1", "tap 860 190", "wait 3", "tap 770 230", "wait 0.5", "show", "tap 85 551", "wait 1", "tap 384 560", "wait 1", "tap 384 560", "wait 1",
+		string shown = Host.Run(save, CloseEarningsPopup, "tapobject START/PLOT_1", "wait 1", "tap 860 190", "wait 3", "tap 770 230", "wait 0.5", "show", "tap 85 551", "wait 1", "tap 384 560", "wait 1", "tap 384 560", "wait 1",
 			"tap 280 40", "wait 2", "tap 575 449", "wait 2", "tap 85 551", "wait 1", "tap 340 680", "wait 1", "tap 608 336", "wait 1", "tap 384 560", "wait 1", "tap 280 40", "wait 2", "tap 575 449", "wait 2", "show");
 		string[] views = shown.Split("> show");
 		Assert.Contains("Room floor FloorDefaultBeach, walls WallDefaultBeach", views[1]);
