@@ -1,0 +1,49 @@
+using System.IO;
+using Xunit;
+
+/// <summary>
+/// J15-J20: the quests, ratings and rewards of a house, as a player reaches them from the start.
+/// </summary>
+public class ProgressionTests {
+
+	#region Fields
+	private const string VisitBeachHouse = "click CollectRatingCurrencyPopup/PopupContent/CollectButton\ntapobject START/PLOT_1\nwait 1\ntap 860 190\nwait 3\ntap 770 230\nwait 0.5";
+	#endregion
+
+	#region Methods
+	/// <summary>
+	/// A save with the Beach House bought and the items in the inventory, as booster packs give them.
+	/// </summary>
+	private static string SaveWithItems(string items) {
+		string save = Host.NewSaveFolder();
+		Host.Run(save, "click ConfirmButton", "wait 0.5", "tap 320 336", "wait 0.5", "tap 640 160", "wait 1");
+		string playerData = Path.Combine(save, "PlayerData.json");
+		File.WriteAllText(playerData, File.ReadAllText(playerData).Replace("\"current_options\"", "\"ItemObjects\": {" + items + "}, \"current_options\""));
+		return save;
+	}
+
+	[Fact]
+	public void J15PlacedItemsCompleteTheMainObjectivesAndTheRewardsAreClaimed() {
+		string shown = Host.Run(SaveWithItems("\"CHAIR_DECK\": {\"current_amount\": 2}"), VisitBeachHouse, "tap 85 551", "wait 1", "tap 1056 560", "wait 1", "tap 608 560", "wait 1", "tap 280 40", "wait 2",
+			"tap 700 215", "wait 1", "show", "tap 85 551", "wait 1", "tap 608 560", "wait 1", "tap 280 40", "wait 2", "tap 220 60", "wait 1", "tap 840 610", "wait 1", "show", "tap 370 210", "wait 1", "tap 640 210", "wait 1", "show");
+		string[] views = shown.Split("> show");
+		Assert.Contains("Item CHAIR_DECK on tile 2 1", views[1]);
+		Assert.Contains("MainQuestReward/ClaimableContent/ClaimButton", views[2]);
+		Assert.Contains("OptionalQuestReward/InactiveContent", views[2]);
+		Assert.Contains("GemsLabel: \"250\"", views[3]);
+		Assert.Contains("PearlsLabel: \"15\"", views[3]);
+	}
+
+	[Fact]
+	public void J16LikedAndDislikedItemsChangeTheRating() {
+		string shown = Host.Run(SaveWithItems("\"CHAIR_DECK\": {\"current_amount\": 1}, \"PLANT_PALM\": {\"current_amount\": 1}"), VisitBeachHouse, "show", "tap 85 551", "wait 1", "tap 1056 560", "wait 1",
+			"tap 608 560", "wait 1", "tap 280 40", "wait 2", "tap 700 215", "wait 1", "show", "wait 10", "tap 85 551", "wait 1", "tap 340 680", "wait 1", "tap 832 560", "wait 1", "tap 608 560", "wait 1", "tap 280 40", "wait 2", "show");
+		string[] views = shown.Split("> show");
+		Assert.Contains("RatingLabel: \"588\"", views[1]);
+		Assert.Contains("RatingLabel: \"850\"", views[2]);
+		Assert.Contains("MessageLabel: \"New like discovered: Blue items\"", views[2]);
+		Assert.Contains("RatingLabel: \"1K\"", views[3]);
+		Assert.Contains("MessageLabel: \"New dislike discovered: Tropical items\"", views[3]);
+	}
+	#endregion
+}
