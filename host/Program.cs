@@ -69,13 +69,27 @@ public static class Program
 		case "drag": Drag(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4]))); break;
 		case "pinch": Pinch(Number(words[1])); break;
 		case "scroll": Input.PostScroll(Number(words[1])); EngineLoop.Step(); break;
-		case "wait": EngineLoop.Run(Number(words[1])); break;
+		case "wait": Wait(Number(words[1])); break;
 		case "show": Console.Write(Show()); break;
 		default: throw new ArgumentException("unknown command " + words[0]);
 		}
 	}
 
 	private static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
+
+	/// <summary>
+	/// Runs the frames of that time, no faster than the clock on the wall: the game also reads the date and time.
+	/// </summary>
+	private static void Wait(float seconds)
+	{
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		for (int frame = 1; frame * EngineLoop.FrameTime < seconds + 1E-04f; frame++)
+		{
+			EngineLoop.Step();
+			int ahead = (int)(frame * EngineLoop.FrameTime * 1000f - clock.ElapsedMilliseconds);
+			if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+		}
+	}
 
 	private static void Tap(Vector2 position)
 	{

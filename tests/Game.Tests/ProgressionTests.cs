@@ -45,5 +45,18 @@ public class ProgressionTests {
 		Assert.Contains("RatingLabel: \"1K\"", views[3]);
 		Assert.Contains("MessageLabel: \"New dislike discovered: Tropical items\"", views[3]);
 	}
+
+	[Fact]
+	public void J17BoostCollectsWhileActiveAndItsCooldownIsKeptOverARestart() {
+		string save = Host.NewSaveFolder();
+		string shown = Host.Run(save, "click ConfirmButton", "wait 0.5", "tap 320 336", "wait 0.5", "tap 640 160", "wait 1", "tap 1200 80", "wait 1", "show", "tap 640 180", "wait 3", "tap 316 362", "wait 3", "tap 316 362", "wait 1", "show");
+		string[] views = shown.Split("> show");
+		Assert.Contains("RatingCurrencyBoostPopup (Popup)", views[1]);
+		Assert.Contains("RatingCurrencyBoostObject/IsActivated/TimeLabel: \"4:5", views[2]);
+		Assert.Contains("GameAnalytics: resource Source:Gems:1:earnedGemsDuringBoost:BEACH_HOUSE", shown);
+		string restarted = Host.Run(save, "show");
+		Assert.Contains("RatingCurrencyBoostObject/OnCooldown/TimeLabel: \"59:", restarted);
+		Assert.DoesNotContain("RatingCurrencyBoostObject/IsAvailable", restarted);
+	}
 	#endregion
 }
