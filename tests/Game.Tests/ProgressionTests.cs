@@ -58,5 +58,20 @@ public class ProgressionTests {
 		Assert.Contains("RatingCurrencyBoostObject/OnCooldown/TimeLabel: \"59:", restarted);
 		Assert.DoesNotContain("RatingCurrencyBoostObject/IsAvailable", restarted);
 	}
+
+	[Fact]
+	public void J18LevelSelectVisitsAnyLevelInTheAllLevelsModeAndCountsTheDayInTheDailyMode() {
+		string allLevels = Host.BuildWithProfile("\"worldMapMode\": \"WorldMapRegionsMode\",\n\t\t\"sidebarTabs\": \"", "\"worldMapMode\": \"AllLevelsMode\",\n\t\t\"sidebarTabs\": \"LevelSelectTab, ");
+		string shown = Host.RunIn(allLevels, Host.NewSaveFolder(), "click ConfirmButton", "wait 1", "tap 85 551", "wait 1", "tap 552 570", "wait 1", "show", "tap 1020 60", "wait 3", "show");
+		string[] views = shown.Split("> show");
+		Assert.Contains("LevelInfo/TitleBar/TitleLabel: \"Cottage\"", views[1]);
+		Assert.Contains("Game state: InteriorView", views[2]);
+		Assert.Contains("Item LAMP_DESK on tile 3 0, PlacableTileObject", views[2]);
+		string daily = Host.BuildWithProfile("\"worldMapMode\": \"WorldMapRegionsMode\",\n\t\t\"sidebarTabs\": \"", "\"worldMapMode\": \"DailyLevelsMode\",\n\t\t\"sidebarTabs\": \"LevelSelectTab, ");
+		string today = Host.RunIn(daily, Host.NewSaveFolder(), "click ConfirmButton", "wait 1", "tap 85 551", "wait 1", "show");
+		Assert.Contains("CalendarInfo/TitleLabel: \"" + System.DateTime.Now.DayOfWeek + "\"", today);
+		Assert.Contains("RewardInfo/TitleLabel: \"0/", today);
+		Assert.Contains("LevelSelectTabs/Table/003_LevelSelectTabButton", today);
+	}
 	#endregion
 }
