@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 /// <summary>
@@ -77,11 +76,7 @@ public class InteriorTests {
 
 	[Fact]
 	public void J14FloorAndWallpaperFromTheInventoryChangeTheRoom() {
-		string save = Host.NewSaveFolder();
-		Host.Run(save, "click ConfirmButton", "wait 0.5", "tap 320 336", "wait 0.5", "tap 640 160", "wait 1");
-		string playerData = Path.Combine(save, "PlayerData.json");
-		File.WriteAllText(playerData, File.ReadAllText(playerData).Replace("\"current_options\"", "\"ItemObjects\": {\"FLOOR_PLANKS\": {\"current_amount\": 1}, \"WALLPAPER_STRIPES\": {\"current_amount\": 1}}, \"current_options\""));
-		string shown = Host.Run(save, CloseEarningsPopup, "tapobject START/PLOT_1", "wait 1", "tap 860 190", "wait 3", "tap 770 230", "wait 0.5", "show", "tap 85 551", "wait 1", "tap 384 560", "wait 1", "tap 384 560", "wait 1",
+		string shown = Host.Run(ProgressionTests.SaveWithItems("\"FLOOR_PLANKS\": {\"current_amount\": 1}, \"WALLPAPER_STRIPES\": {\"current_amount\": 1}"), CloseEarningsPopup, "tapobject START/PLOT_1", "wait 1", "tap 860 190", "wait 3", "tap 770 230", "wait 0.5", "show", "tap 85 551", "wait 1", "tap 384 560", "wait 1", "tap 384 560", "wait 1",
 			"tap 280 40", "wait 2", "tap 575 449", "wait 2", "tap 85 551", "wait 1", "tap 340 680", "wait 1", "tap 608 336", "wait 1", "tap 384 560", "wait 1", "tap 280 40", "wait 2", "tap 575 449", "wait 2", "show");
 		string[] views = shown.Split("> show");
 		Assert.Contains("Room floor FloorDefaultBeach, walls WallDefaultBeach", views[1]);

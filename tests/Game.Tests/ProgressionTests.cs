@@ -14,7 +14,7 @@ public class ProgressionTests {
 	/// <summary>
 	/// A save with the Beach House bought and the items in the inventory, as booster packs give them.
 	/// </summary>
-	private static string SaveWithItems(string items) {
+	internal static string SaveWithItems(string items) {
 		string save = Host.NewSaveFolder();
 		Host.Run(save, "click ConfirmButton", "wait 0.5", "tap 320 336", "wait 0.5", "tap 640 160", "wait 1");
 		string playerData = Path.Combine(save, "PlayerData.json");
