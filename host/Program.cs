@@ -178,15 +178,15 @@ public static class Program
 		{
 			InteriorTemplateLevel level = WorldMapManager.Instance.ActiveInterior.LevelTemplate;
 			text.AppendFormat("Room floor {0}, walls {1}\n", string.Join(" ", level.TerrainMaterialObjects.Select(m => m.CurrentMaterial.name)), string.Join(" ", level.WallMaterialObjects.Select(m => m.CurrentMaterial.name)));
-		}
-		if (GameManager.HasInstance && GameManager.Instance.CurrentGameState == GameManager.GameStates.InteriorView && WorldMapManager.Instance.ActiveInterior != null)
 			foreach (InteriorTile tile in WorldMapManager.Instance.ActiveInterior.Tiles)
 				foreach (InteriorTile.Layers layer in Enum.GetValues(typeof(InteriorTile.Layers)))
 				{
 					ItemObject item = tile.GetItemObject(layer);
-					Vector3 point = item == null ? Vector3.zero : Camera.main.WorldToScreenPoint(item.transform.position);
-					if (item != null) text.AppendFormat(CultureInfo.InvariantCulture, "Item {0} on tile {1} {2}, {3}, facing {4} at {5:0} {6:0}\n", item.ItemObjectSettings.Id, tile.Row, tile.Column, layer, item.Direction, point.x, point.y);
+					if (item == null) continue;
+					Vector3 point = main.WorldToScreenPoint(item.transform.position);
+					text.AppendFormat(CultureInfo.InvariantCulture, "Item {0} on tile {1} {2}, {3}, facing {4} at {5:0} {6:0}\n", item.ItemObjectSettings.Id, tile.Row, tile.Column, layer, item.Direction, point.x, point.y);
 				}
+		}
 		string[] sounds = EngineLoop.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying && !a.mute && a.volume > 0f).Select(a => a.clip.name).ToArray();
 		text.AppendFormat("Sounds playing: {0}\n", sounds.Length > 0 ? string.Join(", ", sounds) : "none");
 		return text.ToString();
