@@ -155,7 +155,7 @@ public static class Program
 	}
 
 	/// <summary>
-	/// What is on screen: the game state, the main camera, the room's floor and walls and the items of the interior, the active UI objects with their active labels and buttons, the sounds playing.
+	/// What is on screen: the game state, the main camera, the room's floor and walls and the items of the interior, the active UI objects with their active labels, buttons and tutorial arrows, the sounds playing.
 	/// </summary>
 	public static string Show()
 	{
@@ -172,6 +172,7 @@ public static class Program
 				UILabel label = child.GetComponent<UILabel>();
 				if (label != null && label.enabled) text.AppendFormat("  {0}: \"{1}\"\n", relative, label.text.Replace("\n", "\\n"));
 				else if (child.GetComponent<UIEventTrigger>() != null || child.GetComponent<UIToggle>() != null) text.AppendFormat("  [{0}]{1}\n", relative, TapPoint(child));
+				else if (child.GetComponent<TutorialArrow>() != null || child.GetComponent<TutorialArrowFloater>() != null) text.AppendFormat("  {0}: tutorial arrow\n", relative);
 			}
 		}
 		if (GameManager.HasInstance && GameManager.Instance.CurrentGameState == GameManager.GameStates.InteriorView && WorldMapManager.Instance.ActiveInterior != null)

@@ -6,7 +6,7 @@ using Xunit;
 public class InteriorTests {
 
 	#region Fields
-	private const string CloseEarningsPopup = "click CollectRatingCurrencyPopup/PopupContent/CollectButton";
+	private const string CloseEarningsPopup = "click CollectRatingCurrencyPopup/PopupContent/CollectButton\nclick ConfirmButton";
 
 	private const string VisitBeachHouse = "click ConfirmButton\nwait 0.5\ntap 320 336\nwait 0.5\ntap 640 160\nwait 1\ntapobject START/PLOT_1\nwait 1\ntap 860 190\nwait 3\ntap 770 230\nwait 0.5";
 	#endregion

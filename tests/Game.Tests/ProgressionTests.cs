@@ -7,7 +7,7 @@ using Xunit;
 public class ProgressionTests {
 
 	#region Fields
-	private const string VisitBeachHouse = "click CollectRatingCurrencyPopup/PopupContent/CollectButton\ntapobject START/PLOT_1\nwait 1\ntap 860 190\nwait 3\ntap 770 230\nwait 0.5";
+	private const string VisitBeachHouse = "click CollectRatingCurrencyPopup/PopupContent/CollectButton\nclick ConfirmButton\ntapobject START/PLOT_1\nwait 1\ntap 860 190\nwait 3\ntap 770 230\nwait 0.5";
 	#endregion
 
 	#region Methods
@@ -72,6 +72,22 @@ public class ProgressionTests {
 		Assert.Contains("CalendarInfo/TitleLabel: \"" + System.DateTime.Now.DayOfWeek + "\"", today);
 		Assert.Contains("RewardInfo/TitleLabel: \"0/", today);
 		Assert.Contains("LevelSelectTabs/Table/003_LevelSelectTabButton", today);
+	}
+
+	[Fact]
+	public void J19TutorialArrowsLeadToTheFirstHouseThenTheTipsFollow() {
+		string save = Host.NewSaveFolder();
+		string shown = Host.Run(save, "show", "tap 320 336", "wait 0.5", "show", "tap 640 160", "wait 1", "show");
+		string[] views = shown.Split("> show");
+		Assert.Contains("TutorialArrowFloater: tutorial arrow", views[1]);
+		Assert.DoesNotContain("TextMessage", views[1]);
+		Assert.DoesNotContain("WorldMapFloaterModeButton", views[1]);
+		Assert.Contains("PopupContent/BuyButton/TutorialArrow: tutorial arrow", views[2]);
+		Assert.DoesNotContain("tutorial arrow", views[3]);
+		Assert.Contains("WorldMapFloaterModeButton", views[3]);
+		string restarted = Host.Run(save, "show");
+		Assert.DoesNotContain("tutorial arrow", restarted);
+		Assert.Contains("MessageLabel: \"This is your island.", restarted);
 	}
 	#endregion
 }

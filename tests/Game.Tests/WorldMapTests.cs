@@ -60,7 +60,7 @@ public class WorldMapTests {
 		Host.Run(save, Start, BuyBeachHouse);
 		string worldMapData = Path.Combine(save, "WorldMapData.json");
 		File.WriteAllText(worldMapData, Regex.Replace(File.ReadAllText(worldMapData), "\"last_update\": \"[^\"]*\"", "\"last_update\": \"" + DateTime.Now.AddHours(-5) + "\""));
-		string shown = Host.Run(save, "wait 1", "show", "tap 490 190", "wait 1", "show");
+		string shown = Host.Run(save, Start, "wait 1", "show", "tap 490 190", "wait 1", "show");
 		string[] views = shown.Split("> show");
 		Assert.Contains("TitleLabel: \"Welcome back!\"", views[1]);
 		Assert.Contains("GemsAmount/AmountLabel: \"1.7K\"", views[1]);
@@ -83,7 +83,7 @@ public class WorldMapTests {
 
 	[Fact]
 	public void J10CrossPromotionPopupOpensTheStoreAddress() {
-		string shown = Host.Run(Host.NewSaveFolder(), Start, "tap 1200 640", "wait 0.5", "show", "tap 640 180");
+		string shown = Host.Run(Host.NewSaveFolder(), Start, BuyBeachHouse, "tap 1200 640", "wait 0.5", "show", "tap 640 180");
 		Assert.Contains("CastawayParadisePopup (Popup)", shown);
 		Assert.Contains("OpenURL: https://itunes.apple.com/app/castaway-paradise/id1044447185", shown);
 	}
