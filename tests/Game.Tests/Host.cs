@@ -23,17 +23,19 @@ public static class Host {
 	}
 
 	/// <summary>
-	/// A copy of the host whose build profile data has the replacements made, as a build of that profile.
+	/// A copy of the host whose data has the replacements made (a file under Resources, its old text, the new text, and so on), as a build of that data.
 	/// </summary>
-	public static string BuildWithProfile(string oldText, string newText) {
+	public static string BuildWith(params string[] replacements) {
 		string directory = Path.Combine(Path.GetTempPath(), "GameTests", Guid.NewGuid().ToString());
 		foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "*", SearchOption.AllDirectories)) {
 			string copy = Path.Combine(directory, Path.GetRelativePath(AppContext.BaseDirectory, file));
 			Directory.CreateDirectory(Path.GetDirectoryName(copy));
 			File.Copy(file, copy);
 		}
-		string profile = Path.Combine(directory, "Resources", "Data", "BuildProfiles", "ActiveProfile", "BuildProfile.json");
-		File.WriteAllText(profile, File.ReadAllText(profile).Replace(oldText, newText));
+		for (int i = 0; i < replacements.Length; i += 3) {
+			string data = Path.Combine(directory, "Resources", replacements[i]);
+			File.WriteAllText(data, File.ReadAllText(data).Replace(replacements[i + 1], replacements[i + 2]));
+		}
 		return directory;
 	}
 

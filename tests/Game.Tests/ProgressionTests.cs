@@ -7,6 +7,12 @@ using Xunit;
 public class ProgressionTests {
 
 	#region Fields
+	private const string Profile = "Data/BuildProfiles/ActiveProfile/BuildProfile.json";
+
+	private const string ThemeEvents = "Prefabs/Managers/ThemeEventManager.json";
+
+	private const string ChristmasDates = "\"month\": \"December\", \"day\": 1, \"repeatAnnually\": true},\n\t\t\t\t\t\t\t\"endDate\": {\"dateType\": \"SpecificDay\", \"month\": \"January\", \"day\": 6,";
+
 	private const string VisitBeachHouse = "click CollectRatingCurrencyPopup/PopupContent/CollectButton\nclick ConfirmButton\ntapobject START/PLOT_1\nwait 1\ntap 860 190\nwait 3\ntap 770 230\nwait 0.5";
 	#endregion
 
@@ -61,13 +67,13 @@ public class ProgressionTests {
 
 	[Fact]
 	public void J18LevelSelectVisitsAnyLevelInTheAllLevelsModeAndCountsTheDayInTheDailyMode() {
-		string allLevels = Host.BuildWithProfile("\"worldMapMode\": \"WorldMapRegionsMode\",\n\t\t\"sidebarTabs\": \"", "\"worldMapMode\": \"AllLevelsMode\",\n\t\t\"sidebarTabs\": \"LevelSelectTab, ");
+		string allLevels = Host.BuildWith(Profile, "\"worldMapMode\": \"WorldMapRegionsMode\",\n\t\t\"sidebarTabs\": \"", "\"worldMapMode\": \"AllLevelsMode\",\n\t\t\"sidebarTabs\": \"LevelSelectTab, ");
 		string shown = Host.RunIn(allLevels, Host.NewSaveFolder(), "click ConfirmButton", "wait 1", "tap 85 551", "wait 1", "tap 552 570", "wait 1", "show", "tap 1020 60", "wait 3", "show");
 		string[] views = shown.Split("> show");
 		Assert.Contains("LevelInfo/TitleBar/TitleLabel: \"Cottage\"", views[1]);
 		Assert.Contains("Game state: InteriorView", views[2]);
-		Assert.Contains("Item LAMP_DESK on tile 3 0, PlacableTileObject", views[2]);
-		string daily = Host.BuildWithProfile("\"worldMapMode\": \"WorldMapRegionsMode\",\n\t\t\"sidebarTabs\": \"", "\"worldMapMode\": \"DailyLevelsMode\",\n\t\t\"sidebarTabs\": \"LevelSelectTab, ");
+		Assert.Contains("Item LAMP_CANDLE on tile 3 0, PlacableTileObject", views[2]);
+		string daily = Host.BuildWith(Profile, "\"worldMapMode\": \"WorldMapRegionsMode\",\n\t\t\"sidebarTabs\": \"", "\"worldMapMode\": \"DailyLevelsMode\",\n\t\t\"sidebarTabs\": \"LevelSelectTab, ");
 		string today = Host.RunIn(daily, Host.NewSaveFolder(), "click ConfirmButton", "wait 1", "tap 85 551", "wait 1", "show");
 		Assert.Contains("CalendarInfo/TitleLabel: \"" + System.DateTime.Now.DayOfWeek + "\"", today);
 		Assert.Contains("RewardInfo/TitleLabel: \"0/", today);
@@ -88,6 +94,27 @@ public class ProgressionTests {
 		string restarted = Host.Run(save, "show");
 		Assert.DoesNotContain("tutorial arrow", restarted);
 		Assert.Contains("MessageLabel: \"This is your island.", restarted);
+	}
+
+	[Fact]
+	public void J20TheActiveThemeEventBringsItsBoosterPackQuestAndRatingBonus() {
+		string[] visitCottageAndStore = { "tap 866 395", "wait 0.5", "tap 640 160", "wait 1", "tap 793 336", "wait 0.5", "tap 640 160", "wait 1", "tapobject FOREST/PLOT_1", "wait 1", "tap 860 190", "wait 3", "click ConfirmButton", "show", "tap 85 451", "wait 1", "show" };
+		string[] during = Host.RunIn(Host.BuildWith(ThemeEvents, ChristmasDates, EventDates(0, 0)), Host.NewSaveFolder(), visitCottageAndStore).Split("> show");
+		string[] after = Host.RunIn(Host.BuildWith(ThemeEvents, ChristmasDates, EventDates(-3, -2)), Host.NewSaveFolder(), visitCottageAndStore).Split("> show");
+		Assert.Contains("RatingLabel: \"1.7K\"", during[1]);
+		Assert.Contains("RatingLabel: \"1.5K\"", after[1]);
+		Assert.Contains("BoosterPackObject_01/Content/TitleLabel: \"Christmas\"", during[2]);
+		Assert.Contains("BoosterPackObject_01/Content/TitleLabel: \"Nautical\"", after[2]);
+		string daily = Host.BuildWith(ThemeEvents, ChristmasDates, EventDates(0, 0), Profile, "\"worldMapMode\": \"WorldMapRegionsMode\",\n\t\t\"sidebarTabs\": \"", "\"worldMapMode\": \"DailyLevelsMode\",\n\t\t\"sidebarTabs\": \"LevelSelectTab, ");
+		Assert.Contains("LevelInfo/TitleBar/TitleLabel: \"Christmas Cabin\"", Host.RunIn(daily, Host.NewSaveFolder(), "wait 1", "tap 85 551", "wait 1", "tap 680 570", "wait 1", "show"));
+	}
+
+	/// <summary>
+	/// The Christmas event's dates moved to these days from today.
+	/// </summary>
+	private static string EventDates(int startDays, int endDays) {
+		System.DateTime start = System.DateTime.Now.AddDays(startDays), end = System.DateTime.Now.AddDays(endDays);
+		return ChristmasDates.Replace("\"December\", \"day\": 1,", string.Format(System.Globalization.CultureInfo.InvariantCulture, "\"{0:MMMM}\", \"day\": {0:%d},", start)).Replace("\"January\", \"day\": 6,", string.Format(System.Globalization.CultureInfo.InvariantCulture, "\"{0:MMMM}\", \"day\": {0:%d},", end));
 	}
 	#endregion
 }
