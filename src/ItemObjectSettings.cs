@@ -237,7 +237,7 @@ public class ItemObjectSettings : EntityObjectSettings
 
     public double PurchasePrice => RENVEVIAManagerInstance<ItemManager>.Instance.GetRaritySettings(RaritySetting).PurchasePrice();
     public double SellPrice => RENVEVIAManagerInstance<ItemManager>.Instance.GetRaritySettings(RaritySetting).SellPrice();
-    public States CurrentState => !isUnlocked ? States.IsLocked : currentAmount.IsPositive() ? States.IsAvailable : States.IsUnlocked;
+    public States CurrentState => !IsUnlocked ? States.IsLocked : currentAmount.IsPositive() ? States.IsAvailable : States.IsUnlocked;
 
     #endregion // + Behaviours
 

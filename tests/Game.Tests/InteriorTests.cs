@@ -83,5 +83,13 @@ public class InteriorTests {
 		Assert.Contains("Room floor FLOOR_PLANKS, walls WALLPAPER_STRIPES", views[2]);
 		Assert.DoesNotContain("Item FLOOR_PLANKS", views[2]);
 	}
+
+	[Fact]
+	public void AllItemsUnlockedInTheBuildProfileOffersLockedItemsInTheInventory() {
+		string unlocked = Host.BuildWith("Data/BuildProfiles/ActiveProfile/BuildProfile.json", "\"worldMapMode\"", "\"allItemsUnlocked\": true, \"worldMapMode\"");
+		string shown = Host.RunIn(unlocked, Host.NewSaveFolder(), "tap 85 551", "wait 1", "tap 608 560", "wait 1", "tap 424 560", "wait 1", "show");
+		Assert.Contains("ItemPopup/TitleBar/TitleLabel: \"Desk Lamp\"", shown);
+		Assert.Contains("ItemPopup/Buttons/BuyButton/Content/ButtonLabel: \"Buy\"", shown);
+	}
 	#endregion
 }
