@@ -142,7 +142,7 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Where a tap reaches a UI object with a collider, as " at x y" on the screen of its UI camera.
+	/// Where a tap reaches a UI object with a collider (its centre), as " at x y" on the screen of its UI camera.
 	/// </summary>
 	private static string TapPoint(GameObject uiObject)
 	{
@@ -150,7 +150,8 @@ public static class Program
 		while (holder != null && holder.GetComponent<Camera>() == null) holder = holder.parent;
 		if (uiObject.GetComponent<Collider>() == null || holder == null) return "";
 		Camera camera = holder.GetComponent<Camera>();
-		Vector3 point = camera.WorldToScreenPoint(uiObject.transform.position);
+		BoxCollider box = uiObject.GetComponent<BoxCollider>();
+		Vector3 point = camera.WorldToScreenPoint(uiObject.transform.localToWorldMatrix.MultiplyPoint(box != null ? box.center : Vector3.zero));
 		return string.Format(CultureInfo.InvariantCulture, " at {0:0} {1:0}", point.x, point.y);
 	}
 

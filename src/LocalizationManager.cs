@@ -38,6 +38,7 @@ public class LocalizationManager : RENVEVIAManagerInstance<LocalizationManager> 
 	public void UpdateLanguage(LocalizationManager.Languages language) {
 		this.language = language;
 		UpdateLocalizationObjects(language);
+		activeLocalizedObjects.HandleAction(o => o.RefreshLabel());
 	}
 
 	public LocalizationFile FindLocalizationFile(string folderPath, string fileName) {

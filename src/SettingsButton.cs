@@ -124,7 +124,10 @@ public class SettingsButton : Button
 
     public void HandleLanguage()
     {
-        RENVEVIATools.Log("HandleLanguage", true);
+        LocalizationManager localizationManager = RENVEVIAManagerInstance<LocalizationManager>.Instance;
+        System.Collections.Generic.List<LocalizationLanguage> languages = localizationManager.LocalizationLanguages.List.FindAll(l => l.IsEnabled);
+        localizationManager.UpdateLanguage(languages[(languages.FindIndex(l => l.Language.Equals(localizationManager.Language)) + 1) % languages.Count].Language);
+        buttonTextLabel.text = localizationManager.LanguageName;
     }
 
     public void RestorePurchases()

@@ -22,8 +22,8 @@ public class WorldMapTests {
 		Assert.Contains("Camera WorldMapCamera at 10 13 1.57, pitch 55.8, field of view 40", views[1]);
 		Assert.Contains("Camera WorldMapCamera at 10 18 0, pitch 60, field of view 40", views[2]);
 		Assert.Contains("Camera WorldMapCamera at 14 18 1.41, pitch 60, field of view 40", views[3]);
-		Assert.Contains("[PurchaseFloaterObject/Content/Purchasable] at 872 395", views[2]);
-		Assert.Contains("[PurchaseFloaterObject/Content/Purchasable] at 662 330", views[3]);
+		Assert.Contains("[PurchaseFloaterObject/Content/Purchasable] at 902 395", views[2]);
+		Assert.Contains("[PurchaseFloaterObject/Content/Purchasable] at 694 330", views[3]);
 	}
 
 	[Fact]
@@ -50,7 +50,7 @@ public class WorldMapTests {
 		Assert.Contains("BuyHousePopup (Popup)", views[1]);
 		Assert.Contains("TitleLabel: \"Beach House\"", views[1]);
 		Assert.Contains("GemsLabel: \"200\"", views[2]);
-		Assert.Contains("[CollectCurrencyFloaterObject/Content] at 316 362", views[2]);
+		Assert.Contains("[CollectCurrencyFloaterObject/Content] at 336 362", views[2]);
 		Assert.Contains("InteriorLevelPopup (Popup)", views[3]);
 	}
 
