@@ -159,6 +159,7 @@ public class InventoryTab : PagesTab
 		}
 
 		Refresh();
+		InventoryMode = inventoryMode;
 	}
 
 	public override void Reset()

@@ -237,8 +237,8 @@ public class ItemPopupMessage : Message {
             return;
         }
 
-        itemObject.ItemObjectSettings.SellObject();
         RENVEVIAManagerInstance<PlayerManager>.Instance.Currencies.AddCurrency(PlayerCurrency.CurrencyTypes.Gems, itemObject.ItemObjectSettings.SellPrice, "sellItem", itemObject.ItemObjectSettings.Id, "COLLECT_GEMS");
+        itemObject.ItemObjectSettings.SellObject();
         UpdateAppearance(itemObject, availableButtons, forcedInactive, categoryObjectsReference, true, inventoryObjectsView);
 
         if (inventoryObjectsView.Exists()) {

@@ -325,6 +325,7 @@ public class LevelSelectTab : PagesTab {
             RENVEVIAManagerInstance<WorldMapManager>.Instance.SetInterior(null);
         }
 
+        levelToVisit.IsPlayable = true;
         RENVEVIAManagerInstance<WorldMapManager>.Instance.SetInterior(levelToVisit);
         RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.CurrentQuest.StartQuest();
     }

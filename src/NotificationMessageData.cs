@@ -35,9 +35,9 @@ public class NotificationMessageData : RENVEVIAClass
 	/// </summary>
 	public string Id { get { return id; } }
 	/// <summary>
-	/// Gets the text of the message.
+	/// Gets the text of the message: its text in the localized messages (key "NOTIFICATION_ID"), else its own.
 	/// </summary>
-	public string Message { get { return message; } }
+	public string Message { get { return RENVEVIAManagerInstance<LocalizationManager>.Instance.FindLocalizedObject("UI", "Messages", string.Format("NOTIFICATION_{0}", id), message); } }
 	/// <summary>
 	/// Gets or sets the text of the message filled with its parameters.
 	/// </summary>

@@ -40,6 +40,7 @@ public class SettingsButton : Button
         this.buttonData = buttonData;
 
         buttonTextLabel.text = buttonData.ButtonText;
+        buttonTextLabel.GetComponent<LocalizedObject>().UpdateLabel(buttonData.LocalizedId);
 
         switch (buttonData.LayoutType)
         {

@@ -10,6 +10,8 @@ public class SettingsButtonData : RENVEVIAClass
 	#region Fields
 	[SerializeField, HideInInspector, Tooltip("Text of the button")]
 	private string buttonText = string.Empty;
+	[SerializeField, HideInInspector, Tooltip("Key of the text in the localized menus")]
+	private string localizedId = string.Empty;
 	[SerializeField, HideInInspector, Tooltip("Layout of the button")]
 	private LayoutTypes layoutType = LayoutTypes.Icon;
 	[SerializeField, HideInInspector, Tooltip("Sprite of the icon")]
@@ -31,6 +33,10 @@ public class SettingsButtonData : RENVEVIAClass
 	/// Gets the text of the button.
 	/// </summary>
 	public string ButtonText { get { return buttonText; } }
+	/// <summary>
+	/// Gets the key of the text in the localized menus.
+	/// </summary>
+	public string LocalizedId { get { return localizedId; } }
 	/// <summary>
 	/// Gets the layout of the button.
 	/// </summary>

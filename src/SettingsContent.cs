@@ -48,6 +48,7 @@ public class SettingsContent : UIObject
         {
             case SettingsContentData.TitleModes.Show:
                 contentTextLabel.text = contentData.ContentText;
+                contentTextLabel.GetComponent<LocalizedObject>().UpdateLabel(contentData.LocalizedId);
                 break;
 
             case SettingsContentData.TitleModes.Hide:

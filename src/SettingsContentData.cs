@@ -14,6 +14,8 @@ public class SettingsContentData : RENVEVIAClass
 	private TitleModes titleMode = TitleModes.Show;
 	[SerializeField, HideInInspector, Tooltip("Title of the content")]
 	private string contentText = string.Empty;
+	[SerializeField, HideInInspector, Tooltip("Key of the title in the localized menus")]
+	private string localizedId = string.Empty;
 	[SerializeField, HideInInspector, Tooltip("Buttons of the content")]
 	private SettingsButtonDataDropDownList settingsButtons = new SettingsButtonDataDropDownList();
 	#endregion
@@ -31,6 +33,10 @@ public class SettingsContentData : RENVEVIAClass
 	/// Gets the title of the content.
 	/// </summary>
 	public string ContentText { get { return contentText; } }
+	/// <summary>
+	/// Gets the key of the title in the localized menus.
+	/// </summary>
+	public string LocalizedId { get { return localizedId; } }
 	/// <summary>
 	/// Gets the buttons of the content.
 	/// </summary>

@@ -84,6 +84,7 @@ public class SidebarButton : UIObject
 				component2.text = sidebarButtonData.AlternativeDisplayName;
 				break;
 			}
+			component2.GetComponent<LocalizedObject>().UpdateLabel(buttonMode.Equals(SidebarButton.ButtonModes.Alternative) ? sidebarButtonData.AlternativeLocalizedId : sidebarButtonData.LocalizedId);
 			component.MakePixelPerfect();
 			gameObject.transform.FindChild("ButtonLabel").GetComponent<UILabel>();
 		}

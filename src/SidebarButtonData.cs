@@ -14,6 +14,10 @@ public class SidebarButtonData : RENVEVIAClass
 	private string displayName = string.Empty;
 	[SerializeField, HideInInspector, Tooltip("Text of the button in its alternative mode")]
 	private string alternativeDisplayName = string.Empty;
+	[SerializeField, HideInInspector, Tooltip("Key of the text in the localized menus")]
+	private string localizedId = string.Empty;
+	[SerializeField, HideInInspector, Tooltip("Key of the text in its alternative mode in the localized menus")]
+	private string alternativeLocalizedId = string.Empty;
 	[SerializeField, HideInInspector, Tooltip("Sprite of the active button")]
 	private string activeSprite = string.Empty;
 	[SerializeField, HideInInspector, Tooltip("Sprite of the inactive button")]
@@ -39,6 +43,14 @@ public class SidebarButtonData : RENVEVIAClass
 	/// Gets the text of the button in its alternative mode.
 	/// </summary>
 	public string AlternativeDisplayName { get { return alternativeDisplayName; } }
+	/// <summary>
+	/// Gets the key of the text in the localized menus.
+	/// </summary>
+	public string LocalizedId { get { return localizedId; } }
+	/// <summary>
+	/// Gets the key of the text in its alternative mode in the localized menus.
+	/// </summary>
+	public string AlternativeLocalizedId { get { return alternativeLocalizedId; } }
 	/// <summary>
 	/// Gets the sprite of the active button.
 	/// </summary>

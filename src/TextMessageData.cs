@@ -30,11 +30,11 @@ public class TextMessageData : RENVEVIAClass
 	/// <summary>
 	/// Gets the title of the message.
 	/// </summary>
-	public string Title { get { return title; } }
+	public string Title { get { return GetLocalizedText("TITLE", title); } }
 	/// <summary>
 	/// Gets the text of the message.
 	/// </summary>
-	public string Message { get { return message; } }
+	public string Message { get { return GetLocalizedText("MESSAGE", message); } }
 	/// <summary>
 	/// Gets a value indicating whether the message has confirm and cancel buttons.
 	/// </summary>
@@ -42,11 +42,21 @@ public class TextMessageData : RENVEVIAClass
 	/// <summary>
 	/// Gets the text of the confirm button.
 	/// </summary>
-	public string ConfirmButtonText { get { return confirmButtonText; } }
+	public string ConfirmButtonText { get { return GetLocalizedText("CONFIRM", confirmButtonText); } }
 	/// <summary>
 	/// Gets the text of the cancel button.
 	/// </summary>
-	public string CancelButtonText { get { return cancelButtonText; } }
+	public string CancelButtonText { get { return GetLocalizedText("CANCEL", cancelButtonText); } }
+	#endregion
+
+	#region Methods
+	/// <summary>
+	/// The text of the message's part in the localized messages (its key "ID_PART"), else the default.
+	/// </summary>
+	private string GetLocalizedText(string part, string defaultText)
+	{
+		return RENVEVIAManagerInstance<LocalizationManager>.Instance.FindLocalizedObject("UI", "Messages", string.Format("{0}_{1}", id, part), defaultText);
+	}
 	#endregion
 }
 

@@ -158,11 +158,21 @@ public class WorldMapManager : RENVEVIAManagerInstance<WorldMapManager> {
 	private void SaveGameData(Hashtable data) {
 		data.Set(activeSeason.Season.ToString(), activeSeason.Data);
 		data.Set("tutorial_data", RENVEVIAManagerInstance<TutorialManager>.Instance.Data);
+
+		Hashtable levelsData = new Hashtable();
+		EnabledLevels.HandleAction(l => l.IsPlayable, l => levelsData.Set(l.Id, l.Data));
+		data.Set("levels_data", levelsData);
 	}
 
 	private void LoadGameData(Hashtable data) {
 		activeSeason.HandleGameData(data.GetHashtable(activeSeason.Season.ToString()));
 		RENVEVIAManagerInstance<TutorialManager>.Instance.HandleGameData(data.GetHashtable("tutorial_data"));
+
+		Hashtable levelsData = data.GetHashtable("levels_data") ?? new Hashtable();
+		EnabledLevels.HandleAction(l => levelsData.ContainsKey(l.Id), l => {
+			l.IsPlayable = true;
+			l.HandleGameData(levelsData.GetHashtable(l.Id));
+		});
 	}
 
 	private void NewGameData() {

@@ -47,7 +47,7 @@ public class InteriorTests {
 		Assert.Contains("ItemPopup/InformationArea/Content/CategoryLabel: \"Chairs\"", views[1]);
 		Assert.Contains("GemsLabel: \"190\"", views[2]);
 		Assert.Contains("ItemPopup/PreviewArea/AmountLabel: \"2\"", views[2]);
-		Assert.Contains("GemsLabel: \"195\"", views[3]);
+		Assert.Contains("GemsLabel: \"198\"", views[3]);
 		Assert.Contains("ItemPopup/PreviewArea/AmountLabel: \"\"", views[3]);
 		Assert.Contains("ItemPopup/TitleBar/TitleLabel: \"Wooden Table\"", views[4]);
 		Assert.DoesNotContain("ItemPopupMessage", views[5]);

@@ -68,11 +68,13 @@ public class ProgressionTests {
 	[Fact]
 	public void J18LevelSelectVisitsAnyLevelInTheAllLevelsModeAndCountsTheDayInTheDailyMode() {
 		string allLevels = Host.BuildWith(Profile, "\"worldMapMode\": \"WorldMapRegionsMode\",\n\t\t\"sidebarTabs\": \"", "\"worldMapMode\": \"AllLevelsMode\",\n\t\t\"sidebarTabs\": \"LevelSelectTab, ");
-		string shown = Host.RunIn(allLevels, Host.NewSaveFolder(), "click ConfirmButton", "wait 1", "tap 85 551", "wait 1", "tap 552 570", "wait 1", "show", "tap 1020 60", "wait 3", "show");
+		string save = Host.NewSaveFolder();
+		string shown = Host.RunIn(allLevels, save, "click ConfirmButton", "wait 1", "tap 85 551", "wait 1", "tap 552 570", "wait 1", "show", "tap 1020 60", "wait 3", "show", "tap 575 216", "wait 1", "tap 442 216", "wait 1");
 		string[] views = shown.Split("> show");
 		Assert.Contains("LevelInfo/TitleBar/TitleLabel: \"Cottage\"", views[1]);
 		Assert.Contains("Game state: InteriorView", views[2]);
 		Assert.Contains("Item LAMP_CANDLE on tile 3 0, PlacableTileObject", views[2]);
+		Assert.DoesNotContain("Item CHAIR_WOODEN", Host.RunIn(allLevels, save, "tap 85 551", "wait 1", "tap 552 570", "wait 1", "tap 1020 60", "wait 3", "show"));
 		string daily = Host.BuildWith(Profile, "\"worldMapMode\": \"WorldMapRegionsMode\",\n\t\t\"sidebarTabs\": \"", "\"worldMapMode\": \"DailyLevelsMode\",\n\t\t\"sidebarTabs\": \"LevelSelectTab, ");
 		string today = Host.RunIn(daily, Host.NewSaveFolder(), "click ConfirmButton", "wait 1", "tap 85 551", "wait 1", "show");
 		Assert.Contains("CalendarInfo/TitleLabel: \"" + System.DateTime.Now.DayOfWeek + "\"", today);
@@ -99,12 +101,15 @@ public class ProgressionTests {
 	[Fact]
 	public void J20TheActiveThemeEventBringsItsBoosterPackQuestAndRatingBonus() {
 		string[] visitCottageAndStore = { "tap 866 395", "wait 0.5", "tap 640 160", "wait 1", "tap 793 336", "wait 0.5", "tap 640 160", "wait 1", "tapobject FOREST/PLOT_1", "wait 1", "tap 860 190", "wait 3", "click ConfirmButton", "show", "tap 85 451", "wait 1", "show" };
-		string[] during = Host.RunIn(Host.BuildWith(ThemeEvents, ChristmasDates, EventDates(0, 0)), Host.NewSaveFolder(), visitCottageAndStore).Split("> show");
+		string christmas = Host.BuildWith(ThemeEvents, ChristmasDates, EventDates(0, 0));
+		string[] during = Host.RunIn(christmas, Host.NewSaveFolder(), visitCottageAndStore).Split("> show");
 		string[] after = Host.RunIn(Host.BuildWith(ThemeEvents, ChristmasDates, EventDates(-3, -2)), Host.NewSaveFolder(), visitCottageAndStore).Split("> show");
 		Assert.Contains("RatingLabel: \"1.7K\"", during[1]);
 		Assert.Contains("RatingLabel: \"1.5K\"", after[1]);
 		Assert.Contains("BoosterPackObject_01/Content/TitleLabel: \"Christmas\"", during[2]);
 		Assert.Contains("BoosterPackObject_01/Content/TitleLabel: \"Nautical\"", after[2]);
+		string secondPack = Host.RunIn(christmas, SaveWithItems("\"LAMP_CANDLE\": {\"current_amount\": 1}"), "click CollectRatingCurrencyPopup/PopupContent/CollectButton", "click ConfirmButton", "tap 85 451", "wait 1", "click ConfirmButton", "tap 610 320", "wait 0.5", "tap 1115 260", "wait 1", "tap 1090 616", "wait 1", "tap 360 450", "wait 2", "tap 640 70", "wait 1", "show");
+		Assert.Contains("IsRevealed/Title/TitleLabel: \"Christmas Candle\"", secondPack);
 		string daily = Host.BuildWith(ThemeEvents, ChristmasDates, EventDates(0, 0), Profile, "\"worldMapMode\": \"WorldMapRegionsMode\",\n\t\t\"sidebarTabs\": \"", "\"worldMapMode\": \"DailyLevelsMode\",\n\t\t\"sidebarTabs\": \"LevelSelectTab, ");
 		Assert.Contains("LevelInfo/TitleBar/TitleLabel: \"Christmas Cabin\"", Host.RunIn(daily, Host.NewSaveFolder(), "wait 1", "tap 85 551", "wait 1", "tap 680 570", "wait 1", "show"));
 	}

@@ -35,7 +35,8 @@ public class StartTests {
 		string save = Host.NewSaveFolder();
 		string shown = Host.Run(save, "tap 85 351", "wait 1", "tap 510 519", "wait 0.5", "tap 510 437", "wait 0.5", "tap 510 301", "wait 0.5", "show", "tap 510 301", "wait 0.5", "tap 970 383", "wait 0.5", "show");
 		string[] views = shown.Split("> show");
-		Assert.Contains("SettingsTab/TitleLabel: \"Instellingen\"", views[1]);
+		Assert.Contains("Audio_Content/Buttons/Music_Button/ButtonLabel: \"Muziek\"", views[1]);
+		Assert.Contains("StoreTabButton/Inactive/ButtonLabel: \"Winkel\"", views[1]);
 		Assert.Contains("English_Button/ButtonLabel: \"Nederlands\"", views[1]);
 		Assert.Contains("Sounds playing: none", views[1]);
 		Assert.Contains("SettingsTab/TitleLabel: \"Settings\"", views[2]);
@@ -44,14 +45,14 @@ public class StartTests {
 	}
 
 	[Fact]
-	public void J4NotEnoughGemsLeadsToTheStoreAndATapSkipsTheQueuedNotifications() {
-		string[] views = Host.Run(Host.NewSaveFolder(), "tap 866 395", "wait 0.5", "tap 85 451", "wait 1", "tap 1115 260", "wait 0.5", "tap 1115 260", "wait 0.5", "tap 640 160", "wait 0.5", "show",
+	public void J4NotEnoughPearlsInDutchLeadsToTheStoreAndATapSkipsTheQueuedNotifications() {
+		string[] views = Host.Run(Host.NewSaveFolder(), "tap 85 351", "wait 1", "tap 510 301", "wait 0.5", "tap 85 451", "wait 1", "tap 905 190", "wait 0.5", "tap 905 190", "wait 0.5", "tap 905 190", "wait 0.5", "show",
 			"click ConfirmButton", "wait 0.5", "tap 640 680", "wait 0.2", "tap 640 680", "wait 0.5", "show").Split("> show");
-		Assert.Contains("TitleLabel: \"Not enough gems\"", views[1]);
-		Assert.Contains("ConfirmButton/ButtonLabel: \"To the store\"", views[1]);
-		Assert.Contains("MessageLabel: \"1x Standard added to your inventory!\"", views[1]);
+		Assert.Contains("TitleLabel: \"Niet genoeg parels\"", views[1]);
+		Assert.Contains("ConfirmButton/ButtonLabel: \"Naar de winkel\"", views[1]);
+		Assert.Contains("MessageLabel: \"1x Standard toegevoegd aan je inventaris!\"", views[1]);
 		Assert.Contains("StoreCurrencyTabButton/Active", views[2]);
-		Assert.Contains("GemsLabel: \"50\"", views[2]);
+		Assert.Contains("PearlsLabel: \"0\"", views[2]);
 		Assert.DoesNotContain("NotificationMessageBar", views[2]);
 	}
 	#endregion

@@ -63,7 +63,7 @@ public class StoreTests {
 		EngineLoop.Run(0.5f);
 		string shown = Program.Show();
 		Assert.Contains("PearlsLabel: \"15\"", shown);
-		Assert.Contains("MessageLabel: \"5 pearls from Unity Social!\"", shown);
+		Assert.Contains("MessageLabel: \"5 pearls received from your friends!\"", shown);
 	}
 	#endregion
 }
