@@ -30,7 +30,7 @@ public class AmountStatistics : UIObject {
         }
 
         if(centerContent) {
-            UILabel lastNaturalSizeLabel = unitLabel ?? amountLabel;
+            UILabel lastNaturalSizeLabel = unitLabel.Exists() ? unitLabel : amountLabel;
             float totalWidth = lastNaturalSizeLabel.transform.localPosition.x + lastNaturalSizeLabel.printedSize.x - (amountIcon.width * 0.5f);
             
             transform.localPosition = new Vector3(totalWidth * -0.5f, transform.localPosition.y, transform.localPosition.z);

@@ -8,6 +8,7 @@ public class AudioException : IDisposable
 	public AudioException(params string[] audioFiles)
 	{
 		ignoredAudioFiles.UnionWith(audioFiles);
+		ignoredAudioFiles.ExceptWith(AudioManager.Instance.IgnoredAudioFiles);
 		AudioManager.Instance.IgnoredAudioFiles.UnionWith(ignoredAudioFiles);
 	}
 

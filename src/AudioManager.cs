@@ -22,7 +22,7 @@ public class AudioManager : RENVEVIAManagerInstance<AudioManager>
 	public Dictionary<string, AudioFile> AudioFiles { get { return audioFiles; } }
 	public HashSet<string> IgnoredAudioFiles { get { return ignoredAudioFiles; } }
 	public int NumberOfActiveSoundEffects { get { return audioObjects.FindAll(a => (a.IsPlaying && a.AudioFile.AudioType.Equals(AudioFile.AudioTypes.Sound))).Count; } }
-	public bool CanPlaySoundEffect { get { return (NumberOfActiveSoundEffects <= maximumConcurrentSoundEffects); } }
+	public bool CanPlaySoundEffect { get { return (NumberOfActiveSoundEffects < maximumConcurrentSoundEffects); } }
 
 	public override void Initialize()
 	{

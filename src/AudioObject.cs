@@ -27,7 +27,7 @@ public class AudioObject : RENVEVIAOccupiableObject
 	public void PlayAudio(AudioFile audioFile, bool fadeIn = false, float pitchInfluence = 0f, bool forcePlayAudio = false, params AudioFile[] queuedFiles)
 	{
 		this.audioFile = audioFile;
-		audioFile.SetAudioSourceSettings(audioSource);
+		audioFile.SetAudioSourceSettings(audioSource, pitchInfluence);
 
 		if (!forcePlayAudio && !audioFile.IsAvailable)
 			return;

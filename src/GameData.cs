@@ -43,7 +43,7 @@ public class GameData {
 		Saver.RegisteredGameData[gameDataType] = this;
 		isLoading = true;
 		try {
-			if (File.Exists(FilePath)) loadAction(ToHashtable(JObject.Parse(File.ReadAllText(FilePath))));
+			if (File.Exists(FilePath)) loadAction(ToHashtable(JsonConvert.DeserializeObject<JObject>(File.ReadAllText(FilePath), new JsonSerializerSettings { DateParseHandling = DateParseHandling.None })));
 			else newGameAction();
 		}
 		finally {

@@ -208,11 +208,11 @@ public class InteriorTile : RENVEVIAClass {
 	}
 
 	private Transform CreateObjectHolder(Transform targetParent, string parentType) {
-		GameObject holderObject = GameObject.Find(string.Format("{0}Objects/[InteriorTileObject][{1}/{2}]", parentType, row, column));
+		GameObject holderObject = GameObject.Find(string.Format("{0}Objects/[InteriorTileObject][{1}_{2}]", parentType, row, column));
 		if (holderObject.Exists()) {
 			UnityEngine.Object.DestroyImmediate(holderObject);
 		}
-		Transform holder = new GameObject(string.Format("[InteriorTileObject][{0}/{1}]", row, column)).transform;
+		Transform holder = new GameObject(string.Format("[InteriorTileObject][{0}_{1}]", row, column)).transform;
 		holder.parent = targetParent;
 		holder.ResetLocal();
 		return holder;

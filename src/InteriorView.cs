@@ -56,7 +56,10 @@ public class InteriorView : GameView
 
 	public override System.Collections.IEnumerator ClearView()
 	{
-		this.StopCoroutine(this.HandleTouchInput());
+		if (RENVEVIAObjectExtension.Exists(this.handlingTouch))
+		{
+			this.StopCoroutine(this.handlingTouch);
+		}
 		this.handlingTouch = null;
 		this.StartCoroutine(base.ClearView());
 		yield break;
@@ -139,7 +142,7 @@ public class InteriorView : GameView
 					else
 					{
 						itemObject1.Direction = neighbourWallDirections.Find((EntityObject.Directions d) => {
-							return Mathf.DeltaAngle((float)itemObject1.Direction, (float)d) <= 90f;
+							return Mathf.Abs(Mathf.DeltaAngle((float)itemObject1.Direction, (float)d)) <= 90f;
 						});
 					}
 				}
@@ -315,6 +318,10 @@ public class InteriorView : GameView
 				yield return null;
 				timeElapsed += Time.deltaTime;
 			}
+			else
+			{
+				handlingInput = false;
+			}
 		}
 		this.handlingTouch = null;
 	}
@@ -450,6 +457,10 @@ public class InteriorView : GameView
 			return;
 		}
 		ItemObject itemObject = this.activeInteriorTile.GetItemObject(this.activeInteriorTileLayer);
+		if (RENVEVIAObjectExtension.IsNullOrEmpty(itemObject))
+		{
+			return;
+		}
 		if (itemObject.IsDeployable)
 		{
 			this.ResetMaterial(itemObject, -1);
@@ -584,7 +595,7 @@ public class InteriorView : GameView
 			this.touchHandler.Update();
 			return;
 		}
-		if (!UICamera.isOverUI && this.touchHandler.TouchBegan)
+		if (!UICamera.isOverUI && this.touchHandler.TouchBegan && RENVEVIAManagerInstance<GameManager>.Instance.CurrentGameState.Equals(GameManager.GameStates.InteriorView))
 		{
 			this.handlingTouch = base.StartCoroutine(this.HandleTouchInput());
 			return;

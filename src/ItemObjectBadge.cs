@@ -115,7 +115,7 @@ public class ItemObjectBadge : ItemBadge
         itemPreviewObject.UpdateAppearance(itemObject);
         switch (state)
         {
-            case ItemObjectSettings.States.IsLocked:
+            case ItemObjectSettings.States.IsUnlocked:
                 if (itemObjectBackground.Exists())
                 {
                     itemObjectBackground.color = availableBackgroundColor;
@@ -126,7 +126,7 @@ public class ItemObjectBadge : ItemBadge
                     unlockedObjectSprite.gameObject.SetActive(true);
                 }
                 break;
-            case ItemObjectSettings.States.IsUnlocked:
+            case ItemObjectSettings.States.IsLocked:
                 if (unlockedObjectSprite.Exists() && unlockedObjectSprite.gameObject.activeSelf)
                 {
                     unlockedObjectSprite.gameObject.SetActive(false);

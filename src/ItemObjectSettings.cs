@@ -317,7 +317,7 @@ public class ItemObjectSettings : EntityObjectSettings
     {
         AddObject();
         NumberOfPurchases++;
-        RENVEVIAManagerInstance<ItemManager>.Instance.GetRaritySettings(raritySetting).NumberOfPurchases++;
+        RENVEVIAManagerInstance<ItemManager>.Instance.GetRaritySettings(RaritySetting).NumberOfPurchases++;
     }
     public void SellObject()
     {
@@ -326,9 +326,9 @@ public class ItemObjectSettings : EntityObjectSettings
         {
             NumberOfPurchases--;
         }
-        if (RENVEVIAManagerInstance<ItemManager>.Instance.GetRaritySettings(raritySetting).NumberOfPurchases.IsPositive())
+        if (RENVEVIAManagerInstance<ItemManager>.Instance.GetRaritySettings(RaritySetting).NumberOfPurchases.IsPositive())
         {
-            RENVEVIAManagerInstance<ItemManager>.Instance.GetRaritySettings(raritySetting).NumberOfPurchases--;
+            RENVEVIAManagerInstance<ItemManager>.Instance.GetRaritySettings(RaritySetting).NumberOfPurchases--;
         }
     }
     public void AddObject()

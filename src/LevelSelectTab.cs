@@ -158,7 +158,7 @@ public class LevelSelectTab : PagesTab {
                     break;
                 case CastawayHomeSettings.WorldMapModes.DailyLevelsMode:
                     selectedTabButtonPage = (int)RENVEVIATimeData.Today;
-                    selectedPage = currentDailySettings.InteriorLevels.IndexOf(RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior) + (selectedTabButtonPage * numberOfPages);
+                    selectedPage = currentDailySettings.InteriorLevels.IndexOf(RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior).Min(0) + (selectedTabButtonPage * numberOfPages);
                     break;
             }
         }

@@ -21,6 +21,8 @@ public class LocalizationFile {
 		if (txtAsset.Exists()) {
 			ByteReader reader = new ByteReader(txtAsset);
 			localizedObjects= reader.ReadDictionary();
+		} else {
+			localizedObjects = new Dictionary<string, string>();
 		}
 	}
 }

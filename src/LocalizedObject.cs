@@ -86,7 +86,8 @@ public class LocalizedObject : RENVEVIAMonoBehaviour
         this.fileName = fileName;
 
         UpdateLocalizationFile();
-        UpdateLocalizedStrings();
+        if (localizationFile.Exists())
+            UpdateLocalizedStrings();
     }
 
     #endregion

@@ -331,7 +331,7 @@ public class MoveToolObject : UIObject {
                   if (availableDirections.Count.IsSingular()) {
                     activeInteriorTileObject.Direction = availableDirections.First();
                   } else {
-                    activeInteriorTileObject.Direction = availableDirections.Find(d=>(Mathf.DeltaAngle((float)activeInteriorTileObject.Direction, (float)d) <= 90f));
+                    activeInteriorTileObject.Direction = availableDirections.Find(d=>(Mathf.Abs(Mathf.DeltaAngle((float)activeInteriorTileObject.Direction, (float)d)) <= 90f));
                   }
                 }
               }
@@ -362,7 +362,9 @@ public class MoveToolObject : UIObject {
             }
 
             // Restore the position of previous tile's item
-            currentTile.ResetPosition(activeInteriorTileObject);
+            if (currentTile.Exists()) {
+              currentTile.ResetPosition(activeInteriorTileObject);
+            }
 
             // Update the current tile as the currently hovered-over interiorTile
             currentTile = newTile;
@@ -431,7 +433,7 @@ public class MoveToolObject : UIObject {
     }
 
     if (positionA.y >= Screen.height - pixelsFromSide) {
-      targetPosition.y = Screen.height - positionA.y;
+      targetPosition.y = positionA.y;
     } else if (positionA.y <= pixelsFromSide) {
       targetPosition.y = positionA.y;
     }

@@ -75,6 +75,9 @@ public class NotificationMessageBar : NotificationMessage {
 
         if (messageData.Exists() && !messageData.Equals(defaultMessageData)) {
             DefaultMessageData = messageData;
+            if (parameters.IsFilled()) {
+                defaultMessageData.FormattedMessage = string.Format(defaultMessageData.Message, parameters);
+            }
         }
     }
 

@@ -339,7 +339,7 @@ public class Objective : RENVEVIAClass
                     
                     if (itemObject.Exists())
                     {
-                        lastWord = requiredAmount.IsSingular() ? itemObject.ItemObjectSettings.DisplayName : itemObject.ItemObjectSettings.DisplayNamePlural;
+                        lastWord = requiredAmount.IsSingular() && !objectiveAmountType.Equals(ObjectiveAmountTypes.All) ? itemObject.ItemObjectSettings.DisplayName : itemObject.ItemObjectSettings.DisplayNamePlural;
                     }
                 }
             }
@@ -353,7 +353,7 @@ public class Objective : RENVEVIAClass
                 {
                     GameManager.Instance.HandleManagerMethod<ItemManager>((ItemManager i) =>
                     {
-                        lastWord = i.GetCategorySettings(objectCategory).GetDisplayName(requiredAmount.IsSingular());
+                        lastWord = i.GetCategorySettings(objectCategory).GetDisplayName(requiredAmount.IsSingular() && !objectiveAmountType.Equals(ObjectiveAmountTypes.All));
                     });
                 }
             }

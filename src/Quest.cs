@@ -153,13 +153,13 @@ public class Quest : RENVEVIAScriptableObject
         {
             int count = 0;
 
-            if (!mainQuestReward.RewardState.Equals(RENVEVIAReward.RewardStates.IsClaimed))
+            if (mainQuestReward.RewardState.Equals(RENVEVIAReward.RewardStates.IsAvailable))
                 count++;
 
-            if (!optionalQuestReward.RewardState.Equals(RENVEVIAReward.RewardStates.IsClaimed))
+            if (optionalQuestReward.RewardState.Equals(RENVEVIAReward.RewardStates.IsAvailable))
                 count++;
 
-            if (!ratingsData.RequiredRatingReward.RewardState.Equals(RENVEVIAReward.RewardStates.IsClaimed))
+            if (ratingsData.RequiredRatingReward.RewardState.Equals(RENVEVIAReward.RewardStates.IsAvailable))
                 count++;
 
             return count;

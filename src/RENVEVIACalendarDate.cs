@@ -15,14 +15,12 @@ public class RENVEVIACalendarDate : RENVEVIAClass {
 	#endregion
 
 	#region Properties
-	private int GetSpecificDayOfWeek {
-		get {
-			DateTime firstDayOfMonth = new DateTime(RENVEVIATimeData.Year, (int)month + 1, 1);
-			if(dayOfWeek.Equals(firstDayOfMonth.DayOfWeek)) return firstDayOfMonth.AddDays(7 * (int)dayOfWeekOption).Day;
+	private int GetSpecificDayOfWeek(int resultingYear) {
+		DateTime firstDayOfMonth = new DateTime(resultingYear, (int)month + 1, 1);
+		if(dayOfWeek.Equals(firstDayOfMonth.DayOfWeek)) return firstDayOfMonth.AddDays(7 * (int)dayOfWeekOption).Day;
 
-			firstDayOfMonth = (int)dayOfWeek > (int)firstDayOfMonth.DayOfWeek ? firstDayOfMonth.AddDays((int)dayOfWeek - (int)firstDayOfMonth.DayOfWeek) : firstDayOfMonth.AddDays(7 - ((int)firstDayOfMonth.DayOfWeek - (int)dayOfWeek));
-			return firstDayOfMonth.AddDays(7 * (int)dayOfWeekOption).Day;
-		}
+		firstDayOfMonth = (int)dayOfWeek > (int)firstDayOfMonth.DayOfWeek ? firstDayOfMonth.AddDays((int)dayOfWeek - (int)firstDayOfMonth.DayOfWeek) : firstDayOfMonth.AddDays(7 - ((int)firstDayOfMonth.DayOfWeek - (int)dayOfWeek));
+		return firstDayOfMonth.AddDays(7 * (int)dayOfWeekOption).Day;
 	}
 	#endregion
 
@@ -45,7 +43,7 @@ public class RENVEVIACalendarDate : RENVEVIAClass {
                 resultingYear++;
         }
 
-		int resultingDay = dateType.Equals(DateTypes.SpecificDay) ? day : GetSpecificDayOfWeek;
+		int resultingDay = dateType.Equals(DateTypes.SpecificDay) ? day : GetSpecificDayOfWeek(resultingYear);
 		return new RENVEVIADate((RENVEVIADate.Months)month, resultingDay, resultingYear);
 	}
 	#endregion

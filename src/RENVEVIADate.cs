@@ -39,6 +39,7 @@ public class RENVEVIADate : RENVEVIAClass {
 		this.week = reference.Week;
 		this.month = reference.Month;
 		this.year = reference.Year;
+		this.firstDayOfWeek = reference.FirstDayOfWeek;
 
 		if(includeTypes) {
 			this.dateType = reference.DateType;

@@ -18,7 +18,7 @@ public class RENVEVIATimeData {
 	private static DateTime serverTime = DateTime.MinValue;
 	public static DateTime ServerTime {
 		set {
-			if(serverTime.Equals(DateTime.MinValue)) serverTime = value;
+			if(serverTime.Equals(DateTime.MinValue)) serverTime = value.AddSeconds(-Time.realtimeSinceStartup);
 		}
 	}
 
@@ -118,7 +118,7 @@ public class RENVEVIATimeData {
 	}
 
 	public static int GetUnixTimestamp() {
-		return System.Convert.ToInt32((LocalTime - Epoch).TotalSeconds);
+		return System.Convert.ToInt32((LocalTime.ToUniversalTime() - Epoch).TotalSeconds);
 	}
 
 	public static int GetSecondsElapsedEpoch(string currentDate) {

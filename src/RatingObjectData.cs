@@ -71,7 +71,7 @@ public class RatingObjectData : RENVEVIAClass
     {
         if (numberOfItems > repetitionLimit)
         {
-            itemScore = Mathf.RoundToInt(itemScore * repetitionPercentage);
+            return Mathf.RoundToInt(itemScore * repetitionPercentage) * numberOfItems;
         }
 
         return itemScore * numberOfItems;

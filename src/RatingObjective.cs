@@ -41,7 +41,7 @@ public class RatingObjective : RENVEVIAClass
     ObjectiveTypes objectiveType;
 
 #if UNITY_EDITOR
-    [ConditionalField("objectiveType", ObjectiveTypes.NumberOfObjects)]
+    [ConditionalField("objectiveType", ObjectiveTypes.Category)]
 #endif
     [SerializeField, HideInInspector]
     ItemCategorySettings.ObjectCategories itemCategory = ItemCategorySettings.ObjectCategories.Unsorted;

@@ -19,7 +19,7 @@ public class SceneObjects<T>
 
     public GameObject CreateObject(T id, GameObject gameObject, Transform objectHolder, Vector3 position, Vector3 eulerAngles, float scaleFactor)
     {
-        GameObject newObject = RENVEVIATools.InstantiateGameObject(gameObject, objectHolder, position, eulerAngles, scaleFactor, string.Format("[SceneObject] " + gameObject.name));
+        GameObject newObject = RENVEVIATools.InstantiateGameObject(gameObject, objectHolder, position, eulerAngles, scaleFactor, string.Format("[SceneObject] {0}", gameObject.name));
         objects.Add(id, newObject);
         return newObject;
     }

@@ -74,7 +74,7 @@ public class SettingsTab : SidebarTab
         column.Reposition();
         float tableCorrection = 0.0f;
 
-        foreach (SettingsContent settingsContent in settingsContentObjects)
+        foreach (SettingsContent settingsContent in settingsContentObjects.FindAll(s => s.transform.parent.Equals(column.transform)))
         {
             tableCorrection += settingsContent.TableCorrection;
             settingsContent.transform.localPosition += new Vector3(0, tableCorrection, 0);

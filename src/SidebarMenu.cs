@@ -291,7 +291,7 @@ public class SidebarMenu : Menu
 
 				delta = Time.deltaTime;
 				elapsedTime += delta;
-				yield return new WaitForSeconds(delta);
+				yield return null;
 			}
 		}
 

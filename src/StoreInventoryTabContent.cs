@@ -98,7 +98,7 @@ public class StoreInventoryTabContent : StoreTabContent
         unopenedBoosterPacks = RENVEVIAManagerInstance<BoosterPackManager>.Instance.UnopenedBoosterPacks;
 
         numberOfPages = Mathf.CeilToInt((float)unopenedBoosterPacks.Count / numberOfObjectsPerPage);
-        selectedPage = selectedPage.Max(numberOfPages);
+        selectedPage = selectedPage.Max(numberOfPages - 1).Min(0);
 
         SetPageSelected(selectedPage.Max(numberOfPages));
 

@@ -253,6 +253,7 @@ public class StorePurchaseTabContent : StoreTabContent
 					if(!string.IsNullOrEmpty(previousRarity))
 					{
 						rarityLabelText = string.Format("{0}{1}{2}", rarityLabelText, removedCount.IsSingular() ? ", " : " - ", previousRarity);
+						previousRarity = string.Empty;
 					}
 
 					firstFound = false;

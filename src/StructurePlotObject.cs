@@ -114,7 +114,7 @@ public class StructurePlotObject : RENVEVIAMonoBehaviour
 		
 		while(!currentState.Equals(WorldMapStructurePlot.PlotStates.IsUnlocked))
 		{
-			if(!RENVEVIAManagerInstance<GameManager>.Instance.CurrentGameState.Equals(GameManager.GameStates.WorldMapView))
+			while(!RENVEVIAManagerInstance<GameManager>.Instance.CurrentGameState.Equals(GameManager.GameStates.WorldMapView))
 				yield return 0;
 			
 			if(forceUpdate || !currentState.Equals(worldMapStructurePlot.CurrentPlotState))

@@ -60,7 +60,7 @@ public partial class ThemeEventManager
         {
             foreach (ThemeEvent evt in themeEvents.List) { themeEventDictionary.Add(evt.Theme, evt); }
         }
-        return themeEventDictionary[theme];
+        return themeEventDictionary.TryGetValue(theme, out ThemeEvent themeEvent) ? themeEvent : null;
     }
 
     /// <summary>
@@ -70,7 +70,7 @@ public partial class ThemeEventManager
     public float TimedThemeEventRatingBonus(ThemeEvent.Themes theme)
     {
         ThemeEvent evt = GetThemeEvent(theme);
-        return ((evt.ThemeEventType.Equals(ThemeEvent.ThemeEventTypes.SpecificDates)) && evt.IsActive()) ? timedThemeEventRatingBonus : 1f;
+        return (evt.Exists() && (evt.ThemeEventType.Equals(ThemeEvent.ThemeEventTypes.SpecificDates)) && evt.IsActive()) ? timedThemeEventRatingBonus : 1f;
     }
     #endregion
 

@@ -348,7 +348,7 @@ public class WorldMapRegion : RENVEVIAClass
 
 		if(!isUnlocked && !isUnlockable)
 		{
-			UpdateRegionLockedObject(LockedRegionObjectChilds.ShadowObject | LockedRegionObjectChilds.CloudsHD);
+			if(lockedObject.Exists()) { UpdateRegionLockedObject(LockedRegionObjectChilds.ShadowObject | LockedRegionObjectChilds.CloudsHD); }
 			isUnlockable = true;
 			unlockableRegions.SafelyAdd(this);
 			CreatePurchaseFloater();

@@ -161,6 +161,10 @@ public class WorldMapView : GameView
 
                 timeElapsed += Time.deltaTime;
             }
+            else
+            {
+                handlingInput = false;
+            }
         }
 
         handlingTouch = null;
@@ -250,7 +254,7 @@ public class WorldMapView : GameView
         }
         else
         {
-            if (!UICamera.isOverUI && touchHandler.TouchBegan)
+            if (!UICamera.isOverUI && touchHandler.TouchBegan && RENVEVIAManagerInstance<GameManager>.Instance.CurrentGameState.Equals(GameManager.GameStates.WorldMapView))
             {
                 handlingTouch = StartCoroutine(HandleTouchInput());
             }

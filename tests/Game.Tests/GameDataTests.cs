@@ -28,6 +28,7 @@ public class GameDataTests {
 		int gems = 0;
 		new GameData().RegisterActions(GameData.GameDataTypes.PlayerData, data => {
 			data.Set("current_options", 3);
+			data.Set("last_update", "2026-12-12T09:33:13.5");
 			data.Set("Currencies", new Hashtable { { 0, new Hashtable { { "current_amount", gems.ToString() } } } });
 		}, data => { }, () => gems = 150);
 		gems = 120;
@@ -37,6 +38,7 @@ public class GameDataTests {
 		Hashtable loadedData = null;
 		new GameData().RegisterActions(GameData.GameDataTypes.PlayerData, data => { }, data => loadedData = data, () => Assert.Fail("the save exists"));
 		Assert.Equal(3, loadedData.Get("current_options").ToInt());
+		Assert.Equal("2026-12-12T09:33:13.5", loadedData.Get("last_update"));
 		Assert.Equal("120", loadedData.GetHashtable("Currencies").GetHashtable("0").Get("current_amount"));
 	}
 	#endregion

@@ -72,6 +72,9 @@ public class InteriorTests {
 		Assert.Contains("Item CHAIR_WOODEN on tile 3 0, TileObject, facing Left", restarted);
 		Assert.Contains("Item TABLE_WOODEN on tile 2 2, TileObject", restarted);
 		Assert.DoesNotContain("Item PLANT_FERN", restarted);
+		string draggedToTheTop = Host.Run(Host.NewSaveFolder(), VisitBeachHouse, "tap 700 215", "wait 1", "tap 582 449", "wait 1", "drag 579 339 579 700", "wait 1", "show");
+		string[] camera = draggedToTheTop.Substring(draggedToTheTop.IndexOf("Camera InteriorCamera at ")).Split('\n')[0].Split(' ');
+		Assert.True(float.Parse(camera[5].TrimEnd(','), System.Globalization.CultureInfo.InvariantCulture) > 0f, "the camera follows the item to the top of the screen");
 	}
 
 	[Fact]
