@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: Resources, reading the game's data from JSON files under Resources/ (see DESIGN.md, "Data").
+// Stands in for the Unity engine: Resources, reading the game's data from JSON files under Resources/ (see README.md, "Resources").
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// J11-J14: a bought house's interior and the items in it, as a player reaches them from the start.
+/// A bought house's interior and the items in it, as a player reaches them from the start.
 /// </summary>
 public class InteriorTests {
 
@@ -13,7 +13,7 @@ public class InteriorTests {
 
 	#region Methods
 	[Fact]
-	public void J11VisitBuildsTheInteriorAndTheWorldMapTabLeavesIt() {
+	public void VisitBuildsTheInteriorAndTheWorldMapTabLeavesIt() {
 		string shown = Host.Run(Host.NewSaveFolder(), VisitBeachHouse, "show", "tap 85 253", "wait 2", "show");
 		string[] views = shown.Split("> show");
 		Assert.Contains("Game state: InteriorView\nCamera InteriorCamera", views[1]);
@@ -24,7 +24,7 @@ public class InteriorTests {
 	}
 
 	[Fact]
-	public void J12InventoryShowsCategoriesThemesPagesAndFiltersByColour() {
+	public void InventoryShowsCategoriesThemesPagesAndFiltersByColour() {
 		string shown = Host.Run(Host.NewSaveFolder(), VisitBeachHouse, "tap 85 551", "wait 1", "show", "tap 1056 336", "wait 1", "tap 384 560", "wait 1", "show", "tap 1150 140", "wait 1", "show",
 			"tap 340 680", "wait 1", "tap 1056 560", "wait 1", "tap 1100 680", "wait 1", "tap 740 570", "wait 1", "show");
 		string[] views = shown.Split("> show");
@@ -38,7 +38,7 @@ public class InteriorTests {
 	}
 
 	[Fact]
-	public void J13ItemPopupBuysSellsStepsAndPlaces() {
+	public void ItemPopupBuysSellsStepsAndPlaces() {
 		string shown = Host.Run(Host.NewSaveFolder(), VisitBeachHouse, "tap 466 449", "wait 1", "tap 341 449", "wait 1", "tap 582 449", "wait 1", "tap 463 449", "wait 1",
 			"tap 85 551", "wait 1", "tap 1056 336", "wait 1", "tap 384 560", "wait 1", "tap 384 560", "wait 1", "show", "tap 600 40", "wait 1", "show", "tap 920 40", "wait 1", "show",
 			"tap 630 460", "wait 1", "show", "tap 280 40", "wait 1", "show");
@@ -55,7 +55,7 @@ public class InteriorTests {
 	}
 
 	[Fact]
-	public void J14ItemsAreMovedRotatedLayeredStoredDraggedInRemovedAndTheLayoutKept() {
+	public void ItemsAreMovedRotatedLayeredStoredDraggedInRemovedAndTheLayoutKept() {
 		string save = Host.NewSaveFolder();
 		string shown = Host.Run(save, VisitBeachHouse, "tap 466 449", "wait 1", "tap 573 449", "wait 1", "tap 700 215", "wait 1", "tap 582 449", "wait 1", "tap 1060 320", "wait 1", "show",
 			"tap 1060 200", "wait 1", "tap 760 40", "wait 1", "show", "tap 85 551", "wait 1", "tap 608 560", "wait 1", "drag 832 560 582 449", "wait 1", "show",
@@ -78,7 +78,7 @@ public class InteriorTests {
 	}
 
 	[Fact]
-	public void J14FloorAndWallpaperFromTheInventoryChangeTheRoom() {
+	public void FloorAndWallpaperFromTheInventoryChangeTheRoom() {
 		string shown = Host.Run(ProgressionTests.SaveWithItems("\"FLOOR_PLANKS\": {\"current_amount\": 1}, \"WALLPAPER_STRIPES\": {\"current_amount\": 1}"), CloseEarningsPopup, "tapobject START/PLOT_1", "wait 1", "tap 860 190", "wait 3", "tap 770 230", "wait 0.5", "show", "tap 85 551", "wait 1", "tap 384 560", "wait 1", "tap 384 560", "wait 1",
 			"tap 280 40", "wait 2", "tap 575 449", "wait 2", "tap 85 551", "wait 1", "tap 340 680", "wait 1", "tap 608 336", "wait 1", "tap 384 560", "wait 1", "tap 280 40", "wait 2", "tap 575 449", "wait 2", "show");
 		string[] views = shown.Split("> show");

@@ -2,7 +2,7 @@ using System.IO;
 using Xunit;
 
 /// <summary>
-/// J15-J20: the quests, ratings and rewards of a house, as a player reaches them from the start.
+/// The quests, ratings and rewards of a house, as a player reaches them from the start.
 /// </summary>
 public class ProgressionTests {
 
@@ -29,7 +29,7 @@ public class ProgressionTests {
 	}
 
 	[Fact]
-	public void J15PlacedItemsCompleteTheMainObjectivesAndTheRewardsAreClaimed() {
+	public void PlacedItemsCompleteTheMainObjectivesAndTheRewardsAreClaimed() {
 		string shown = Host.Run(SaveWithItems("\"CHAIR_DECK\": {\"current_amount\": 2}"), VisitBeachHouse, "tap 85 551", "wait 1", "tap 1056 560", "wait 1", "tap 608 560", "wait 1", "tap 280 40", "wait 2",
 			"tap 700 215", "wait 1", "show", "tap 85 551", "wait 1", "tap 608 560", "wait 1", "tap 280 40", "wait 2", "tap 220 60", "wait 1", "tap 840 610", "wait 1", "show", "tap 370 210", "wait 1", "tap 640 210", "wait 1", "show");
 		string[] views = shown.Split("> show");
@@ -41,7 +41,7 @@ public class ProgressionTests {
 	}
 
 	[Fact]
-	public void J16LikedAndDislikedItemsChangeTheRating() {
+	public void LikedAndDislikedItemsChangeTheRating() {
 		string shown = Host.Run(SaveWithItems("\"CHAIR_DECK\": {\"current_amount\": 1}, \"PLANT_PALM\": {\"current_amount\": 1}"), VisitBeachHouse, "show", "tap 85 551", "wait 1", "tap 1056 560", "wait 1",
 			"tap 608 560", "wait 1", "tap 280 40", "wait 2", "tap 700 215", "wait 1", "show", "wait 10", "tap 85 551", "wait 1", "tap 340 680", "wait 1", "tap 832 560", "wait 1", "tap 608 560", "wait 1", "tap 280 40", "wait 2", "show");
 		string[] views = shown.Split("> show");
@@ -53,7 +53,7 @@ public class ProgressionTests {
 	}
 
 	[Fact]
-	public void J17BoostCollectsWhileActiveAndItsCooldownIsKeptOverARestart() {
+	public void BoostCollectsWhileActiveAndItsCooldownIsKeptOverARestart() {
 		string save = Host.NewSaveFolder();
 		string shown = Host.Run(save, "click ConfirmButton", "wait 0.5", "tap 320 336", "wait 0.5", "tap 640 160", "wait 1", "tap 1200 80", "wait 1", "show", "tap 640 180", "wait 3", "tap 316 362", "wait 3", "tap 316 362", "wait 1", "show");
 		string[] views = shown.Split("> show");
@@ -66,7 +66,7 @@ public class ProgressionTests {
 	}
 
 	[Fact]
-	public void J18LevelSelectVisitsAnyLevelInTheAllLevelsModeAndCountsTheDayInTheDailyMode() {
+	public void LevelSelectVisitsAnyLevelInTheAllLevelsModeAndCountsTheDayInTheDailyMode() {
 		string allLevels = Host.BuildWith(Profile, "\"worldMapMode\": \"WorldMapRegionsMode\",\n\t\t\"sidebarTabs\": \"", "\"worldMapMode\": \"AllLevelsMode\",\n\t\t\"sidebarTabs\": \"LevelSelectTab, ");
 		string save = Host.NewSaveFolder();
 		string shown = Host.RunIn(allLevels, save, "click ConfirmButton", "wait 1", "tap 85 551", "wait 1", "tap 552 570", "wait 1", "show", "tap 1020 60", "wait 3", "show", "tap 575 216", "wait 1", "tap 442 216", "wait 1");
@@ -83,7 +83,7 @@ public class ProgressionTests {
 	}
 
 	[Fact]
-	public void J19TutorialArrowsLeadToTheFirstHouseThenTheTipsFollow() {
+	public void TutorialArrowsLeadToTheFirstHouseThenTheTipsFollow() {
 		string save = Host.NewSaveFolder();
 		string shown = Host.Run(save, "show", "tap 320 336", "wait 0.5", "show", "tap 640 160", "wait 1", "show");
 		string[] views = shown.Split("> show");
@@ -99,7 +99,7 @@ public class ProgressionTests {
 	}
 
 	[Fact]
-	public void J20TheActiveThemeEventBringsItsBoosterPackQuestAndRatingBonus() {
+	public void TheActiveThemeEventBringsItsBoosterPackQuestAndRatingBonus() {
 		string[] visitCottageAndStore = { "tap 866 395", "wait 0.5", "tap 640 160", "wait 1", "tap 793 336", "wait 0.5", "tap 640 160", "wait 1", "tapobject FOREST/PLOT_1", "wait 1", "tap 860 190", "wait 3", "click ConfirmButton", "show", "tap 85 451", "wait 1", "show" };
 		string christmas = Host.BuildWith(ThemeEvents, ChristmasDates, EventDates(0, 0));
 		string[] during = Host.RunIn(christmas, Host.NewSaveFolder(), visitCottageAndStore).Split("> show");

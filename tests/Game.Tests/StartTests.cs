@@ -2,7 +2,7 @@ using System.IO;
 using Xunit;
 
 /// <summary>
-/// J1-J4: the game starts from the host and shows the world map with the sidebar, the currencies and the main theme; its save, settings and messages.
+/// The game starts from the host and shows the world map with the sidebar, the currencies and the main theme; its save, settings and messages.
 /// </summary>
 public class StartTests {
 
@@ -20,7 +20,7 @@ public class StartTests {
 	}
 
 	[Fact]
-	public void J2ANewSaveStartsWithTheProfileAmountsAndARestartKeepsTheChanges() {
+	public void ANewSaveStartsWithTheProfileAmountsAndARestartKeepsTheChanges() {
 		string rich = Host.BuildWith("Data/BuildProfiles/ActiveProfile/BuildProfile.json", "\"startAmount\": 250", "\"startAmount\": 500");
 		string save = Host.NewSaveFolder();
 		Assert.Contains("GemsLabel: \"500\"", Host.RunIn(rich, save, "show", "tap 866 395", "wait 0.5", "tap 640 160", "wait 1"));
@@ -31,7 +31,7 @@ public class StartTests {
 	}
 
 	[Fact]
-	public void J3SettingsMuteTheAudioSwitchTheLanguageAndOpenALink() {
+	public void SettingsMuteTheAudioSwitchTheLanguageAndOpenALink() {
 		string save = Host.NewSaveFolder();
 		string shown = Host.Run(save, "tap 85 351", "wait 1", "tap 510 519", "wait 0.5", "tap 510 437", "wait 0.5", "tap 510 301", "wait 0.5", "show", "tap 510 301", "wait 0.5", "tap 970 383", "wait 0.5", "show");
 		string[] views = shown.Split("> show");
@@ -45,7 +45,7 @@ public class StartTests {
 	}
 
 	[Fact]
-	public void J4NotEnoughPearlsInDutchLeadsToTheStoreAndATapSkipsTheQueuedNotifications() {
+	public void NotEnoughPearlsInDutchLeadsToTheStoreAndATapSkipsTheQueuedNotifications() {
 		string[] views = Host.Run(Host.NewSaveFolder(), "tap 85 351", "wait 1", "tap 510 301", "wait 0.5", "tap 85 451", "wait 1", "tap 905 190", "wait 0.5", "tap 905 190", "wait 0.5", "tap 905 190", "wait 0.5", "show",
 			"click ConfirmButton", "wait 0.5", "tap 640 680", "wait 0.2", "tap 640 680", "wait 0.5", "show").Split("> show");
 		Assert.Contains("TitleLabel: \"Niet genoeg parels\"", views[1]);

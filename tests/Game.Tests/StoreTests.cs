@@ -6,13 +6,13 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J21-J24: the store's booster packs, unopened packs and pearls, and the social button, as a player reaches them from the start.
+/// The store's booster packs, unopened packs and pearls, and the social button, as a player reaches them from the start.
 /// </summary>
 public class StoreTests {
 
 	#region Methods
 	[Fact]
-	public void J21BoosterPacksAreBoughtWithGemsPearlsAndAdsAndMoneyIsRefused() {
+	public void BoosterPacksAreBoughtWithGemsPearlsAndAdsAndMoneyIsRefused() {
 		string shown = Host.Run(Host.NewSaveFolder(), "tap 85 451", "wait 1", "tap 905 260", "wait 1.7", "show", "tap 1115 260", "wait 0.5", "tap 905 190", "wait 0.5", "show",
 			"tap 1115 190", "wait 2", "tap 1115 190", "wait 2", "tap 1115 190", "wait 1", "show");
 		string[] views = shown.Split("> show");
@@ -26,7 +26,7 @@ public class StoreTests {
 	}
 
 	[Fact]
-	public void J22AnOpenedPackRevealsItsCardsOneByOneAndSavesTheItems() {
+	public void AnOpenedPackRevealsItsCardsOneByOneAndSavesTheItems() {
 		string save = Host.NewSaveFolder();
 		string[] views = Host.Run(save, "tap 85 451", "wait 1", "tap 1115 260", "wait 1", "tap 1090 616", "wait 1", "tap 360 450", "wait 2", "show", "tap 640 70", "wait 1", "show",
 			"tap 640 70", "wait 1", "tap 640 70", "wait 1", "tap 640 70", "wait 1", "show").Split("> show");
@@ -39,7 +39,7 @@ public class StoreTests {
 	}
 
 	[Fact]
-	public void J23PearlsForMoneyAreRefusedAndForAnAdAdded() {
+	public void PearlsForMoneyAreRefusedAndForAnAdAdded() {
 		string shown = Host.Run(Host.NewSaveFolder(), "tap 85 451", "wait 1", "tap 830 635", "wait 1", "tap 760 120", "wait 1.7", "show", "tap 760 400", "wait 0.5", "tap 760 120", "wait 1", "show");
 		string[] views = shown.Split("> show");
 		Assert.Contains("MessageLabel: \"The purchase failed.\"", views[1]);
@@ -52,7 +52,7 @@ public class StoreTests {
 	/// The social button of a build whose sidebar has it; the reward is claimed in the social overlay, here by the stand-in's caller, in this process.
 	/// </summary>
 	[Fact]
-	public void J24SocialButtonOpensUnitySocialAndAClaimedRewardAddsPearls() {
+	public void SocialButtonOpensUnitySocialAndAClaimedRewardAddsPearls() {
 		string social = Host.BuildWith("Data/BuildProfiles/ActiveProfile/BuildProfile.json", "WorldMapTab\"", "WorldMapTab, SocialTab\"");
 		Assert.Contains("UnitySocial: entry point clicked", Host.RunIn(social, Host.NewSaveFolder(), "wait 1", "tap 85 151"));
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Host.NewSaveFolder());

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// J5-J10: the world map as a player uses it from the start, tapping the floaters where show places them.
+/// The world map as a player uses it from the start, tapping the floaters where show places them.
 /// </summary>
 public class WorldMapTests {
 
@@ -16,7 +16,7 @@ public class WorldMapTests {
 
 	#region Methods
 	[Fact]
-	public void J5ScrollPinchAndDragMoveTheCameraWithinBoundsAndTheFloatersFollow() {
+	public void ScrollPinchAndDragMoveTheCameraWithinBoundsAndTheFloatersFollow() {
 		string shown = Host.Run(Host.NewSaveFolder(), Start, "scroll 2", "wait 1", "show", "pinch 400", "wait 1", "show", "drag 640 360 100 300", "wait 1", "show");
 		string[] views = shown.Split("> show");
 		Assert.Contains("Camera WorldMapCamera at 10 13 1.57, pitch 55.8, field of view 40", views[1]);
@@ -27,7 +27,7 @@ public class WorldMapTests {
 	}
 
 	[Fact]
-	public void J6BuyingTheForestSpendsGemsAndMakesTheHillsBuyable() {
+	public void BuyingTheForestSpendsGemsAndMakesTheHillsBuyable() {
 		string save = Host.NewSaveFolder();
 		string shown = Host.Run(save, Start, "tap 866 395", "wait 0.5", "show", "tap 640 160", "wait 1", "tap 630 657", "wait 0.5", "show");
 		string[] views = shown.Split("> show");
@@ -44,7 +44,7 @@ public class WorldMapTests {
 	}
 
 	[Fact]
-	public void J7BuyingAPlotBuildsTheHouseWithItsCollectFloater() {
+	public void BuyingAPlotBuildsTheHouseWithItsCollectFloater() {
 		string shown = Host.Run(Host.NewSaveFolder(), Start, "tap 320 336", "wait 0.5", "show", "tap 640 160", "wait 1", "show", "tapobject START/PLOT_1", "wait 1", "show");
 		string[] views = shown.Split("> show");
 		Assert.Contains("BuyHousePopup (Popup)", views[1]);
@@ -55,7 +55,7 @@ public class WorldMapTests {
 	}
 
 	[Fact]
-	public void J8OfflineEarningsAreCollectedOnStartAndDoubledWithAnAd() {
+	public void OfflineEarningsAreCollectedOnStartAndDoubledWithAnAd() {
 		string save = Host.NewSaveFolder();
 		Host.Run(save, Start, BuyBeachHouse);
 		string worldMapData = Path.Combine(save, "WorldMapData.json");
@@ -71,7 +71,7 @@ public class WorldMapTests {
 	}
 
 	[Fact]
-	public void J9FloaterModeSwitchesToTheRatingsOfHouseAndRegion() {
+	public void FloaterModeSwitchesToTheRatingsOfHouseAndRegion() {
 		string shown = Host.Run(Host.NewSaveFolder(), Start, BuyBeachHouse, "tap 80 80", "wait 0.5", "show", "tap 80 80", "wait 0.5", "show");
 		string[] views = shown.Split("> show");
 		Assert.Contains("RatingsView/RatingsViewLabel: \"Ratings\"", views[1]);
@@ -82,7 +82,7 @@ public class WorldMapTests {
 	}
 
 	[Fact]
-	public void J10CrossPromotionPopupOpensTheStoreAddress() {
+	public void CrossPromotionPopupOpensTheStoreAddress() {
 		string shown = Host.Run(Host.NewSaveFolder(), Start, BuyBeachHouse, "tap 1200 640", "wait 0.5", "show", "tap 640 180");
 		Assert.Contains("CastawayParadisePopup (Popup)", shown);
 		Assert.Contains("OpenURL: https://itunes.apple.com/app/castaway-paradise/id1044447185", shown);
