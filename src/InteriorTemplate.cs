@@ -46,10 +46,10 @@ public class InteriorTemplate : Template
 	public void Build(Transform objectHolder)
 	{
 		sceneObjects.CreateObject("InteriorObject", interiorObject, objectHolder);
-		sceneObjects.Object["InteriorObject"].transform.FindChild("ground").gameObject.AddComponent<BoxCollider>();
-		sceneObjects.Object["InteriorObject"].transform.FindChild("ground").gameObject.layer = 31;
-		sceneObjects.Object["InteriorObject"].transform.FindChild("terrain").gameObject.AddComponent<MeshCollider>();
-		sceneObjects.Object["InteriorObject"].transform.FindChild("terrain").gameObject.layer = 29;
+		sceneObjects.Objects["InteriorObject"].transform.FindChild("ground").gameObject.AddComponent<BoxCollider>();
+		sceneObjects.Objects["InteriorObject"].transform.FindChild("ground").gameObject.layer = 31;
+		sceneObjects.Objects["InteriorObject"].transform.FindChild("terrain").gameObject.AddComponent<MeshCollider>();
+		sceneObjects.Objects["InteriorObject"].transform.FindChild("terrain").gameObject.layer = 29;
 
 		tileData = new TemplateTile[gridSize[1], gridSize[0]];
 		for(int i=tileData.GetLowerBound(0);i<=tileData.GetUpperBound(0);i++)

@@ -6,7 +6,7 @@ public class SceneObjects<T>
     private Dictionary<T, GameObject> objects = new Dictionary<T, GameObject>();
 
     #region Properties
-    public Dictionary<T, GameObject> Object
+    public Dictionary<T, GameObject> Objects
     {
         get { return objects; }
     }
