@@ -36,7 +36,7 @@ public class AdPurchaseManager : RENVEVIAManagerInstance<AdPurchaseManager>
 		foreach (AdPurchase adPurchase in specificAdPurchases.List)
 			adPurchases.Add(adPurchase.Id, adPurchase);
 
-		adProvider = RENVEVIATools.InstantiateObject<AdProvider>(adProviderObject, transform);
+		adProvider = adProviderObject.InstantiateObject(transform);
 		adProvider.Initialize();
 
 		StartCoroutine(CacheAds());
@@ -45,7 +45,7 @@ public class AdPurchaseManager : RENVEVIAManagerInstance<AdPurchaseManager>
 	public void InitiatePurchase(int numberOfAds, AdPurchaseProgress adPurchaseProgress, System.Action purchaseSuccessful = null, System.Action watchSuccessful = null)
 	{
 		AdPurchase adPurchase = tierAdPurchases.List.Find(p => p.NumberOfAds.Equals(numberOfAds));
-		if (RENVEVIAObjectExtension.IsNullOrEmpty(adPurchase))
+		if (adPurchase.IsNullOrEmpty())
 			return;
 
 		InitiatePurchase(adPurchase, adPurchaseProgress, purchaseSuccessful, watchSuccessful);
@@ -54,7 +54,7 @@ public class AdPurchaseManager : RENVEVIAManagerInstance<AdPurchaseManager>
 	public void InitiatePurchase(string id, AdPurchaseProgress adPurchaseProgress, System.Action purchaseSuccessful = null, System.Action watchSuccessful = null)
 	{
 		AdPurchase adPurchase = adPurchases.Get(id);
-		if (RENVEVIAObjectExtension.IsNullOrEmpty(adPurchase))
+		if (adPurchase.IsNullOrEmpty())
 			return;
 
 		InitiatePurchase(adPurchase, adPurchaseProgress, purchaseSuccessful, watchSuccessful);
@@ -83,7 +83,7 @@ public class AdPurchaseManager : RENVEVIAManagerInstance<AdPurchaseManager>
 
 	public void HandleAdWatched()
 	{
-		if (RENVEVIAObjectExtension.Exists(postponedAction))
+		if (postponedAction.Exists())
 		{
 			postponedAction();
 			postponedAction = null;

@@ -16,7 +16,7 @@ public class AnalyticsManager : RENVEVIAManagerInstance<AnalyticsManager>
 	{
 		base.Initialize();
 
-		RENVEVIATools.InstantiateObject<GameAnalytics>(gameAnalyticsObject, transform);
+		gameAnalyticsObject.InstantiateObject(transform);
 	}
 
 	public void SubmitProgressionEvent(GAProgressionStatus progressionStatus, string progression01)

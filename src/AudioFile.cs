@@ -19,7 +19,7 @@ public class AudioFile : RENVEVIAClass
 	{
 		InitializeAudioFile(id, volume, audioType, pitch, isLooping, Resources.Load<AudioClip>(audioClipFilePath));
 
-		if (RENVEVIAObjectExtension.IsNullOrEmpty(audioClip))
+		if (audioClip.IsNullOrEmpty())
 			RENVEVIATools.LogError("Could not load sound at path: {0}", false, audioClipFilePath);
 	}
 

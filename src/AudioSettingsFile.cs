@@ -30,7 +30,7 @@ public class AudioSettingsFile : RENVEVIAClass
 				return false;
 			}
 
-			if (RENVEVIAObjectExtension.IsNullOrEmpty(audioClip))
+			if (audioClip.IsNullOrEmpty())
 			{
 				RENVEVIATools.LogError("No audioClip for object with id=[{0}],index=[{1}]", false, id, AudioManager.Instance.AudioFilesList.List.IndexOf(this));
 				return false;

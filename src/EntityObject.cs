@@ -159,7 +159,7 @@ public class EntityObject : RENVEVIAMonoBehaviour
 
 		T1 entityObject;
 		string entityName = resourceObject.name;
-		entityObject = RENVEVIATools.InstantiateObject<T1>(resourceObject, objectHolder, new Vector3(column, 0, row) + positionOffset, 0, 1F, entityName);
+		entityObject = resourceObject.InstantiateObject(objectHolder, new Vector3(column, 0, row) + positionOffset, 0, 1F, entityName);
 		entityObject.Initialize(resourceObject.ObjectSettings);
 		entityObject.HandleGameData(data, objectHolder, row, column);
 		return entityObject;
@@ -189,7 +189,7 @@ public class EntityObject : RENVEVIAMonoBehaviour
 
 		T1 entityObject;
 		string entityName = resourceObject.name;
-		entityObject = RENVEVIATools.InstantiateObject<T1>(resourceObject, objectHolder, new Vector3(column, 0, row) + positionOffset, 0, 1F, entityName);
+		entityObject = resourceObject.InstantiateObject(objectHolder, new Vector3(column, 0, row) + positionOffset, 0, 1F, entityName);
 		entityObject.Initialize(resourceObject.ObjectSettings);
 		entityObject.HandleGameData(data, objectHolder, row, column, previewUI, true);
 		createdAction(entityObject);

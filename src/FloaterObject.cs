@@ -125,7 +125,7 @@ public class FloaterObject : UIObject
 
 	public override void Disable()
 	{
-		if (this.updateHandler.Exists<Coroutine>())
+		if (this.updateHandler.Exists())
 		{
 			base.StopCoroutine(this.updateHandler);
 			this.updateHandler = null;
@@ -193,7 +193,7 @@ public class FloaterObject : UIObject
 
 	public virtual void HandleClick()
 	{
-		if (this.onClick.Exists<Action>())
+		if (this.onClick.Exists())
 		{
 			this.onClick.Invoke();
 		}

@@ -39,8 +39,8 @@ public class InteriorTileLayerSelectObject : UIObject
 
 	public void UpdateAppearance(ItemObject itemObject, InteriorTile.Layers currentLayer, List<InteriorTile.Layers> availableLayers)
 	{
-		this.layerUp.UpdateState((!RENVEVIAListExtension.IsFilled<InteriorTile.Layers>(availableLayers) || currentLayer.Equals(RENVEVIAListExtension.Last<InteriorTile.Layers>(availableLayers)) ? Button.States.Inactive : Button.States.Active));
-		this.layerDown.UpdateState((!RENVEVIAListExtension.IsFilled<InteriorTile.Layers>(availableLayers) || currentLayer.Equals(RENVEVIAListExtension.First<InteriorTile.Layers>(availableLayers)) ? Button.States.Inactive : Button.States.Active));
+		this.layerUp.UpdateState((!availableLayers.IsFilled() || currentLayer.Equals(availableLayers.Last()) ? Button.States.Inactive : Button.States.Active));
+		this.layerDown.UpdateState((!availableLayers.IsFilled() || currentLayer.Equals(availableLayers.First()) ? Button.States.Inactive : Button.States.Active));
 		this.objectBadge.UpdateAppearance(itemObject);
 	}
 

@@ -28,7 +28,7 @@ public class ItemObjectPreview : UIObject
 
 	public void UpdateAppearance(ItemObject itemObject)
 	{
-		if (itemObject.IsNullOrEmpty<ItemObject>())
+		if (itemObject.IsNullOrEmpty())
 		{
 			return;
 		}

@@ -17,7 +17,7 @@ public class ItemSpawner : MonoBehaviour
                 int index = limit * column + row;
                 if (index < resources.Count)
                 {
-                    RENVEVIATools.InstantiateObject<ItemObject>(resources[index].GetObject<ItemObject, ItemObjectSettings>(), gameObject.transform, new Vector3(row, 0, column), 180f, 1, null, false);
+                    resources[index].GetObject<ItemObject, ItemObjectSettings>().InstantiateObject(gameObject.transform, new Vector3(row, 0, column), 180f, 1, null, false);
                 }
             }
         }

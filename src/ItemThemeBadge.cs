@@ -30,21 +30,21 @@ public class ItemThemeBadge : ItemBadge
 	{
 		this.theme = theme;
 		ThemeEvent themeEvent = RENVEVIAManagerInstance<ThemeEventManager>.Instance.GetThemeEvent(theme);
-		if (this.titleLabel.Exists<UILabel>())
+		if (this.titleLabel.Exists())
 		{
 			this.titleLabel.text = themeEvent.DisplayName;
 			this.titleLabel.color = themeEvent.TextColor;
 		}
-		if (this.isLoading.Exists<Coroutine>())
+		if (this.isLoading.Exists())
 		{
 			base.StopCoroutine(this.isLoading);
 		}
 		this.itemPreviewObject.Reset();
 		ResourceData objectData = RENVEVIAManagerInstance<ResourceManager>.Instance.GetObject(EntityObject.ObjectTypes.Item, themeEvent.ItemObjectPreviewId);
-		if (objectData.Exists<ResourceData>())
+		if (objectData.Exists())
 		{
 			ItemObjectSettings settings = objectData.GetObject<ItemObjectSettings>(null);
-			if (settings.Exists<ItemObjectSettings>())
+			if (settings.Exists())
 			{
 				this.isLoading = base.StartCoroutine(objectData.GetObjectAsync<ItemObject, ItemObjectSettings>(settings, delegate(ItemObject i)
 				{

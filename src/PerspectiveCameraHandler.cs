@@ -65,7 +65,7 @@ public class PerspectiveCameraHandler<T> : CameraHandler where T : CameraZoomLev
     public override void RegisterBasePoint(Vector3 position = new Vector3())
     {
         if(position.Equals(default(Vector3))) { position = defaultRaycastPosition; }
-        basePoint = RENVEVIATools.GetPointFromRay(new Vector3(position.x, position.y, 0), Int32.MinValue);
+        basePoint = new Vector3(position.x, position.y, 0).GetPointFromRay(Int32.MinValue);
     }
     protected override void UpdateZoom(bool updateCurrentZoom = false)
     {
@@ -103,7 +103,7 @@ public class PerspectiveCameraHandler<T> : CameraHandler where T : CameraZoomLev
             bounds.size = BoundsSize(fromCameraZoomLevel, toCameraZoomLevel, percentage, zoomIn);
             bounds.center = BoundsCenter(fromCameraZoomLevel, toCameraZoomLevel, percentage, zoomIn);
             transform.position = new Vector3(basePoint.x, currentZoom, basePoint.z);
-            Vector3 raycastPoint = RENVEVIATools.GetPointFromRay(new Vector3(defaultRaycastPosition.x, defaultRaycastPosition.y, 0), Int32.MinValue);
+            Vector3 raycastPoint = new Vector3(defaultRaycastPosition.x, defaultRaycastPosition.y, 0).GetPointFromRay(Int32.MinValue);
             Vector3 newPosition = HandleBounds(new Vector3(basePoint.x - (raycastPoint.x - basePoint.x), currentZoom, basePoint.z - (raycastPoint.z - basePoint.z)), false);
             newPosition.y = currentZoom;
             SetPosition(newPosition);

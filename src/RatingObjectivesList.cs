@@ -24,7 +24,7 @@ public class RatingObjectivesList : UIObject
         {
             var listField = InstantiateUIObject<RatingObjectiveField>(objectiveField,
             ratingObjectivesTable.transform,
-            RENVEVIAIntExtension.FormatId(ratingObjectiveFields.Count, string.Format("{0}RatingObjectiveField", ratingStatus)),
+            ratingObjectiveFields.Count.FormatId(string.Format("{0}RatingObjectiveField", ratingStatus)),
             f =>
             {
                 f.Initialize();

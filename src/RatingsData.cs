@@ -319,7 +319,7 @@ public class RatingsData : RENVEVIAClass
             var secondsElapsed = RENVEVIATimeData.GetSecondsElapsed(lastUpdate, now);
             var timeFactor = RENVEVIAFloatExtension.Max(secondsElapsed, activePowerUp.Exists() ? activePowerUp.Time : BuildProfile.Instance.CastawayHomeSettings.MaxOfflineBonusTime * 60) / 3600.0f;
             if (activePowerUp.Exists())
-                earnedGemsDuringBoost = RENVEVIADoubleExtension.Min(timeFactor * gemsPerHour * activePowerUp.Multiplier, secondsElapsed.IsPositive() ? 1 : 0);
+                earnedGemsDuringBoost = (timeFactor * gemsPerHour * activePowerUp.Multiplier).Min(secondsElapsed.IsPositive() ? 1 : 0);
             else
                 EarnedGems += timeFactor * gemsPerHour;
         }

@@ -35,7 +35,7 @@ public class StructurePlotObjectPreview : UIObject
 			Destroy(structurePlotObject.gameObject);
 		}
 
-		structurePlotObject = RENVEVIATools.InstantiateGameObject(structureObject, transform, position, rotation, scale, "StructurePlotObject", true).GetComponent<StructurePlotObject>();
+		structurePlotObject = structureObject.InstantiateGameObject(transform, position, rotation, scale, "StructurePlotObject", true).GetComponent<StructurePlotObject>();
 
 		buildAction(structurePlotObject);
 	}

@@ -43,7 +43,7 @@ public class TemplateTile : RENVEVIAClass
 			return;
 		}
 
-		sceneObject = RENVEVIATools.InstantiateGameObject(tileObject, objectHolder, new Vector3(column, 0, row), Vector3.zero, 1f, string.Format("[{0}TileObject][{1}/{2}]", parentType, row, column));
+		sceneObject = tileObject.InstantiateGameObject(objectHolder, new Vector3(column, 0, row), Vector3.zero, 1f, string.Format("[{0}TileObject][{1}/{2}]", parentType, row, column));
 	}
 
 	/// <summary>

@@ -120,7 +120,7 @@ public class TutorialFeedback : RENVEVIAClass
 
             case ObjectTypes.UIObject:
             case ObjectTypes.InventoryObject:
-                tutorialArrowObject = RENVEVIATools.InstantiateObject<TutorialArrow>(tutorialArrowObjectResource, targetTransform,
+                tutorialArrowObject = tutorialArrowObjectResource.InstantiateObject(targetTransform,
                     positionOffset, 0, scaleFactor, "TutorialArrow", isScaleable: true);
                 tutorialArrowObject.Initialize(positionOffset, direction);
                 break;

@@ -129,7 +129,7 @@ public class UIObjects : RENVEVIAClass
 
 		foreach(UIObject prefab in prefabs)
 		{
-			UIObject uiObject = RENVEVIATools.InstantiateObject<UIObject>(prefab, cameraObject.transform, default(Vector3), 0f, 1f, prefab.name, true);
+			UIObject uiObject = prefab.InstantiateObject(cameraObject.transform, default(Vector3), 0f, 1f, prefab.name, true);
 			uiObject.gameObject.SetActive(false);
 			uiObjects.Add(uiObject);
 		}
