@@ -171,6 +171,6 @@ public class AudioManager : RENVEVIAManagerInstance<AudioManager>
 
 	private AudioObject FindFreeAudioObject(System.Predicate<AudioObject> pattern = null)
 	{
-		return audioObjects.Find((pattern.IsNullOrEmpty()) ? (System.Predicate<AudioObject>)(o => o.OccupationState.Equals(RENVEVIAOccupiableObject.OccupationStates.Free)) : pattern);
+		return audioObjects.Find((pattern.IsNullOrEmpty()) ? (o => o.OccupationState.Equals(RENVEVIAOccupiableObject.OccupationStates.Free)) : pattern);
 	}
 }

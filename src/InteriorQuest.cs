@@ -65,7 +65,7 @@ public class InteriorQuest : RENVEVIAClass
 	
 	public string ObjectiveRatio
 	{
-		get { return quest.Exists() ? "{0}/{1}".FormatString(quest.Objectives.FindAll(o => (int)o.ObjectiveState > 1).Count, quest.Objectives.Count) : string.Empty; }
+		get { return quest.Exists() ? "{0}/{1}".FormatString(quest.Objectives.FindAll(o => o.ObjectiveState >= Objective.ObjectiveStates.Completed).Count, quest.Objectives.Count) : string.Empty; }
     }
 
 	/// <summary>

@@ -36,7 +36,7 @@ public class InventoryView<T> : PagesView where T : ItemBadge
 
 	public override GameObject GetBadgeObject()
 	{
-		ItemBadge badge = (ItemBadge)badges.Find(delegate(T itemBadge)
+		ItemBadge badge = badges.Find(delegate(T itemBadge)
 		{
 			return itemBadge.BadgeState.Equals(ItemBadge.BadgeStates.IsOccupied);
 		});

@@ -178,8 +178,7 @@ public class MoveToolObject : UIObject {
       if (button.gameObject.activeSelf) {
         button.gameObject.SetActive(true);
       }
-      Vector3 localPosition = localPositionOffset;
-      UpdateAppearance(button.transform, worldPosition, true, true, localPosition);
+      UpdateAppearance(button.transform, worldPosition, true, true, localPositionOffset);
 
       button.UpdateState(isActive ? Button.States.Active : Button.States.Inactive);
     }

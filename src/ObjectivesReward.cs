@@ -25,7 +25,7 @@ public class ObjectivesReward : RENVEVIAReward {
 
 		if(rewardState.Equals(RewardStates.IsClaimed) || objectives.IsNullOrEmpty()) return;
 
-		if(objectives.Find(o => o.ObjectiveStatus.Equals(objectiveStatus) && (int)o.ObjectiveState < 2) != null) {
+		if(objectives.Find(o => o.ObjectiveStatus.Equals(objectiveStatus) && o.ObjectiveState < Objective.ObjectiveStates.Completed) != null) {
 			if(rewardState.Equals(RewardStates.IsAvailable)) {
 				RewardState = RewardStates.IsUnavailable;
 

@@ -70,8 +70,8 @@ public class PlayerCurrency : RENVEVIAClass
             RENVEVIATools.LogError("[PlayerCurrency] HandleGameData: GameData with currency={0} not found", false, currencyType);
             return;
         }
-        SetCurrency(((string)currencyData.Get("current_amount")).ToDouble());
-        SpendAmount = ((string)currencyData.Get("spend_amount")).ToDouble();
+        SetCurrency(currencyData.Get("current_amount").ToDouble());
+        SpendAmount = currencyData.Get("spend_amount").ToDouble();
     }
     public void HandleNewGame()
     {

@@ -43,7 +43,7 @@ public class PlayerCurrencyDropDownList : RENVEVIASelectionDropDownList<PlayerCu
                 RENVEVIATools.LogError("[PlayerCurrencies] HandleGameData: Currency with type={0} not found", false, currencyType);
                 continue;
             }
-            currency.HandleGameData(((object)entry.Value).ToHashtable());
+            currency.HandleGameData(entry.Value.ToHashtable());
         }
     }
     public void SetCurrency(PlayerCurrency.CurrencyTypes currencyType, double value) { HandleCurrencyAction(currencyType, c => c.SetCurrency(value)); }

@@ -32,8 +32,8 @@ public class PlayerManager : RENVEVIAManagerInstance<PlayerManager>
     {
         initialVersion = data.Get("initial_version");
         latestVersion = BuildProfile.Instance.BuildSettings.VersionNumber;
-        currentOptions = (GameSettings.Options)((string)data.Get("current_options")).ToInt((int)BuildProfile.Instance.GameSettings.ActiveOptions);
-        AdPurchaseProgress.AdsWatched = ((string)data.Get("ads_watched")).ToInt(0);
+        currentOptions = (GameSettings.Options)data.Get("current_options").ToInt((int)BuildProfile.Instance.GameSettings.ActiveOptions);
+        AdPurchaseProgress.AdsWatched = data.Get("ads_watched").ToInt(0);
         Currencies.HandleGameData(data.GetHashtable("Currencies"));
         RENVEVIAManagerInstance<ItemManager>.Instance.RaritySettings.HandleGameData(data.GetHashtable("RaritySettings"));
         RENVEVIAManagerInstance<PowerUpManager>.Instance.PowerUps.HandleGameData(data.GetHashtable("PowerUps"));

@@ -40,7 +40,7 @@ public class RENVEVIAReward : RENVEVIAClass {
 		get {
 			if(data.IsNullOrEmpty()) {
 				data = new Hashtable();
-				data.Set("reward_state", (int)0);
+				data.Set("reward_state", 0);
 			}
 			return data;
 		}

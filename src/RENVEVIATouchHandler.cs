@@ -32,10 +32,7 @@ public class RENVEVIATouchHandler
 	{
 		get
 		{
-			Vector2 position = Vector2.zero;
-			position = touchPosition;
-
-			return position;
+			return touchPosition;
 		}
 	}
 

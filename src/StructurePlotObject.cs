@@ -44,7 +44,7 @@ public class StructurePlotObject : RENVEVIAMonoBehaviour
 			if(activePlotParticle.IsNullOrEmpty())
 			{
 				ParticleSystem tmpPlotParticle = Resources.Load<ParticleSystem>("Prefabs/Particles/ConstructionBoxAppearParticle");
-				activePlotParticle = (ParticleSystem) Instantiate(tmpPlotParticle);
+				activePlotParticle = Instantiate(tmpPlotParticle);
 				activePlotParticle.transform.parent = availablePlotObject.transform;
 				activePlotParticle.transform.ResetLocal();
 				activePlotParticle.transform.eulerAngles = tmpPlotParticle.transform.eulerAngles;
@@ -58,8 +58,7 @@ public class StructurePlotObject : RENVEVIAMonoBehaviour
 	public static StructurePlotObject CreateObject(string id, GameObject structurePlotObjectResource, Transform objectHolder, GameObject unavailablePlotObject, GameObject availablePlotObject, WorldMapStructurePlot worldMapStructurePlot)
 	{
 		StructurePlotObject structurePlotObject;
-		string name = id;
-		structurePlotObject = structurePlotObjectResource.InstantiateGameObject(objectHolder, name: name).GetComponent<StructurePlotObject>();
+		structurePlotObject = structurePlotObjectResource.InstantiateGameObject(objectHolder, name: id).GetComponent<StructurePlotObject>();
 		structurePlotObject.Initialize(objectHolder, unavailablePlotObject, availablePlotObject, worldMapStructurePlot);
 		
 		return structurePlotObject;

@@ -139,7 +139,7 @@ public class WorldMapManager : RENVEVIAManagerInstance<WorldMapManager> {
 		}
 		activeInterior = interior;
 
-		CameraHandler cameraHandler = activeInterior.Exists() ? (CameraHandler)interiorCameraHandler : worldMapCameraHandler;
+		CameraHandler cameraHandler = activeInterior.Exists() ? interiorCameraHandler : worldMapCameraHandler;
 		if(!cameraHandler.Equals(activeCameraHandler)) {
 			activeCameraHandler.Unsubscribe();
 			activeCameraHandler.gameObject.SetActive(false);

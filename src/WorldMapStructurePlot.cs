@@ -741,7 +741,7 @@ public class WorldMapStructurePlot : RENVEVIAClass
 
 			// Instantiate unlocked effect
 			ParticleSystem unlockHouseEffectPrefab = Resources.Load<ParticleSystem>("Prefabs/Particles/UnlockHouseParticle");
-			ParticleSystem unlockHouseEffect = (ParticleSystem)GameObject.Instantiate(unlockHouseEffectPrefab);
+			ParticleSystem unlockHouseEffect = GameObject.Instantiate(unlockHouseEffectPrefab);
 			unlockHouseEffect.transform.parent = structurePlotObject.transform;
 			unlockHouseEffect.transform.ResetLocal();
 			unlockHouseEffect.transform.eulerAngles = unlockHouseEffectPrefab.transform.eulerAngles;
