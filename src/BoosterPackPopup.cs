@@ -44,12 +44,12 @@ public class BoosterPackPopup : Popup
 
 		while (boosterPackItemObjectBadges.Count < maxNumberOfCardsInTemplate)
 		{
-			BoosterPackItemObjectBadge i = InstantiateUIObject<BoosterPackItemObjectBadge>(objectCard, holderCards, boosterPackItemObjectBadges.Count.FormatId("BoosterPackItemObjectBadge", 3), delegate (BoosterPackItemObjectBadge b) {
+			BoosterPackItemObjectBadge badge = InstantiateUIObject<BoosterPackItemObjectBadge>(objectCard, holderCards, boosterPackItemObjectBadges.Count.FormatId("BoosterPackItemObjectBadge", 3), delegate (BoosterPackItemObjectBadge b) {
 				b.Initialize();
 			}, false);
 
-			boosterPackItemObjectBadges.Add(i);
-			i.Disable();
+			boosterPackItemObjectBadges.Add(badge);
+			badge.Disable();
 		}
 	}
 
@@ -73,15 +73,15 @@ public class BoosterPackPopup : Popup
 
 		for(int i = startIndex; i < startIndex + boosterPackItemObjectBadges.Count; i++)
 		{
-			int objectState = i - startIndex;
+			int badgeIndex = i - startIndex;
 
-			if(numberOfCards > objectState)
+			if(numberOfCards > badgeIndex)
 			{
-				boosterPackItemObjectBadges[objectState].UpdateObject(boosterPackSettings, boosterPackPreset, boosterPackContent[i], boosterPackTemplate, objectState);
+				boosterPackItemObjectBadges[badgeIndex].UpdateObject(boosterPackSettings, boosterPackPreset, boosterPackContent[i], boosterPackTemplate, badgeIndex);
 			}
 			else
 			{
-				boosterPackItemObjectBadges[objectState].Disable();
+				boosterPackItemObjectBadges[badgeIndex].Disable();
 			}
 		}
 	}

@@ -151,12 +151,12 @@ public class BoosterPackSettings : RENVEVIAClass
 	/// Determines if is theme is enabled.
 	/// </summary>
 	/// <returns><c>true</c> if is theme is enabled; otherwise, <c>false</c>.</returns>
-	public bool IsThemeEnabled { get { bool b = boosterPackFilterType.Equals(BoosterPackFilterTypes.SpecificSettings) && boosterPackType.Equals(BoosterPackTypes.SpecificTheme); return b ? ThemeEventManager.Instance.GetThemeEvent(theme).IsEnabled : true; } }
+	public bool IsThemeEnabled { get { bool isSpecificTheme = boosterPackFilterType.Equals(BoosterPackFilterTypes.SpecificSettings) && boosterPackType.Equals(BoosterPackTypes.SpecificTheme); return isSpecificTheme ? ThemeEventManager.Instance.GetThemeEvent(theme).IsEnabled : true; } }
 	/// <summary>
 	/// Determines if the booster pack is an active event.
 	/// </summary>
 	/// <returns><c>true</c> if is active; otherwise, <c>false</c>.</returns>
-	public bool IsActive { get { bool b = boosterPackFilterType.Equals(BoosterPackFilterTypes.SpecificSettings) && boosterPackType.Equals(BoosterPackTypes.SpecificTheme); return b ? ThemeEventManager.Instance.GetThemeEvent(theme).IsActive() : hasCalendarEvent ? calendarEvent.IsActive() : true; } }
+	public bool IsActive { get { bool isSpecificTheme = boosterPackFilterType.Equals(BoosterPackFilterTypes.SpecificSettings) && boosterPackType.Equals(BoosterPackTypes.SpecificTheme); return isSpecificTheme ? ThemeEventManager.Instance.GetThemeEvent(theme).IsActive() : hasCalendarEvent ? calendarEvent.IsActive() : true; } }
 	/// <summary>
 	/// Gets the current amount.
 	/// </summary>

@@ -50,7 +50,7 @@ public class Button : UIObject
 
 	private void OnEnable()
 	{
-		if (this.statesContent.IsNullOrEmpty<Button.States, List<GameObject>>())
+		if (this.statesContent.IsNullOrEmpty())
 		{
 			this.statesContent.Add(Button.States.Active, this.activeContent);
 			this.statesContent.Add(Button.States.Inactive, this.inactiveContent);
@@ -73,16 +73,16 @@ public class Button : UIObject
 
 	public void ResizeButton(int buttonWidth)
 	{
-		if (this.background.Exists<UISprite>())
+		if (this.background.Exists())
 		{
 			this.background.width = buttonWidth;
 		}
-		if (this.backgroundShadow.Exists<UISprite>())
+		if (this.backgroundShadow.Exists())
 		{
 			this.backgroundShadow.width = buttonWidth;
 		}
-		BoxCollider component = base.GetComponent<BoxCollider>();
-		component.size = new Vector3((float)buttonWidth, component.size.y, component.size.z);
+		BoxCollider boxCollider = base.GetComponent<BoxCollider>();
+		boxCollider.size = new Vector3((float)buttonWidth, boxCollider.size.y, boxCollider.size.z);
 	}
 
 	protected virtual void UpdateGraphics()

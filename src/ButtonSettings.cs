@@ -52,15 +52,15 @@ public class ButtonSettings : RENVEVIAClass
 		switch (buttonState)
 		{
 		case Button.States.Active:
-			if (backgroundSprite.Exists<UISprite>())
+			if (backgroundSprite.Exists())
 			{
 				backgroundSprite.color = this.backgroundColor;
 			}
-			if (backgroundShadowSprite.Exists<UISprite>())
+			if (backgroundShadowSprite.Exists())
 			{
 				backgroundShadowSprite.color = this.backgroundShadowColor;
 			}
-			if (uiWidgets.IsFilled<UIWidget>())
+			if (uiWidgets.IsFilled())
 			{
 				foreach (UIWidget uiWidget in uiWidgets)
 				{
@@ -69,36 +69,36 @@ public class ButtonSettings : RENVEVIAClass
 			}
 			break;
 		case Button.States.Inactive:
-			if (backgroundSprite.Exists<UISprite>())
+			if (backgroundSprite.Exists())
 			{
 				backgroundSprite.color = this.inactiveBackgroundColor;
 			}
-			if (backgroundShadowSprite.Exists<UISprite>())
+			if (backgroundShadowSprite.Exists())
 			{
 				backgroundShadowSprite.color = this.inactiveBackgroundShadowColor;
 			}
-			if (uiWidgets.IsFilled<UIWidget>())
+			if (uiWidgets.IsFilled())
 			{
-				foreach (UIWidget uiWidget2 in uiWidgets)
+				foreach (UIWidget uiWidget in uiWidgets)
 				{
-					uiWidget2.alpha = 0.5f;
+					uiWidget.alpha = 0.5f;
 				}
 			}
 			break;
 		case Button.States.Pressed:
-			if (backgroundSprite.Exists<UISprite>())
+			if (backgroundSprite.Exists())
 			{
 				backgroundSprite.color = this.pressedBackgroundColor;
 			}
-			if (backgroundShadowSprite.Exists<UISprite>())
+			if (backgroundShadowSprite.Exists())
 			{
 				backgroundShadowSprite.color = this.pressedBackgroundShadowColor;
 			}
-			if (uiWidgets.IsFilled<UIWidget>())
+			if (uiWidgets.IsFilled())
 			{
-				foreach (UIWidget uiWidget3 in uiWidgets)
+				foreach (UIWidget uiWidget in uiWidgets)
 				{
-					uiWidget3.alpha = 1f;
+					uiWidget.alpha = 1f;
 				}
 			}
 			break;

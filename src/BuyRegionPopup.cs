@@ -28,7 +28,7 @@ public class BuyRegionPopup : Popup
 
 		while(structurePlotObjectPreviews.Count < maxStructurePlots)
 		{
-			StructurePlotObjectPreview i = this.InstantiateUIObject<StructurePlotObjectPreview>(
+			StructurePlotObjectPreview structurePlotObjectPreview = this.InstantiateUIObject<StructurePlotObjectPreview>(
 				UnityEngine.Resources.Load<StructurePlotObjectPreview>("Prefabs/Objects/Popups/Objects/StructurePlotObjectPreview"),
 				previewGrid.transform,
 				"StructurePlotObjectPreview",
@@ -38,7 +38,7 @@ public class BuyRegionPopup : Popup
 				true
 			);
 
-			structurePlotObjectPreviews.Add(i);
+			structurePlotObjectPreviews.Add(structurePlotObjectPreview);
 		}
 
 		previewGrid.repositionNow = true;

@@ -36,12 +36,12 @@ public class CollectRatingCurrencyPopup : Popup
 
 		earnedGems = 0;
 
-		foreach(RatingsData i in RatingsData.AvailableRatingsData)
+		foreach(RatingsData ratingsData in RatingsData.AvailableRatingsData)
 		{
-			i.UpdateGemsEarned();
-			earnedGems += i.EarnedGemsRounded;
-			i.RedeemEarnedGems(i.Interior);
-			i.WorldMapStructurePlot.UpdateCurrencyToCollect();
+			ratingsData.UpdateGemsEarned();
+			earnedGems += ratingsData.EarnedGemsRounded;
+			ratingsData.RedeemEarnedGems(ratingsData.Interior);
+			ratingsData.WorldMapStructurePlot.UpdateCurrencyToCollect();
 		}
 
 		if(earnedGems.IsPositive())

@@ -26,7 +26,7 @@ public class CurrencyButton : Button
 
 	public void UpdateGraphics(double amount, bool isActive = true)
 	{
-		if (this.currencyLabel.IsNullOrEmpty<UILabel>())
+		if (this.currencyLabel.IsNullOrEmpty())
 		{
 			return;
 		}
@@ -36,27 +36,27 @@ public class CurrencyButton : Button
 	public void UpdateGraphics(string text, bool isActive = true)
 	{
 		this.UpdateState((!isActive) ? Button.States.Inactive : Button.States.Active);
-		if (this.currencyLabel.IsNullOrEmpty<UILabel>())
+		if (this.currencyLabel.IsNullOrEmpty())
 		{
 			return;
 		}
 		this.currencyLabel.text = text;
 		this.currencyLabel.AssumeNaturalSize();
-		if (this.currencyIcon.IsNullOrEmpty<UISprite>())
+		if (this.currencyIcon.IsNullOrEmpty())
 		{
 			return;
 		}
 		this.currencyLabel.width = Mathf.CeilToInt(this.currencyLabel.printedSize.x) + 30;
-		float num = 0f;
-		if (this.buttonLabel.IsNullOrEmpty<UILabel>())
+		float totalWidth = 0f;
+		if (this.buttonLabel.IsNullOrEmpty())
 		{
-			num = this.currencyLabel.transform.localPosition.x + this.currencyLabel.printedSize.x;
+			totalWidth = this.currencyLabel.transform.localPosition.x + this.currencyLabel.printedSize.x;
 		}
 		else
 		{
 			this.buttonLabel.transform.localPosition = new Vector3(this.currencyLabel.transform.localPosition.x + (float)this.currencyLabel.width, this.buttonLabel.transform.localPosition.y, this.buttonLabel.transform.localPosition.z);
-			num = this.buttonLabel.transform.localPosition.x + this.buttonLabel.printedSize.x;
+			totalWidth = this.buttonLabel.transform.localPosition.x + this.buttonLabel.printedSize.x;
 		}
-		this.currencyRoot.localPosition = new Vector3(num * -0.5f, this.currencyRoot.localPosition.y, this.currencyRoot.localPosition.z);
+		this.currencyRoot.localPosition = new Vector3(totalWidth * -0.5f, this.currencyRoot.localPosition.y, this.currencyRoot.localPosition.z);
 	}
 }

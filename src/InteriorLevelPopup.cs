@@ -84,19 +84,19 @@ public class InteriorLevelPopup : Popup
 
 	void CreateInteriorLevelPopupElement<T>(InteriorLevelPopupTypes interiorLevelPopupType, string pathType, string objectType, Transform parentTransform, Dictionary<InteriorLevelPopupTypes, T> objectDictionary, Action<T> initializeAction, bool disableObject = false) where T : UIObject
 	{
-		T instance = UnityEngine.Resources.Load<T>(string.Format("Prefabs/Objects/Popups/InteriorLevelPopup{0}/InteriorLevelPopup{1}{2}", pathType, interiorLevelPopupType, objectType));
-		T i = this.InstantiateUIObject<T>(
-			instance,
+		T prefab = UnityEngine.Resources.Load<T>(string.Format("Prefabs/Objects/Popups/InteriorLevelPopup{0}/InteriorLevelPopup{1}{2}", pathType, interiorLevelPopupType, objectType));
+		T element = this.InstantiateUIObject<T>(
+			prefab,
 			parentTransform,
-			instance.name,
+			prefab.name,
 			initializeAction,
 			false
 		);
-		objectDictionary.Add(interiorLevelPopupType, i);
+		objectDictionary.Add(interiorLevelPopupType, element);
 
 		if(disableObject)
 		{
-			i.Disable();
+			element.Disable();
 		}
 	}
 
@@ -126,9 +126,9 @@ public class InteriorLevelPopup : Popup
 
 		UpdateTabButton(buttons[startTab], startTab, true);
 
-		foreach(KeyValuePair<InteriorLevelPopupTypes, InteriorLevelPopupTabButton> i in buttons)
+		foreach(KeyValuePair<InteriorLevelPopupTypes, InteriorLevelPopupTabButton> button in buttons)
 		{
-			i.Value.UpdateGraphics(interior);
+			button.Value.UpdateGraphics(interior);
 		}
 	}
 
@@ -160,9 +160,9 @@ public class InteriorLevelPopup : Popup
 			return;
 		}
 
-		foreach(KeyValuePair<InteriorLevelPopupTypes, InteriorLevelTab> i in tabs)
+		foreach(KeyValuePair<InteriorLevelPopupTypes, InteriorLevelTab> tab in tabs)
 		{
-			i.Value.Clear();
+			tab.Value.Clear();
 		}
 
 		base.Close();

@@ -56,7 +56,7 @@ public class InteriorView : GameView
 
 	public override System.Collections.IEnumerator ClearView()
 	{
-		if (RENVEVIAObjectExtension.Exists(this.handlingTouch))
+		if (this.handlingTouch.Exists())
 		{
 			this.StopCoroutine(this.handlingTouch);
 		}
@@ -67,12 +67,12 @@ public class InteriorView : GameView
 
 	public void ConfirmCurrentObject()
 	{
-		if (!RENVEVIAObjectExtension.Exists(this.activeInteriorTile))
+		if (!this.activeInteriorTile.Exists())
 		{
 			return;
 		}
 		ItemObject itemObject = this.activeInteriorTile.GetItemObject(this.activeInteriorTileLayer);
-		if (RENVEVIAObjectExtension.IsNullOrEmpty(itemObject) || !itemObject.IsDeployable || !this.IsValidPlacableObject(itemObject))
+		if (itemObject.IsNullOrEmpty() || !itemObject.IsDeployable || !this.IsValidPlacableObject(itemObject))
 		{
 			return;
 		}
@@ -84,12 +84,12 @@ public class InteriorView : GameView
 	public void CreateItemObject(ItemObject resourceObject, InteriorTile targetTile = null, bool startMoving = false)
 	{
 		RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.DeselectActiveTile();
-		Vector3 pointFromRay = (!RENVEVIAObjectExtension.Exists(targetTile) ? RENVEVIATools.GetPointFromRay(Input.mousePosition, -2147483648) : targetTile.Position);
-		ItemObject itemObject1 = RENVEVIATools.InstantiateObject<ItemObject>(resourceObject, RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.ObjectHolder, pointFromRay, 180f, 1f, "[NewObject]", false);
-		itemObject1.Initialize((EntityObjectSettings)resourceObject.ItemObjectSettings);
-		itemObject1.Initialize(EntityObject.States.IsStorable, EntityObject.Directions.Up, null, true);
-		itemObject1.name = string.Format("[{0}Object] {1}", itemObject1.ItemObjectSettings.SurfaceLayerType, resourceObject.name);
-		switch (itemObject1.ItemObjectSettings.SurfaceLayerType)
+		Vector3 pointFromRay = (!targetTile.Exists() ? RENVEVIATools.GetPointFromRay(Input.mousePosition, int.MinValue) : targetTile.Position);
+		ItemObject itemObject = resourceObject.InstantiateObject(RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.ObjectHolder, pointFromRay, 180f, 1f, "[NewObject]", false);
+		itemObject.Initialize(resourceObject.ItemObjectSettings);
+		itemObject.Initialize(EntityObject.States.IsStorable, EntityObject.Directions.Up, null, true);
+		itemObject.name = string.Format("[{0}Object] {1}", itemObject.ItemObjectSettings.SurfaceLayerType, resourceObject.name);
+		switch (itemObject.ItemObjectSettings.SurfaceLayerType)
 		{
 			case ItemObjectSettings.SurfaceLayerTypes.Ground:
 			{
@@ -116,33 +116,33 @@ public class InteriorView : GameView
 				break;
 			}
 		}
-		if (RENVEVIAObjectExtension.Exists(targetTile))
+		if (targetTile.Exists())
 		{
-			targetTile.SetItemObject(itemObject1, this.activeInteriorTileLayer, true);
+			targetTile.SetItemObject(itemObject, this.activeInteriorTileLayer, true);
 			targetTile.UpdatePositions();
 			this.SelectTile(RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.SelectTile(targetTile.Row, targetTile.Column, true), true);
-			this.UpdateInteriorTileLayer(targetTile.GetItemObjectLayer(itemObject1), false);
-			if (itemObject1.IsDeployable)
+			this.UpdateInteriorTileLayer(targetTile.GetItemObjectLayer(itemObject), false);
+			if (itemObject.IsDeployable)
 			{
-				int num = this.UpdateMaterial(itemObject1, -1, true);
+				int materialIndex = this.UpdateMaterial(itemObject, -1, true);
 				if (startMoving)
 				{
-					this.moveToolObject.CurrentMaterialIndex = num;
+					this.moveToolObject.CurrentMaterialIndex = materialIndex;
 				}
 			}
 			else if (this.activeInteriorTileLayer.Equals(InteriorTile.Layers.WallObject) || this.activeInteriorTileLayer.Equals(InteriorTile.Layers.PlacableWallObject))
 			{
 				List<EntityObject.Directions> neighbourWallDirections = this.activeInteriorTile.NeighbourWallDirections;
-				if (!neighbourWallDirections.Contains(itemObject1.Direction))
+				if (!neighbourWallDirections.Contains(itemObject.Direction))
 				{
-					if (RENVEVIAIntExtension.IsSingular(neighbourWallDirections.Count))
+					if (neighbourWallDirections.Count.IsSingular())
 					{
-						itemObject1.Direction = RENVEVIAListExtension.First<EntityObject.Directions>(neighbourWallDirections);
+						itemObject.Direction = neighbourWallDirections.First();
 					}
 					else
 					{
-						itemObject1.Direction = neighbourWallDirections.Find((EntityObject.Directions d) => {
-							return Mathf.Abs(Mathf.DeltaAngle((float)itemObject1.Direction, (float)d)) <= 90f;
+						itemObject.Direction = neighbourWallDirections.Find((EntityObject.Directions d) => {
+							return Mathf.Abs(Mathf.DeltaAngle((float)itemObject.Direction, (float)d)) <= 90f;
 						});
 					}
 				}
@@ -150,11 +150,11 @@ public class InteriorView : GameView
 		}
 		if (startMoving)
 		{
-			if (RENVEVIAObjectExtension.Exists(targetTile))
+			if (targetTile.Exists())
 			{
-				Vector3 vector3 = RENVEVIATools.GetPointFromRay(Input.mousePosition, -2147483648);
-				itemObject1.transform.position = vector3;
-				pointFromRay = vector3;
+				Vector3 pointUnderMouse = RENVEVIATools.GetPointFromRay(Input.mousePosition, int.MinValue);
+				itemObject.transform.position = pointUnderMouse;
+				pointFromRay = pointUnderMouse;
 			}
 			else
 			{
@@ -165,12 +165,12 @@ public class InteriorView : GameView
 			{
 				this.moveToolObject.Enable();
 			}
-			this.moveToolObject.UpdateAppearance(itemObject1);
-			RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.UpdateTileIndicator(Mathf.RoundToInt(pointFromRay.z), Mathf.RoundToInt(pointFromRay.x), itemObject1, this.activeInteriorTileLayer);
-			this.moveToolObject.MoveObject(itemObject1);
+			this.moveToolObject.UpdateAppearance(itemObject);
+			RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.UpdateTileIndicator(Mathf.RoundToInt(pointFromRay.z), Mathf.RoundToInt(pointFromRay.x), itemObject, this.activeInteriorTileLayer);
+			this.moveToolObject.MoveObject(itemObject);
 		}
-		itemObject1.HandleRatingsData();
-		itemObject1.ItemObjectSettings.PlaceObject(itemObject1);
+		itemObject.HandleRatingsData();
+		itemObject.ItemObjectSettings.PlaceObject(itemObject);
 	}
 
 	public override void Disable()
@@ -203,7 +203,7 @@ public class InteriorView : GameView
 					this.SelectTile(RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.SelectTile(tiles.GetUpperBound(0) - i, j, true), true);
 					return;
 				}
-				if (tiles[i, j].IsAccessible && RENVEVIAObjectExtension.IsNullOrEmpty(interiorTile))
+				if (tiles[i, j].IsAccessible && interiorTile.IsNullOrEmpty())
 				{
 					interiorTile = tiles[i, j];
 				}
@@ -275,7 +275,7 @@ public class InteriorView : GameView
 			else if (this.touchHandler.IsTouching)
 			{
 				float scale = this.touchHandler.Scale;
-				if (!RENVEVIAFloatExtension.IsNeutral(scale))
+				if (!scale.IsNeutral())
 				{
 					hasScaled = true;
 					handleCameraMovement = true;
@@ -294,19 +294,19 @@ public class InteriorView : GameView
 					{
 						if (!handleCameraMovement)
 						{
-							Vector2 vector2 = this.touchHandler.Position - touchPosition;
-							if (Mathf.Abs(vector2.x) >= this.distanceMovedLimit || Mathf.Abs(vector2.y) >= this.distanceMovedLimit)
+							Vector2 touchDelta = this.touchHandler.Position - touchPosition;
+							if (Mathf.Abs(touchDelta.x) >= this.distanceMovedLimit || Mathf.Abs(touchDelta.y) >= this.distanceMovedLimit)
 							{
 								handleCameraMovement = true;
 							}
 						}
 						if (!handleCameraMovement && timeElapsed > this.selectTileTimeLimit)
 						{
-							GameObject gameObject = RENVEVIATools.GetObjectFromRay(touchPosition, 1073741824);
-							if (RENVEVIAObjectExtension.Exists(gameObject))
+							GameObject hitObject = RENVEVIATools.GetObjectFromRay(touchPosition, 1073741824);
+							if (hitObject.Exists())
 							{
-								this.SelectTile(RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.SelectTile(Mathf.RoundToInt(gameObject.transform.position.z), Mathf.RoundToInt(gameObject.transform.position.x), true), false);
-								this.UpdateInteriorTileLayer(this.activeInteriorTile.GetItemObjectLayer(gameObject.GetComponent<ItemCollisionObject>().ItemObject), false);
+								this.SelectTile(RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.SelectTile(Mathf.RoundToInt(hitObject.transform.position.z), Mathf.RoundToInt(hitObject.transform.position.x), true), false);
+								this.UpdateInteriorTileLayer(this.activeInteriorTile.GetItemObjectLayer(hitObject.GetComponent<ItemCollisionObject>().ItemObject), false);
 								this.moveToolObject.StartMovingObject();
 								this.handlingTouch = null;
 								yield break;
@@ -348,7 +348,7 @@ public class InteriorView : GameView
 		{
 			return;
 		}
-		Vector3 movement = RENVEVIATools.GetPointFromRay(touchPosition, -2147483648) - RENVEVIATools.GetPointFromRay(previousTouchPosition, -2147483648);
+		Vector3 movement = RENVEVIATools.GetPointFromRay(touchPosition, int.MinValue) - RENVEVIATools.GetPointFromRay(previousTouchPosition, int.MinValue);
 		RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveCameraHandler.HandleMovement(movement);
 		previousTouchPosition = touchPosition;
 	}
@@ -360,13 +360,13 @@ public class InteriorView : GameView
 			return;
 		}
 		GameObject hitObject = RENVEVIATools.GetObjectFromRay(touchPosition, 1073741824);
-		Vector3 targetPosition = (RENVEVIAObjectExtension.Exists(hitObject) ? hitObject.transform.position : Vector3.zero);
+		Vector3 targetPosition = (hitObject.Exists() ? hitObject.transform.position : Vector3.zero);
 		if (targetPosition.Equals(Vector3.zero))
 		{
-			targetPosition = RENVEVIATools.GetPointFromRay(touchPosition, -2147483648);
+			targetPosition = RENVEVIATools.GetPointFromRay(touchPosition, int.MinValue);
 		}
-		this.SelectTile(RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.SelectTile(Mathf.RoundToInt(targetPosition.z), Mathf.RoundToInt(targetPosition.x), true), RENVEVIAObjectExtension.IsNullOrEmpty(hitObject));
-		if (RENVEVIAObjectExtension.Exists(hitObject))
+		this.SelectTile(RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.SelectTile(Mathf.RoundToInt(targetPosition.z), Mathf.RoundToInt(targetPosition.x), true), hitObject.IsNullOrEmpty());
+		if (hitObject.Exists())
 		{
 			this.UpdateInteriorTileLayer(this.activeInteriorTile.GetItemObjectLayer(hitObject.GetComponent<ItemCollisionObject>().ItemObject), false);
 		}
@@ -379,12 +379,12 @@ public class InteriorView : GameView
 
 	public void RemoveCurrentObject()
 	{
-		if (!RENVEVIAObjectExtension.Exists(this.activeInteriorTile))
+		if (!this.activeInteriorTile.Exists())
 		{
 			return;
 		}
 		ItemObject itemObject = this.activeInteriorTile.GetItemObject(this.activeInteriorTileLayer);
-		if (RENVEVIAObjectExtension.IsNullOrEmpty(itemObject))
+		if (itemObject.IsNullOrEmpty())
 		{
 			return;
 		}
@@ -395,10 +395,10 @@ public class InteriorView : GameView
 
 	public void ResetMaterial(ItemObject itemObject, int materialIndex = -1)
 	{
-		if (RENVEVIAIntExtension.IsNegative(materialIndex))
+		if (materialIndex.IsNegative())
 		{
 			materialIndex = RENVEVIATools.GetMaterialIndexFromRay(RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveCameraHandler.CameraObject.WorldToScreenPoint(itemObject.transform.position), 536870912, materialIndex);
-			if (RENVEVIAIntExtension.IsNegative(materialIndex))
+			if (materialIndex.IsNegative())
 			{
 				return;
 			}
@@ -412,7 +412,7 @@ public class InteriorView : GameView
 			}
 			case ItemObjectSettings.SurfaceObjectTypes.WallSurfaceMaterial:
 			{
-				if (RENVEVIAIntExtension.IsPositive(RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.LevelTemplate.NumberOfWallpapers))
+				if (RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.LevelTemplate.NumberOfWallpapers.IsPositive())
 				{
 					RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.LevelTemplate.WallMaterialObjects[0].ResetMaterial();
 					return;
@@ -452,12 +452,12 @@ public class InteriorView : GameView
 
 	public void StoreCurrentObject()
 	{
-		if (!RENVEVIAObjectExtension.Exists(this.activeInteriorTile))
+		if (!this.activeInteriorTile.Exists())
 		{
 			return;
 		}
 		ItemObject itemObject = this.activeInteriorTile.GetItemObject(this.activeInteriorTileLayer);
-		if (RENVEVIAObjectExtension.IsNullOrEmpty(itemObject))
+		if (itemObject.IsNullOrEmpty())
 		{
 			return;
 		}
@@ -477,12 +477,12 @@ public class InteriorView : GameView
 
 	public void UpdateActiveLayers()
 	{
-		if (RENVEVIAObjectExtension.IsNullOrEmpty(this.activeInteriorTile))
+		if (this.activeInteriorTile.IsNullOrEmpty())
 		{
 			return;
 		}
 		this.availableInteriorTileLayers = this.activeInteriorTile.AvailableLayers;
-		if (RENVEVIAListExtension.IsNullOrEmpty<InteriorTile.Layers>(this.availableInteriorTileLayers))
+		if (this.availableInteriorTileLayers.IsNullOrEmpty())
 		{
 			this.activeInteriorTileLayer = InteriorTile.Layers.TileObject;
 			return;
@@ -496,17 +496,17 @@ public class InteriorView : GameView
 			this.activeInteriorTileLayer = InteriorTile.Layers.TileObject;
 			return;
 		}
-		this.activeInteriorTileLayer = RENVEVIAListExtension.First<InteriorTile.Layers>(this.availableInteriorTileLayers);
+		this.activeInteriorTileLayer = this.availableInteriorTileLayers.First();
 	}
 
 	public int UpdateMaterial(ItemObject itemObject, int currentMaterialIndex = -1, bool previewOnly = true)
 	{
 		int materialIndexFromRay = RENVEVIATools.GetMaterialIndexFromRay(RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveCameraHandler.CameraObject.WorldToScreenPoint(itemObject.transform.position), 536870912, currentMaterialIndex);
-		if (RENVEVIAIntExtension.IsNegative(materialIndexFromRay) || materialIndexFromRay.Equals(currentMaterialIndex))
+		if (materialIndexFromRay.IsNegative() || materialIndexFromRay.Equals(currentMaterialIndex))
 		{
 			return currentMaterialIndex;
 		}
-		if (!RENVEVIAIntExtension.IsNegative(currentMaterialIndex))
+		if (!currentMaterialIndex.IsNegative())
 		{
 			this.ResetMaterial(itemObject, currentMaterialIndex);
 		}
@@ -519,7 +519,7 @@ public class InteriorView : GameView
 			}
 			case ItemObjectSettings.SurfaceObjectTypes.WallSurfaceMaterial:
 			{
-				if (RENVEVIAIntExtension.IsPositive(RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.LevelTemplate.NumberOfWallpapers))
+				if (RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.LevelTemplate.NumberOfWallpapers.IsPositive())
 				{
 					RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveInterior.LevelTemplate.WallMaterialObjects[0].UpdateMaterial(itemObject, previewOnly, true);
 					break;
@@ -532,11 +532,11 @@ public class InteriorView : GameView
 
 	public void UpdateUI(bool updateObjects = true)
 	{
-		if (RENVEVIAObjectExtension.Exists(this.activeInteriorTile))
+		if (this.activeInteriorTile.Exists())
 		{
 			if (this.activeInteriorTile.HasObject)
 			{
-				if (RENVEVIAObjectExtension.Exists(this.moveToolObject) && !this.moveToolObject.gameObject.activeSelf)
+				if (this.moveToolObject.Exists() && !this.moveToolObject.gameObject.activeSelf)
 				{
 					this.moveToolObject.Enable();
 					this.activeInteriorTileLayer = InteriorTile.Layers.TileObject;
@@ -590,7 +590,7 @@ public class InteriorView : GameView
 
 	public override void Update()
 	{
-		if (!base.gameObject.activeSelf || RENVEVIAObjectExtension.Exists(this.handlingTouch) || !RENVEVIAManagerInstance<UIManager>.Instance.HandleGameView)
+		if (!base.gameObject.activeSelf || this.handlingTouch.Exists() || !RENVEVIAManagerInstance<UIManager>.Instance.HandleGameView)
 		{
 			this.touchHandler.Update();
 			return;

@@ -10,12 +10,12 @@ public class InventoryCategoriesView : InventoryView<ItemCategoryBadge> {
     /// </summary>
     /// <param name="selectedPage">Selected page</param>
     public override void HandleSelectedPage(int selectedPage) {
-        List<int> sortedUnseenCategories = new List<int>(RENVEVIAManagerInstance<ItemManager>.Instance.ItemObjectsByCategory.Keys);
-        sortedUnseenCategories.Sort(RENVEVIAManagerInstance<ItemManager>.Instance.SortCategories);
+        List<int> sortedCategories = new List<int>(RENVEVIAManagerInstance<ItemManager>.Instance.ItemObjectsByCategory.Keys);
+        sortedCategories.Sort(RENVEVIAManagerInstance<ItemManager>.Instance.SortCategories);
 
         for(int i = 0; i < badges.Count; i++) {
-            if(i < sortedUnseenCategories.Count) {
-                badges[i].UpdateAppearance((ItemCategorySettings.ObjectCategories)sortedUnseenCategories[i]);
+            if(i < sortedCategories.Count) {
+                badges[i].UpdateAppearance((ItemCategorySettings.ObjectCategories)sortedCategories[i]);
                 if(!badges[i].gameObject.activeSelf) {
                     badges[i].Enable();
                 }
@@ -27,9 +27,9 @@ public class InventoryCategoriesView : InventoryView<ItemCategoryBadge> {
         }
 
         // Add the theme badge
-        badges[sortedUnseenCategories.Count].UpdateAppearanceToTheme();
-        if(!badges[sortedUnseenCategories.Count].gameObject.activeSelf) {
-            badges[sortedUnseenCategories.Count].Enable();
+        badges[sortedCategories.Count].UpdateAppearanceToTheme();
+        if(!badges[sortedCategories.Count].gameObject.activeSelf) {
+            badges[sortedCategories.Count].Enable();
         }
 
         grid.repositionNow = true;

@@ -76,9 +76,9 @@ public class ItemManager : ObjectManager<ItemManager>
 	{
 		if (raritySettingsDictionary.IsNullOrEmpty())
 		{
-			foreach (ItemRaritySettings raritySetting1 in raritySettings.List)
+			foreach (ItemRaritySettings itemRaritySettings in raritySettings.List)
 			{
-				raritySettingsDictionary.Add(raritySetting1.RaritySetting, raritySetting1);
+				raritySettingsDictionary.Add(itemRaritySettings.RaritySetting, itemRaritySettings);
 			}
 		}
 		return raritySettingsDictionary[raritySetting];

@@ -12,9 +12,9 @@ public class ItemObjectPreviewMesh : UIObject
 
 	public static ItemObjectPreviewMesh CreateObject(Transform parentTransform, int subMeshes = 0)
 	{
-		ItemObjectPreviewMesh obj = RENVEVIATools.CreateGameObject("mesh_preview", parentTransform, parentTransform.gameObject.layer).AddComponent<ItemObjectPreviewMesh>();
-		obj.Initialize(subMeshes);
-		return obj;
+		ItemObjectPreviewMesh previewMesh = RENVEVIATools.CreateGameObject("mesh_preview", parentTransform, parentTransform.gameObject.layer).AddComponent<ItemObjectPreviewMesh>();
+		previewMesh.Initialize(subMeshes);
+		return previewMesh;
 	}
 
 	public void Initialize(int subMeshes = 0)
@@ -36,10 +36,10 @@ public class ItemObjectPreviewMesh : UIObject
 
 	public void UpdateMeshSettings(Transform transform, bool updateTransformSettings = false)
 	{
-		MeshFilter component = transform.GetComponent<MeshFilter>();
-		if (component.Exists<MeshFilter>() && !transform.tag.Equals("IgnoreForUI"))
+		MeshFilter sourceFilter = transform.GetComponent<MeshFilter>();
+		if (sourceFilter.Exists() && !transform.tag.Equals("IgnoreForUI"))
 		{
-			this.Set(component, transform.GetComponent<MeshRenderer>());
+			this.Set(sourceFilter, transform.GetComponent<MeshRenderer>());
 		}
 		else
 		{
@@ -51,7 +51,7 @@ public class ItemObjectPreviewMesh : UIObject
 			base.transform.localEulerAngles = transform.localEulerAngles;
 			base.transform.localScale = transform.localScale;
 		}
-		if (this.subMeshes.IsNullOrEmpty<ItemObjectPreviewMesh>())
+		if (this.subMeshes.IsNullOrEmpty())
 		{
 			return;
 		}
@@ -61,10 +61,10 @@ public class ItemObjectPreviewMesh : UIObject
 		}
 		for (int i = 0; i < this.subMeshes.Count; i++)
 		{
-			Transform transform2 = (i >= transform.childCount) ? null : transform.GetChild(i);
-			if (transform2.Exists<Transform>())
+			Transform child = (i >= transform.childCount) ? null : transform.GetChild(i);
+			if (child.Exists())
 			{
-				this.subMeshes[i].UpdateMeshSettings(transform2, true);
+				this.subMeshes[i].UpdateMeshSettings(child, true);
 			}
 			else
 			{
@@ -84,14 +84,14 @@ public class ItemObjectPreviewMesh : UIObject
 	{
 		this.meshFilter.sharedMesh = null;
 		this.meshRenderer.sharedMaterials = new Material[0];
-		if (!handleSubMeshes || this.subMeshes.IsNullOrEmpty<ItemObjectPreviewMesh>())
+		if (!handleSubMeshes || this.subMeshes.IsNullOrEmpty())
 		{
 			return;
 		}
 		for (int i = 0; i < this.subMeshes.Count; i++)
 		{
-			Transform transform = (i >= base.transform.childCount) ? null : base.transform.GetChild(i);
-			if (transform.Exists<Transform>())
+			Transform child = (i >= base.transform.childCount) ? null : base.transform.GetChild(i);
+			if (child.Exists())
 			{
 				this.subMeshes[i].Reset(true);
 			}

@@ -308,8 +308,7 @@ public class ItemPopupMessage : Message {
         }) + 1];
 
         StartCoroutine(RENVEVIAManagerInstance<ResourceManager>.Instance.GetObject(EntityObject.ObjectTypes.Item, nextItemSettings.Id).GetObjectAsync<ItemObject, ItemObjectSettings>(nextItemSettings, (objectEntity) => {
-            InventoryObjectsView objectsView = inventoryObjectsView;
-            UpdateAppearance(objectEntity, availableButtons, forcedInactive, categoryObjectsReference, false, objectsView);
+            UpdateAppearance(objectEntity, availableButtons, forcedInactive, categoryObjectsReference, false, inventoryObjectsView);
         }));
     }
 
@@ -321,13 +320,12 @@ public class ItemPopupMessage : Message {
             return;
         }
 
-        ItemObjectSettings nextItemSettings = categoryObjectsReference[categoryObjectsReference.FindIndex((i) => {
+        ItemObjectSettings previousItemSettings = categoryObjectsReference[categoryObjectsReference.FindIndex((i) => {
             return i.Equals(itemObject.ItemObjectSettings);
         }) - 1];
 
-        StartCoroutine(RENVEVIAManagerInstance<ResourceManager>.Instance.GetObject(EntityObject.ObjectTypes.Item, nextItemSettings.Id).GetObjectAsync<ItemObject, ItemObjectSettings>(nextItemSettings, (objectEntity) => {
-            InventoryObjectsView objectsView = inventoryObjectsView;
-            UpdateAppearance(objectEntity, availableButtons, forcedInactive, categoryObjectsReference, false, objectsView);
+        StartCoroutine(RENVEVIAManagerInstance<ResourceManager>.Instance.GetObject(EntityObject.ObjectTypes.Item, previousItemSettings.Id).GetObjectAsync<ItemObject, ItemObjectSettings>(previousItemSettings, (objectEntity) => {
+            UpdateAppearance(objectEntity, availableButtons, forcedInactive, categoryObjectsReference, false, inventoryObjectsView);
         }));
     }
 }

@@ -48,8 +48,8 @@ public class LocalizationManager : RENVEVIAManagerInstance<LocalizationManager> 
 
 	public string FindLocalizedObject(string folderPath, string fileName, string objectName, string defaultText = null) {
 		LocalizationFile file = FindLocalizationFile(folderPath, fileName);
-		string text = file.Exists() ? file.LocalizedObjects.Get(objectName) : string.Empty;
-		return string.IsNullOrEmpty(text) ? defaultText : text;
+		string localizedText = file.Exists() ? file.LocalizedObjects.Get(objectName) : string.Empty;
+		return string.IsNullOrEmpty(localizedText) ? defaultText : localizedText;
 	}
 
 	// Modify this enum to add new languages to the game

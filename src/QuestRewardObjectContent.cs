@@ -69,8 +69,8 @@ public class QuestRewardObjectContent : UIObject
                 break;
         }
 
-        foreach (var text in textObjects)
-            text.Value.SetActive(rewardType.Equals(text.Key));
+        foreach (var textObject in textObjects)
+            textObject.Value.SetActive(rewardType.Equals(textObject.Key));
 
         switch (rewardType)
         {

@@ -72,9 +72,7 @@ public class RENVEVIATimeData {
 	}
 
 	public static bool IsToday(string date) {
-		System.DateTime d = System.DateTime.Parse(date);
-		System.DateTime today = d.Date;
-		return today.Equals(LocalTime.Date);
+		return System.DateTime.Parse(date).Date.Equals(LocalTime.Date);
 	}
 
 	public static int GetWeekByDate(System.DateTime date, System.DayOfWeek firstDayOfWeek) {
@@ -86,11 +84,11 @@ public class RENVEVIATimeData {
 
 		int daysOffset = 4 - (int)startDate.DayOfWeek;
 
-		System.DateTime firstWeeksMonday = startDate.AddDays(daysOffset); // <-- Create a new DateTime that adds the 'daysOffset' int to sync date to the new year's reference day
-		int firstWeek = CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(firstWeeksMonday, CalendarWeekRule.FirstFourDayWeek, firstDayOfWeek);
+		System.DateTime firstThursday = startDate.AddDays(daysOffset); // <-- Create a new DateTime that adds the 'daysOffset' int to sync date to the new year's reference day
+		int firstWeek = CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(firstThursday, CalendarWeekRule.FirstFourDayWeek, firstDayOfWeek);
 		if(firstWeek <= 1) week -= 1;
 
-		return firstWeeksMonday.AddDays((week * 7) - (4 - (int)firstDayOfWeek));
+		return firstThursday.AddDays((week * 7) - (4 - (int)firstDayOfWeek));
 	}
 
 	public static bool IsWithinDates(string startDate, string endDate) {
@@ -138,8 +136,7 @@ public class RENVEVIATimeData {
 		return System.Convert.ToInt32((System.DateTime.Parse(currentDate) - System.DateTime.Parse(saveDate)).TotalHours);
 	}
 	public static int GetDaysElapsed(string saveDate, string currentDate) {
-		int results = System.Convert.ToInt32((System.DateTime.Parse(System.DateTime.Parse(currentDate).ToShortDateString()) - System.DateTime.Parse(System.DateTime.Parse(saveDate).ToShortDateString())).TotalDays);
-		return results;
+		return System.Convert.ToInt32((System.DateTime.Parse(System.DateTime.Parse(currentDate).ToShortDateString()) - System.DateTime.Parse(System.DateTime.Parse(saveDate).ToShortDateString())).TotalDays);
 	}
 
 	public static System.DateTime UnixTimeStampToDateTime(double unixTimeStamp) {

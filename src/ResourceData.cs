@@ -112,8 +112,8 @@ public class ResourceData : RENVEVIAClass
 
             appliedColors = new List<ItemColorSettings.ColorTypes>();
             int colorFlagCode = AppliedColorsBinary;
-            ItemColorSettings.ColorTypes[] list = Enum.GetValues(typeof(ItemColorSettings.ColorTypes)) as ItemColorSettings.ColorTypes[];
-            for (int index = list.Length - 1; index >= 0; --index)
+            ItemColorSettings.ColorTypes[] colorTypes = Enum.GetValues(typeof(ItemColorSettings.ColorTypes)) as ItemColorSettings.ColorTypes[];
+            for (int index = colorTypes.Length - 1; index >= 0; --index)
             {
                 int tempColorTypeCode = 1 << index;
                 if (tempColorTypeCode > colorFlagCode)
@@ -122,7 +122,7 @@ public class ResourceData : RENVEVIAClass
                 }
 
                 colorFlagCode -= tempColorTypeCode;
-                appliedColors.Add(list[index]);
+                appliedColors.Add(colorTypes[index]);
             }
             return appliedColors;
         }

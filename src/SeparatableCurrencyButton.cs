@@ -63,16 +63,16 @@ public abstract class SeparatableCurrencyButton : CurrencyButton
 
             while (adObjects.Count < numberOfAdObjects)
             {
-                var listField = InstantiateUIObject<AdObject>(adObject,
+                var adObjectInstance = InstantiateUIObject<AdObject>(adObject,
                     adObjectGrid.transform,
-                    RENVEVIAIntExtension.FormatId(adObjects.Count, "AdObject"),
+                    adObjects.Count.FormatId("AdObject"),
                     i =>
                     {
                         i.Initialize();
 
                     }, false);
 
-                adObjects.Add(listField);
+                adObjects.Add(adObjectInstance);
             }
 
             adObjectGrid.repositionNow = true;

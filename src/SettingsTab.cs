@@ -58,10 +58,10 @@ public class SettingsTab : SidebarTab
 
         if (leftColumn.Exists() && rightColumn.Exists())
         {
-            foreach (SettingsContent settingsContent in settingsContentObjects)
+            foreach (SettingsContent contentObject in settingsContentObjects)
             {
-                if (settingsContent.ButtonsTable.Exists())
-                    settingsContent.ButtonsTable.Reposition();
+                if (contentObject.ButtonsTable.Exists())
+                    contentObject.ButtonsTable.Reposition();
             }
             
             SortTable(leftColumn);
@@ -74,10 +74,10 @@ public class SettingsTab : SidebarTab
         column.Reposition();
         float tableCorrection = 0.0f;
 
-        foreach (SettingsContent settingsContent in settingsContentObjects.FindAll(s => s.transform.parent.Equals(column.transform)))
+        foreach (SettingsContent contentObject in settingsContentObjects.FindAll(s => s.transform.parent.Equals(column.transform)))
         {
-            tableCorrection += settingsContent.TableCorrection;
-            settingsContent.transform.localPosition += new Vector3(0, tableCorrection, 0);
+            tableCorrection += contentObject.TableCorrection;
+            contentObject.transform.localPosition += new Vector3(0, tableCorrection, 0);
         }
 
         column.enabled = false;

@@ -62,37 +62,37 @@ public class SidebarButton : UIObject
 
 	private void AddButtonMode(SidebarButton.ButtonModes buttonMode, SidebarButtonData sidebarButtonData)
 	{
-		GameObject gameObject = base.transform.FindChild(buttonMode.ToString()).gameObject;
+		GameObject buttonObject = base.transform.FindChild(buttonMode.ToString()).gameObject;
 		if (!buttonMode.Equals(SidebarButton.ButtonModes.Plus))
 		{
-			UISprite component = gameObject.transform.FindChild("ButtonSprite").GetComponent<UISprite>();
-			UILabel component2 = gameObject.transform.FindChild("ButtonLabel").GetComponent<UILabel>();
-			component2.text = sidebarButtonData.DisplayName;
+			UISprite buttonSprite = buttonObject.transform.FindChild("ButtonSprite").GetComponent<UISprite>();
+			UILabel buttonLabel = buttonObject.transform.FindChild("ButtonLabel").GetComponent<UILabel>();
+			buttonLabel.text = sidebarButtonData.DisplayName;
 			switch (buttonMode)
 			{
 			case SidebarButton.ButtonModes.Inactive:
-				component.spriteName = sidebarButtonData.InactiveSprite;
+				buttonSprite.spriteName = sidebarButtonData.InactiveSprite;
 				break;
 			case SidebarButton.ButtonModes.Active:
-				component.spriteName = sidebarButtonData.ActiveSprite;
+				buttonSprite.spriteName = sidebarButtonData.ActiveSprite;
 				break;
 			case SidebarButton.ButtonModes.Alternative:
 				if (!string.IsNullOrEmpty(sidebarButtonData.AlternativeSprite))
 				{
-					component.spriteName = sidebarButtonData.AlternativeSprite;
+					buttonSprite.spriteName = sidebarButtonData.AlternativeSprite;
 				}
-				component2.text = sidebarButtonData.AlternativeDisplayName;
+				buttonLabel.text = sidebarButtonData.AlternativeDisplayName;
 				break;
 			}
-			component2.GetComponent<LocalizedObject>().UpdateLabel(buttonMode.Equals(SidebarButton.ButtonModes.Alternative) ? sidebarButtonData.AlternativeLocalizedId : sidebarButtonData.LocalizedId);
-			component.MakePixelPerfect();
-			gameObject.transform.FindChild("ButtonLabel").GetComponent<UILabel>();
+			buttonLabel.GetComponent<LocalizedObject>().UpdateLabel(buttonMode.Equals(SidebarButton.ButtonModes.Alternative) ? sidebarButtonData.AlternativeLocalizedId : sidebarButtonData.LocalizedId);
+			buttonSprite.MakePixelPerfect();
+			buttonObject.transform.FindChild("ButtonLabel").GetComponent<UILabel>();
 		}
 		if (buttonMode.Equals(SidebarButton.ButtonModes.Progress))
 		{
-			this.progressLabel = gameObject.transform.FindChild("ProgressLabel").GetComponent<UILabel>();
+			this.progressLabel = buttonObject.transform.FindChild("ProgressLabel").GetComponent<UILabel>();
 		}
-		this.buttonObjects.Add(buttonMode, gameObject);
+		this.buttonObjects.Add(buttonMode, buttonObject);
 	}
 
 	public void UpdateState(SidebarButton.ButtonModes buttonMode, string progress = null, bool handleDisable = true, bool clearAlternative = true)
@@ -106,7 +106,7 @@ public class SidebarButton : UIObject
 			keyValuePair.Value.SetActive(keyValuePair.Key.Equals(buttonMode));
 		}
 		this.UpdateProgress(progress);
-		if (this.sidebarTab.Exists<SidebarTab>())
+		if (this.sidebarTab.Exists())
 		{
 			if (buttonMode.Equals(SidebarButton.ButtonModes.Active))
 			{
@@ -119,14 +119,14 @@ public class SidebarButton : UIObject
 			}
 			if (!buttonMode.Equals(SidebarButton.ButtonModes.Active) && this.sidebarTabType.Equals(SidebarMenu.SidebarTabs.StoreTab))
 			{
-				this.ExclamationMarkActive = RENVEVIAManagerInstance<BoosterPackManager>.Instance.UnopenedBoosterPacks.IsFilled<BoosterPackSettings>();
+				this.ExclamationMarkActive = RENVEVIAManagerInstance<BoosterPackManager>.Instance.UnopenedBoosterPacks.IsFilled();
 			}
 		}
 	}
 
 	public void UpdateProgress(string progress)
 	{
-		if (this.progressLabel.Exists<UILabel>())
+		if (this.progressLabel.Exists())
 		{
 			this.progressLabel.text = progress;
 		}

@@ -216,9 +216,9 @@ public class SidebarMenu : Menu
 
 	public void SetSidebarTab(SidebarTabs sidebarTabType, bool handleAnimation = true)
 	{
-		bool noSelection = selectedSidebarButton.Exists();
+		bool hasSelection = selectedSidebarButton.Exists();
 
-		if(noSelection && selectedSidebarButton.Equals(sidebarButtons[sidebarTabType]))
+		if(hasSelection && selectedSidebarButton.Equals(sidebarButtons[sidebarTabType]))
 		{
 			if(sidebarTabType.Equals(SidebarTabs.InventoryTab))
 			{
@@ -235,12 +235,12 @@ public class SidebarMenu : Menu
 
 		if(GameManager.Instance.CurrentGameState.Equals(GameManager.GameStates.InteriorView))
 		{
-			if(noSelection && sidebarTabType.Equals(SidebarTabs.WorldMapTab))
+			if(hasSelection && sidebarTabType.Equals(SidebarTabs.WorldMapTab))
 			{
 				CloseTab();
 				return;
 			}
-			else if(!noSelection && !sidebarTabType.Equals(SidebarTabs.WorldMapTab))
+			else if(!hasSelection && !sidebarTabType.Equals(SidebarTabs.WorldMapTab))
 			{
 				sidebarButtons[SidebarTabs.WorldMapTab].UpdateState(SidebarButton.ButtonModes.Alternative);
 			}
@@ -249,7 +249,7 @@ public class SidebarMenu : Menu
 		switch(sidebarTabType)
 		{
 			case SidebarTabs.StoreTab:
-				AnalyticsManager.Instance.SubmitDesignEvent(string.Format("sidebar:openStore:from{0}", noSelection ? "Menu" : "Level"));
+				AnalyticsManager.Instance.SubmitDesignEvent(string.Format("sidebar:openStore:from{0}", hasSelection ? "Menu" : "Level"));
 				break;
 		}
 
@@ -261,7 +261,7 @@ public class SidebarMenu : Menu
 
 		sidebarButtonTable.repositionNow = true;
 
-		if(!noSelection && handleAnimation)
+		if(!hasSelection && handleAnimation)
 		{
 			StartCoroutine(AnimateTab(-1803f, 0f, ActiveSidebarTab));
 		}

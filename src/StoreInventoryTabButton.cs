@@ -38,12 +38,12 @@ public class StoreInventoryTabButton : StoreTabButton
 
 	private void UpdateLabel(int amount, UILabel amountLabel, UILabel titleLabel, UnityEngine.Transform parentObject, UISprite amountBackground, UISprite amountShadow)
 	{
-	    var amountString = RENVEVIAIntExtension.Max(amount, 99);
+	    var amountCropped = amount.Max(99);
 
 	    if (amount.IsPositive())
-	        amountLabel.text = string.Format("{0}{1}", amountString, amount > 99 ? "+" : string.Empty);
+	        amountLabel.text = string.Format("{0}{1}", amountCropped, amount > 99 ? "+" : string.Empty);
         
-	    var width = 38 + (amountString.ToString().Length * 20);
+	    var width = 38 + (amountCropped.ToString().Length * 20);
         amountBackground.SetDimensions(width, width);
 	    amountShadow.SetDimensions(width, width);
             

@@ -38,7 +38,7 @@ public class UIManager : RENVEVIAManagerInstance<UIManager>
 		get
 		{
 			SidebarTab current = this.Get<SidebarMenu>().ActiveSidebarTab;
-			return this.Get<SidebarMenu>().enabled && (current.IsNullOrEmpty<SidebarTab>() || current is WorldMapTab) && (!this.uiObjectsDictionary[UIObject.ObjectTypes.Popup].IsAssigned && !this.uiObjectsDictionary[UIObject.ObjectTypes.Message].IsAssigned) && !this.uiObjectsDictionary[UIObject.ObjectTypes.Transition].IsAssigned;
+			return this.Get<SidebarMenu>().enabled && (current.IsNullOrEmpty() || current is WorldMapTab) && (!this.uiObjectsDictionary[UIObject.ObjectTypes.Popup].IsAssigned && !this.uiObjectsDictionary[UIObject.ObjectTypes.Message].IsAssigned) && !this.uiObjectsDictionary[UIObject.ObjectTypes.Transition].IsAssigned;
 		}
 	}
 
@@ -82,7 +82,7 @@ public class UIManager : RENVEVIAManagerInstance<UIManager>
 	public override void Initialize()
 	{
 		base.Initialize();
-		this.uiRoot = RENVEVIATools.InstantiateGameObject(this.uiRootObject, base.transform, default(Vector3), 0f, 1f, "UI_Root", false).GetComponent<UIRoot>();
+		this.uiRoot = this.uiRootObject.InstantiateGameObject(base.transform, default(Vector3), 0f, 1f, "UI_Root", false).GetComponent<UIRoot>();
 		this.uiRoot.originalHeight = this.uiRoot.manualHeight;
 		this.uiRoot.manualHeight = Mathf.FloorToInt((float)this.uiRoot.manualHeight / this.Resolution * this.UIResolution);
 		using (List<UIObjects>.Enumerator enumerator = this.uiObjects.List.GetEnumerator())
@@ -117,7 +117,7 @@ public class UIManager : RENVEVIAManagerInstance<UIManager>
 		}
 		UIObjects uiObjects = this.uiObjectsDictionary[objectType];
 		UIObject uiObject = uiObjects.Current;
-		if (uiObject.Exists<UIObject>())
+		if (uiObject.Exists())
 		{
 			this.Disable(uiObject, disableType);
 		}
@@ -132,7 +132,7 @@ public class UIManager : RENVEVIAManagerInstance<UIManager>
 	{
 		UIObjects uiObjects = this.uiObjectsDictionary[objectType];
 		UIObject uiObject = uiObjects.Current;
-		if (uiObject.Exists<UIObject>())
+		if (uiObject.Exists())
 		{
 			this.Disable(uiObject, disableType);
 		}
@@ -155,7 +155,7 @@ public class UIManager : RENVEVIAManagerInstance<UIManager>
 		UIObject.ObjectTypes objectType = this.GetObjectType<T>();
 		if (objectType.Equals(UIObject.ObjectTypes.UIObject))
 		{
-			return (T)((object)null);
+			return null;
 		}
 		return this.uiObjectsDictionary[objectType].Get<T>();
 	}
@@ -185,7 +185,7 @@ public class UIManager : RENVEVIAManagerInstance<UIManager>
 		UIObject.ObjectTypes objectType = this.GetObjectType<T>();
 		if (objectType.Equals(UIObject.ObjectTypes.UIObject))
 		{
-			return (T)((object)null);
+			return null;
 		}
 		return this.uiObjectsDictionary[objectType].Get<T>(id);
 	}
@@ -227,10 +227,10 @@ public class UIManager : RENVEVIAManagerInstance<UIManager>
 
 	public void HandleAction<T>(Action<T> action) where T : UIObject
 	{
-		T t = this.Get<T>();
-		if (t.Exists<T>())
+		T uiObject = this.Get<T>();
+		if (uiObject.Exists())
 		{
-			action.Invoke(t);
+			action.Invoke(uiObject);
 		}
 	}
 

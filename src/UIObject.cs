@@ -65,12 +65,12 @@ public class UIObject : RENVEVIAMonoBehaviour
 
 	public virtual T InstantiateUIObject<T>(T prefabObject, Transform parentTransform, string name, Action<T> initializeAction = null, bool updateLayer = false) where T : UIObject
 	{
-		T t = RENVEVIATools.InstantiateObject<T>(prefabObject, parentTransform, default(Vector3), 0f, 1f, name, updateLayer);
-		if (initializeAction.Exists<Action<T>>())
+		T uiObject = prefabObject.InstantiateObject(parentTransform, default(Vector3), 0f, 1f, name, updateLayer);
+		if (initializeAction.Exists())
 		{
-			initializeAction.Invoke(t);
+			initializeAction.Invoke(uiObject);
 		}
-		return t;
+		return uiObject;
 	}
 
 	public virtual void Enable()

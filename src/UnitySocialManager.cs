@@ -28,13 +28,13 @@ public class UnitySocialManager : RENVEVIAManagerInstance<UnitySocialManager>
 
 	public void HandleRewardClaimed(Dictionary<string, object> metadata)
 	{
-		foreach(KeyValuePair<string, object> value in metadata)
+		foreach(KeyValuePair<string, object> reward in metadata)
 		{
-			int amount = value.Value.ToString().ToInt();
+			int amount = reward.Value.ToString().ToInt();
 			
-			RENVEVIAManagerInstance<UIManager>.Instance.Get<NotificationMessageBar>().SetMessage(value.Key, new object[]{amount});
+			RENVEVIAManagerInstance<UIManager>.Instance.Get<NotificationMessageBar>().SetMessage(reward.Key, new object[]{amount});
 			
-			RENVEVIAManagerInstance<PlayerManager>.Instance.Currencies.AddCurrency(PlayerCurrency.CurrencyTypes.Pearls, amount, "socialRewardPearls", value.Key);
+			RENVEVIAManagerInstance<PlayerManager>.Instance.Currencies.AddCurrency(PlayerCurrency.CurrencyTypes.Pearls, amount, "socialRewardPearls", reward.Key);
 		}
 	}
 

@@ -65,12 +65,12 @@ public class WorldMapCollectCurrencyFloaterObject : FloaterObject {
 	public ParticleSystem ClaimParticle{
 		get{
 			if(this.claimParticle.IsNullOrEmpty()){
-				ParticleSystem target = Resources.Load<ParticleSystem>("Prefabs/Particles/HappyPartyParticle");
-				this.claimParticle = GameObject.Instantiate<ParticleSystem>(target);
+				ParticleSystem claimParticlePrefab = Resources.Load<ParticleSystem>("Prefabs/Particles/HappyPartyParticle");
+				this.claimParticle = GameObject.Instantiate<ParticleSystem>(claimParticlePrefab);
 				RENVEVIATools.SetLayer(this.claimParticle.gameObject, this.gameObject.layer);
 				this.claimParticle.transform.parent = this.transform.FindChild("Content/GemCircle");
 				this.claimParticle.transform.ResetLocal();
-				this.claimParticle.transform.eulerAngles = target.transform.eulerAngles;
+				this.claimParticle.transform.eulerAngles = claimParticlePrefab.transform.eulerAngles;
 				this.claimParticle.Stop();
 				this.claimParticle.Clear();
 			}

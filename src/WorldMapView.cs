@@ -45,8 +45,8 @@ public class WorldMapView : GameView
     {
         if (handleCameraMovement && !touchPosition.Equals(previousTouchPosition))
         {
-            Vector3 newPoint = ((Vector3)touchPosition).GetPointFromRay() - ((Vector3)previousTouchPosition).GetPointFromRay();
-            RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveCameraHandler.HandleMovement(newPoint);
+            Vector3 movement = ((Vector3)touchPosition).GetPointFromRay() - ((Vector3)previousTouchPosition).GetPointFromRay();
+            RENVEVIAManagerInstance<WorldMapManager>.Instance.ActiveCameraHandler.HandleMovement(movement);
             previousTouchPosition = touchPosition;
         }
     }
@@ -64,9 +64,9 @@ public class WorldMapView : GameView
     }
 
     #region Specific
-    private void HandleStructurePlotObject(GameObject gameObject)
+    private void HandleStructurePlotObject(GameObject structurePlotObject)
     {
-        gameObject.GetComponent<StructurePlotObject>().WorldMapStructurePlot.HandleStructurePlot();
+        structurePlotObject.GetComponent<StructurePlotObject>().WorldMapStructurePlot.HandleStructurePlot();
     }
     #endregion
     #endregion
